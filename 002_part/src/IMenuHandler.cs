@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface IMenuHandler
+{
+	void OnMenuAction(int actionID);
+}
