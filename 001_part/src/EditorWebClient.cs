@@ -57,9 +57,8 @@ public class EditorWebClient : IJSWebClient {
                 = nameLine.LastIndexOf("\"");
             string dataName = nameLine.Substring(startIndexOfQuotedDataName
                                                  , lastIndexOfQuotedDatName - startIndexOfQuotedDataName);
-            // The two lines after the name are skipped; only the next single line is kept as the
+            // The blank line after the name is skipped; only the next single line is kept as the
             // value.
-            sr.ReadLine();
             sr.ReadLine();
             string dataValue = sr.ReadLine();
             form.AddField(dataName, dataValue);
