@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Communication;
 
 public class AIHeroController : HeroController 
 {
@@ -931,7 +930,7 @@ public class AIHeroController : HeroController
             done = LookForFinalOpportunities();
             if(!done)
             {
-                DoAction();
+                DoAction(null);
             }
         }
 	}

@@ -107,7 +107,7 @@ public class CombatHUD : MonoBehaviour {
         /// Starts at the briefing dialog's HUD background value so the portrait layers stack
         /// directly above the info box background; each later entry draws over the one before it.
         /// </summary>
-        INFO_BACKGROUND = (int)BriefingDialog.DRAW_ORDER.HUD_BACKGROUND,
+        INFO_BACKGROUND = (int)HeroSelectContextUI.DRAW_ORDER.INFO_BACKGROUND,
         PORTRAIT_BACKGROUND,
         SELECTED_PORTRAIT,
         PORTRAIT_FRAME,
@@ -330,7 +330,7 @@ public class CombatHUD : MonoBehaviour {
             templateBGScreenRect.width  += (contentBox.screenPos.width  - templateScreenRect.width);
             templateBGScreenRect.height += (contentBox.screenPos.height - templateScreenRect.height);
             
-            _leftInformationBG.ShowBGSprite(_spriteManager, gameObject, _UILayer, (int)BriefingDialog.DRAW_ORDER.HUD_BACKGROUND, templateBGScreenRect);
+            _leftInformationBG.ShowBGSprite(_spriteManager, gameObject, _UILayer, (int)HeroSelectContextUI.DRAW_ORDER.INFO_BACKGROUND, templateBGScreenRect);
         } else if(contentBox == _briefingInfoRight) {       // Right bg
             Rect templateScreenRect = Platform.GetInstance().RelativeScreenRect(_rightInformationScreenRect);
             Rect templateBGScreenRect = Platform.GetInstance().RelativeScreenRect(_rightInformationBGScreenRect);
@@ -339,7 +339,7 @@ public class CombatHUD : MonoBehaviour {
             templateBGScreenRect.width  += (contentBox.screenPos.width  - templateScreenRect.width);
             templateBGScreenRect.height += (contentBox.screenPos.height - templateScreenRect.height);
 
-            _rightInformationBG.ShowBGSprite(_spriteManager, gameObject, _UILayer, (int)BriefingDialog.DRAW_ORDER.HUD_BACKGROUND, templateBGScreenRect);
+            _rightInformationBG.ShowBGSprite(_spriteManager, gameObject, _UILayer, (int)HeroSelectContextUI.DRAW_ORDER.INFO_BACKGROUND, templateBGScreenRect);
         }
     }
 

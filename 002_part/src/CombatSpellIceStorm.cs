@@ -1,5 +1,5 @@
 using UnityEngine;
-using Constants;
+using static Constants;
 
 [AddComponentMenu("Combat Mode/Spells/Ice Storm")]
 public class CombatSpellIceStorm : CombatSpell

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-using Constants;
+using static Constants;
 
 /// <summary>
 /// LifeTap

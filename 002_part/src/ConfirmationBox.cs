@@ -201,7 +201,9 @@ public class ConfirmationBox : MonoBehaviour, IInputObject
         SHOW_OK_BUTTON = 0x2,
         SHOW_CANCEL_BUTTON = 0x4,
         BIG = 0x8,
-        STACK_BUTTONS_VERTICALLY = 0x10
+        STACK_BUTTONS_VERTICALLY = 0x10,
+        // Named by the pause menus; the box lays out its title and text the same way with or without them.
+        SHOW_TITLE = 0x20, CENTER_MSG = 0x40, HEADER_IMAGE = 0x80, HEADER_TEXT = 0x100
     }
 
     // This is to show up the whole confirmation box.   When use this Show, call exist to remove the confirmation menu whenever needed.
@@ -341,7 +343,7 @@ public class ConfirmationBox : MonoBehaviour, IInputObject
 
     //This is to show up the whole confirmation box.   When use this Show, call exist to remove the confirmation menu whenever needed.
     //display text, with two button - okay and Cancel
-    public void Show(OPTION_FLAGS flags, string titleString, string textString, ConfirmationCallback onOK, ConfirmationCallback onCancel)
+    public void Show(OPTION_FLAGS flags, string titleString, string textString, ConfirmationCallback onOK, ConfirmationCallback onCancel = null)
     {
         Show(flags, titleString, textString, onOK, onCancel, "CONFIRMATION.OK", "CONFIRMATION.CANCEL");
     }

@@ -19,6 +19,7 @@ public class Constants
 	public static bool SKIP_DIALOG = false;	// skip story-sequencing dialog for dev testing only
 	public static bool DEV_BUILD = false;
     public static bool DEBUG_SPAM = false;
+	public const string BUTTON_PRESS_SOUND = "BUTTON_PRESS", INVITE_SENT_SOUND = "INVITE_SENT";	// UIAudioPackage clip names
 
     public class DevPlayer
     {

@@ -173,7 +173,7 @@ public class DetailedInfoBase : MonoBehaviour, IDetailedInfo
         {
             string textStringID = curData._stringID;
 
-            if (curData._condition != DISStringData.DISStringCondition.NONE)
+            if (curData._condition != DISStringData.DISStringCondition.ALWAYS)
             {
                 string tag = curData._tagName;
                 if (curData._useReferenceForTag)

@@ -117,7 +117,7 @@ public class DetailedInfoPOI : DetailedInfoBase
         _textUnitType = StringTable.GetString(_textIDUnitType);
 
         // capturable
-        dataString[0] = StringTable.GetString(_poiRef.poiType == Constants.MapMode.POI_TYPE.FREE_POI ? "DIS.YES" : "DIS.NO");
+        dataString[0] = StringTable.GetString(_poiRef.poiType == POI.POI_TYPE.FREE_POI ? "DIS.YES" : "DIS.NO");
         _textCapturable = StringTable.GetString(_textIDCapturable, dataString);
 
         // Unit stats
@@ -216,7 +216,7 @@ public class DetailedInfoPOI : DetailedInfoBase
 
             // GetRect only returns real sizes after the Layout event has been handled, so results
             // from other events are ignored.
-            if (Event.current.type == EventType.Layout)
+            if (UnityEngine.Event.current.type == EventType.Layout)
             {
                 // after DIS strings and divider graphic, adjust scroll view height to accomodate all displayed text & graphics 
                 Rect dividerSpriteRect = _screenBase.dividerSpriteRect;

@@ -201,7 +201,7 @@ public class DetailedInfoSquad : DetailedInfoBase
 		string[] tokens = new string[2];
 		if (this._squadRef.squadProperties.hero)
 		{
-			if (this._squadRef.faction.faction == Constants.Faction.HIGHBORN)
+			if (this._squadRef.faction.faction == Constants.FACTIONS.HIGHBORN)
 			{
 				tokens[0] = StringTable.GetString("UNITTYPE.HERO.HIGHBORN");
 			}
@@ -212,7 +212,7 @@ public class DetailedInfoSquad : DetailedInfoBase
 		}
 		else
 		{
-			if (this._squadRef.squadProperties.squadClass == Constants.Squad.BIOLOGICAL)
+			if (this._squadRef.squadProperties.squadClass == Constants.UNIT_CLASSES.BIOLOGICAL)
 			{
 				tokens[0] = StringTable.GetString("UNITTYPE.BIOLOGICAL");
 			}
@@ -381,7 +381,7 @@ public class DetailedInfoSquad : DetailedInfoBase
 		{
 			// The label is measured at the content width, so the height includes line wrapping.
 			Rect _textCalcRect = GUILayoutUtility.GetRect(new GUIContent(_detailedInfoCache), _screenBase.textStyle, GUILayout.Width(_scrollContentRect.width), GUILayout.ExpandWidth(false));
-			if (Event.current.type == EventType.Repaint)
+			if (UnityEngine.Event.current.type == EventType.Repaint)
 			{
 				// This uses the unscaled entry height, while ShowPage placed the rows using a
 				// scaled step.

@@ -688,7 +688,7 @@ public class Faction : PausableBehaviour, IPartialGameState {
 			BriefingInfo info = new BriefingInfo();
 		
 			info.factionType = (this == MapModeManager.GetInstance().localPlayerFaction) ? 
-				BriefingInfo.eFactionType.LOCAL : BriefingInfo.eFactionType.FOREIGN;
+				BriefingInfo.eFactionType.LOCAL : BriefingInfo.eFactionType.ENEMY;
 			info.objectRef = gameObject;
 			info.type = BriefingInfo.eInfoType.STATS;
 			

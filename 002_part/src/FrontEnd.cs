@@ -70,7 +70,7 @@ public class FrontEnd : MonoBehaviour {
         }
     }
 
-    public static void ShowMessageBox(string displayText, SimpleMessageBox.ConfirmationCallback callback) {
+    public static void ShowMessageBox(string displayText, SimpleMessageBox.ConfirmationCallback callback = null) {
         // Only one message box can be shown at a time; a second request is logged and dropped.
         if(!messageBoxShowing) {
             _instance.messageBox.gameObject.SetActiveRecursively(true);

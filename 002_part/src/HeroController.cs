@@ -300,7 +300,7 @@ public class HeroController : PausableBehaviour, IPartialGameState
 				
 				// A local squad spends its turn as soon as its action starts. An AI squad spends
 				// it only on FINISHED, and multiplayer sync depends on that order.
-				if(hero.faction.type == eFactionType.LOCAL)
+				if(hero.faction.type == eFactionType.PLAYER)
 				{
 					hero.usedTurn = true;
 				}

@@ -260,9 +260,9 @@ public class HeroSelectContextUI : MonoBehaviour, IInputObject
     private Rect _specialAbilityScreenRectLeft;
     private Sprite _specialAbilitySpriteLeft;
     private Sprite _specialAbilityDisabledOverlayLeft;
-    private Faction.eSpell _specialAbilityIDLeft;
+    private eSpell _specialAbilityIDLeft;
     private int _specialAbilityRechargeTurnsLeft;
-    private Faction.Spell _specialAbilityLeft;
+    private Spell _specialAbilityLeft;
 
     // secondary selected entity, if any
     private SelectHeroButton _rightSelectedEntity;
@@ -271,7 +271,7 @@ public class HeroSelectContextUI : MonoBehaviour, IInputObject
     private Sprite _specialAbilitySpriteRight;
     private Sprite _specialAbilityDisabledOverlayRight;
     private int _specialAbilityRechargeTurnsRight;
-    private Faction.Spell _specialAbilityRight;
+    private Spell _specialAbilityRight;
 
     // Info panels
     private InfoBriefingBox _briefingInfoLeft = null;
@@ -306,7 +306,7 @@ public class HeroSelectContextUI : MonoBehaviour, IInputObject
     /// Draw layers: a higher value is drawn in front and also placed nearer the camera by
     /// AddSprite.
     /// </summary>
-    private enum DRAW_ORDER
+    public enum DRAW_ORDER
     {
         BANNER = 7,
         INFO_BACKGROUND = 8,
@@ -900,7 +900,7 @@ public class HeroSelectContextUI : MonoBehaviour, IInputObject
             {
                 // Only the first MapSpell in availableSpells gets a button. A squad with no
                 // MapSpell leaves any earlier left ability sprite in place.
-                foreach (Faction.Spell spell in squad.availableSpells)
+                foreach (Spell spell in squad.availableSpells)
                 {
                     // display special ability icon for heroes
                     if (spell is MapSpell)
@@ -948,7 +948,7 @@ public class HeroSelectContextUI : MonoBehaviour, IInputObject
             if (poi != null)
             {
                 // look for any friendlies spell effects
-                Faction.Spell specialAbility = null;
+                Spell specialAbility = null;
                 // Uses the first capture effect that has a spell; later ones are ignored.
                 foreach (POI.CaptureEffect captureEffect in poi.captureEffects)
                 {
@@ -1012,7 +1012,7 @@ public class HeroSelectContextUI : MonoBehaviour, IInputObject
             if (poi != null)
             {
                 // look for any friendlies spell effects
-                Faction.Spell specialAbility = null;
+                Spell specialAbility = null;
                 foreach (POI.CaptureEffect captureEffect in poi.captureEffects)
                 {
                     if (captureEffect.spell != null)
@@ -1433,7 +1433,7 @@ public class HeroSelectContextUI : MonoBehaviour, IInputObject
                 Squad squad = _leftSelectedEntity.entity as Squad;
                 // Adds an overlay for each MapSpell in the loop without checking whether one was
                 // already added, so several MapSpells would each create an overlay sprite.
-                foreach (Faction.Spell spell in squad.availableSpells)
+                foreach (Spell spell in squad.availableSpells)
                 {
                     // display special ability icon for heroes
                     if (spell is MapSpell)
@@ -1465,7 +1465,7 @@ public class HeroSelectContextUI : MonoBehaviour, IInputObject
             {
                 // The cast assumes the stored ability is a CombatSpell; any other spell type
                 // throws InvalidCastException.
-                _specialAbilityRechargeTurnsLeft = poi.captor.GetTurnsUntilCooledDown((Faction.CombatSpell)_specialAbilityLeft);
+                _specialAbilityRechargeTurnsLeft = poi.captor.GetTurnsUntilCooledDown((CombatSpell)_specialAbilityLeft);
                 bool stillRecharging = _specialAbilityRechargeTurnsLeft > 0;
 
                 // show spell disabled or enabled overlay
@@ -1500,7 +1500,7 @@ public class HeroSelectContextUI : MonoBehaviour, IInputObject
             // from within poi selection context info box
             if (poi != null && poi.captor != null)
             {
-                _specialAbilityRechargeTurnsRight = poi.captor.GetTurnsUntilCooledDown((Faction.CombatSpell)_specialAbilityRight);
+                _specialAbilityRechargeTurnsRight = poi.captor.GetTurnsUntilCooledDown((CombatSpell)_specialAbilityRight);
                 bool stillRecharging = _specialAbilityRechargeTurnsRight > 0;
 
                 // show spell disabled or enabled overlay
@@ -1618,7 +1618,7 @@ public class HeroSelectContextUI : MonoBehaviour, IInputObject
 
     #endregion
 
-    private void ShowSpellbook(Faction.Spell spell)
+    private void ShowSpellbook(Spell spell)
     {
         // Start the detailed info screen by passing in a game object with the spell.
         BriefingInfo info = new BriefingInfo();

@@ -238,7 +238,7 @@ public class InfoBriefingBox : MonoBehaviour {
 				maxWidth = Mathf.Max(maxWidth, GUILayoutUtility.GetRect(new GUIContent(_info.GetLine3()), FontManager.subheadingStyle).width);
 				maxWidth = Mathf.Max(maxWidth, GUILayoutUtility.GetRect(new GUIContent(_info.GetLine4()), FontManager.subheadingStyle).width);
 				
-				if (Event.current.type == EventType.Repaint) {
+				if (UnityEngine.Event.current.type == EventType.Repaint) {
 					Rect rect = screenPos;
 					// When not sliding left, the box keeps its right edge and grows leftward to
 					// the widest line.

@@ -16,7 +16,7 @@ public class LevelSelector : MonoBehaviour {
 		// In this edition the campaign shows only one chapter. When the included chapter is above
 		// 1, it is shown with chapter 1's first mission placed at its front.
 		if (Constants.AMAZON && 
-			LevelManager.GetInstance().currentLevelType == LevelManager.LevelType.Campaign) {
+			LevelManager.GetInstance().currentLevelType == LevelManager.LevelType.CAMPAIGN) {
 			Hashtable chapterDictionary = GetChapterDictionary(chapters[0]);
 			Hashtable combinedChapters;
 			if (Constants.AMAZON_INCLUDED_CHAPTER > 1) {

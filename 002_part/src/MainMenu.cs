@@ -531,7 +531,7 @@ public class MainMenu : LevelSelector, IInputObject
 			// arrives.
 			Rect rect = GUILayoutUtility.GetRect( new GUIContent(_creditsText.text), FontManager.textStyleNormal, GUILayout.Width(_scrollContentRect.width), GUILayout.ExpandWidth(false) );
 			
-			if( Event.current.type == EventType.Layout )
+			if( UnityEngine.Event.current.type == EventType.Layout )
 			{
 				_scrollContentRect.height = Mathf.Max(rect.height, _scrollAreaRect.height);
 				_virtualAreaRect.height = Mathf.Max( rect.height, _scrollAreaRect.height );

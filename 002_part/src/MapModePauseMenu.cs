@@ -46,7 +46,7 @@ public class MapModePauseMenu : PauseMenu
 	bool OnRestartLevel()
 	{
 		// Ask player to confirm that he wants to leave
-		MapModeManager.GetInstance().confirmationBox.Show (ConfirmationBox.OPTION_FLAGS.OK | ConfirmationBox.OPTION_FLAGS.CANCEL,
+		MapModeManager.GetInstance().confirmationBox.Show (ConfirmationBox.OPTION_FLAGS.SHOW_OK_BUTTON | ConfirmationBox.OPTION_FLAGS.SHOW_CANCEL_BUTTON,
 				StringTable.GetString ("PAUSE.RESTARTLEVEL"),
 				StringTable.GetString ("PAUSE.RESTARTCONFIRM"), OnConfirmRestart);
 		return true;
@@ -62,7 +62,7 @@ public class MapModePauseMenu : PauseMenu
 	{
 		MapModeManager.GetInstance().confirmationBox.Show
 		(
-			ConfirmationBox.OPTION_FLAGS.OK | ConfirmationBox.OPTION_FLAGS.CANCEL | ConfirmationBox.OPTION_FLAGS.HEADER_IMAGE,
+			ConfirmationBox.OPTION_FLAGS.SHOW_OK_BUTTON | ConfirmationBox.OPTION_FLAGS.SHOW_CANCEL_BUTTON | ConfirmationBox.OPTION_FLAGS.HEADER_IMAGE,
 			string.Empty,
 			StringTable.GetString("PAUSE.SET_CHECKPOINT.CONFIRM_BODY"),
 			OnConfirmSetCheckpoint,
@@ -81,7 +81,7 @@ public class MapModePauseMenu : PauseMenu
 	{
 		MapModeManager.GetInstance().confirmationBox.Show
 		(
-			ConfirmationBox.OPTION_FLAGS.OK | ConfirmationBox.OPTION_FLAGS.HEADER_TEXT,
+			ConfirmationBox.OPTION_FLAGS.SHOW_OK_BUTTON | ConfirmationBox.OPTION_FLAGS.HEADER_TEXT,
 			string.Empty,
 			StringTable.GetString("PAUSE.SETCHECKPOINT"),
 			OnConfirmConfirmSetCheckpoint,
@@ -100,7 +100,7 @@ public class MapModePauseMenu : PauseMenu
 	{
 		MapModeManager.GetInstance().confirmationBox.Show
 		(
-			ConfirmationBox.OPTION_FLAGS.OK | ConfirmationBox.OPTION_FLAGS.CANCEL | ConfirmationBox.OPTION_FLAGS.HEADER_IMAGE,
+			ConfirmationBox.OPTION_FLAGS.SHOW_OK_BUTTON | ConfirmationBox.OPTION_FLAGS.SHOW_CANCEL_BUTTON | ConfirmationBox.OPTION_FLAGS.HEADER_IMAGE,
 			string.Empty,
 			StringTable.GetString("PAUSE.LOADCHECKPOINT"),
 			OnConfirmLoadCheckpoint,
@@ -113,7 +113,7 @@ public class MapModePauseMenu : PauseMenu
 	
 	bool OnForfeitGame()
 	{
-		MapModeManager.GetInstance().confirmationBox.Show(ConfirmationBox.OPTION_FLAGS.OK | ConfirmationBox.OPTION_FLAGS.CANCEL,
+		MapModeManager.GetInstance().confirmationBox.Show(ConfirmationBox.OPTION_FLAGS.SHOW_OK_BUTTON | ConfirmationBox.OPTION_FLAGS.SHOW_CANCEL_BUTTON,
 			StringTable.GetString("CONFIRMATION.TITLE.FORFEIT_GAME"),
 			StringTable.GetString("CONFIRMATION.TEXT.FORFEIT_GAME"),
 			OnForfeitConfirmationOK);

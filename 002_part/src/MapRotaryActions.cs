@@ -84,13 +84,13 @@ public class MapRotaryActions : MonoBehaviour, ISpellCaster, IMenuHandler, IHero
     {
         // Only a player faction may end its turn here; other factions ignore the button.
         Faction activeFaction = _mapModeManager.activeFaction;
-        if (activeFaction.type == FactionType.PLAYER)
+        if (activeFaction.type == eFactionType.PLAYER)
         {
             // While a squad is still acting the player is asked to confirm ending the turn early;
             // otherwise the turn ends at once.
             if (activeFaction.activeSquad != null)
             {
-                _mapModeManager.confirmationBox.Show(ConfirmationBox.OPTION_FLAGS.OK | ConfirmationBox.OPTION_FLAGS.CANCEL,
+                _mapModeManager.confirmationBox.Show(ConfirmationBox.OPTION_FLAGS.SHOW_OK_BUTTON | ConfirmationBox.OPTION_FLAGS.SHOW_CANCEL_BUTTON,
                                                      StringTable.GetString("CONFIRMATION.TITLE.END_TURN"),
                                                      StringTable.GetString("CONFIRMATION.TEXT.END_TURN"),
                                                      OnEndTurnConfirmationOK,
@@ -292,7 +292,7 @@ public class MapRotaryActions : MonoBehaviour, ISpellCaster, IMenuHandler, IHero
         {
             ContextButtonState contextButtonState = ContextButtonState.DISABLED;
             Faction activeFaction = _mapModeManager.activeFaction;
-            if (activeFaction.type == FactionType.PLAYER)
+            if (activeFaction.type == eFactionType.PLAYER)
             {
                 // The button is darkened while a squad is still active and highlighted once no
                 // squad is left to act.
@@ -326,7 +326,7 @@ public class MapRotaryActions : MonoBehaviour, ISpellCaster, IMenuHandler, IHero
         // The active faction is checked again because the turn may have passed to another faction
         // while the box was open.
         Faction activeFaction = _mapModeManager.activeFaction;
-        if (activeFaction.type == FactionType.PLAYER)
+        if (activeFaction.type == eFactionType.PLAYER)
         {
             activeFaction.EndTurn();
         }

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Constants;
+using static Constants;
 
 [AddComponentMenu("Combat Mode/Ranged Combatant Actor")]
 public class RangedCombatantActor : CombatantActor

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using BridaroGames;
 
 /// <summary>
 /// Replays one combat exchange, rewinding health to its pre-fight values and then applying the

@@ -1,5 +1,4 @@
 using UnityEngine;
-using BridaroGames;
 
 /// <summary>
 /// Replays a site changing hands, showing the previous owner first and then the new captor.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using BridaroGames;
 
 /// <summary>
 /// Plays a spell effect on the caster, which may be a Squad or a POI, then holds for a short pause.

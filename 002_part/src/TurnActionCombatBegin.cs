@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using BridaroGames;
 
 /// <summary>
 /// Replays the opening flash of a fight on both sides and on any supporting sites.

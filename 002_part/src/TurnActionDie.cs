@@ -1,5 +1,4 @@
 using UnityEngine;
-using BridaroGames;
 
 /// <summary>
 /// Replays a squad's death: unlocked during playback and locked again when done.

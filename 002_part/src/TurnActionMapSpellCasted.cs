@@ -1,5 +1,4 @@
 using UnityEngine;
-using BridaroGames;
 
 /// <summary>
 /// Replays a map spell found by the name of its GameObject: the spell is undone, its effect plays,

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using BridaroGames;
 
 /// <summary>
 /// Replays one squad moving between two cells along a curved path, with a grow-and-shrink hop and

@@ -1,5 +1,4 @@
 using UnityEngine;
-using BridaroGames;
 
 /// <summary>
 /// Replays a squad appearing on the map: the old cell, faction, lock and turn state are restored,

@@ -19,7 +19,8 @@ namespace UnityEngine
 		public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		// Build order of the levels for Application.loadedLevel / LoadLevel(int); a loaded name not in it is appended.
 		public static List<string> levelNames = new List<string>();
-		public static string resourcesFolder;
+		// Folder of text resources (default: "Resources" beside the program, where the tests copy 002_part/Resources).
+		public static string resourcesFolder = Path.Combine(AppContext.BaseDirectory, "Resources");
 		public static string playerPrefsPath { get { return PlayerPrefs._path; } set { PlayerPrefs.SetPath(value); } }
 		public static List<Touch> touches = new List<Touch>();
 		public static Vector3 mousePosition;
