@@ -191,40 +191,34 @@ public class MapModeManager : PausableBehaviour, IPartialGameState, IMenuHandler
 
 	#region session
 	/// <summary>
-	/// Squads join the faction they sit under, every saved part registers and the level's save is
-	/// loaded, then the map starts and the first (or loaded) turn runs.
+	/// Squads join their factions, every saved part registers and the level's save is loaded, then
+	/// the map starts and the first (or loaded) turn runs.
 	/// </summary>
 	void StartSession()
 	{
 		_sessionStartTime = Time.time;
 
-		foreach (Faction faction in factions)
+		// Each squad joins the faction its scene field names.
+		foreach (Squad squad in FindObjectsOfType(typeof(Squad)))
 		{
-			foreach (Squad squad in faction.GetComponentsInChildren(typeof(Squad)))
-			{
-				if (!faction.squads.Contains(squad)) squad.SetFaction(faction);
-			}
+			_squads.Add(squad);
+			if (squad.faction != null && !squad.faction.squads.Contains(squad)) squad.faction.AddHero(squad);
 		}
-		foreach (Squad squad in FindObjectsOfType(typeof(Squad))) _squads.Add(squad);
 		foreach (POI poi in FindObjectsOfType(typeof(POI))) _pois.Add(poi);
 		if (isMultiplayer) _turnReplay = FindObjectOfType(typeof(TurnReplay)) as TurnReplay;
 
-		// Everything that saves registers itself; map entities also build their sprite state here.
-		ArrayList behaviours = new ArrayList(FindObjectsOfType(typeof(MonoBehaviour)));
-		foreach (MonoBehaviour behaviour in behaviours)
+		// Everything that saves registers itself (map entities also set up their sprites here).
+		ArrayList states = new ArrayList();
+		foreach (MonoBehaviour behaviour in FindObjectsOfType(typeof(MonoBehaviour)))
 		{
-			if (behaviour is IPartialGameState) ((IPartialGameState)behaviour).BeforeGamestateLoaded();
-			else if (behaviour is MapEntity) ((MapEntity)behaviour).BeforeGamestateLoaded();
+			if (behaviour is IPartialGameState) states.Add(behaviour);
 		}
+		foreach (IPartialGameState pgs in states) pgs.BeforeGamestateLoaded();
 		_loadedGame = GameStateManager.GetInstance().LoadGameState(SaveName());
-		foreach (MonoBehaviour behaviour in behaviours)
-		{
-			if (behaviour is IPartialGameState) ((IPartialGameState)behaviour).AfterGamestateLoaded();
-			else if (behaviour is MapEntity) ((MapEntity)behaviour).AfterGamestateLoaded();
-		}
 
 		// In a multiplayer game the player opening it is the one whose turn it is.
 		if (isMultiplayer) _localPlayerFaction = activeFaction;
+		foreach (IPartialGameState pgs in states) pgs.AfterGamestateLoaded();
 
 		foreach (Faction faction in factions) faction.OnMapStarted();
 
