@@ -94,6 +94,12 @@ public class POI : MapEntity, IPartialGameState, IDetailedInfoReference
 		}
 	}
 
+	// Health that shows as 10 of 10 is shown as full: there is no number 10 to draw.
+	public override bool ShouldDrawHealth()
+	{
+		return base.ShouldDrawHealth() && displayHealth < 10;
+	}
+
 	protected override Constants.MapMode.DRAW_ORDER baseDrawOrder
 	{
 		get { return Constants.MapMode.DRAW_ORDER.POI; }

@@ -64,6 +64,12 @@ public class Squad : MapEntity, IPartialGameState, IDetailedInfoReference
 		}
 	}
 
+	// Health that shows as 10 of 10 is shown as full: there is no number 10 to draw.
+	public override bool ShouldDrawHealth()
+	{
+		return base.ShouldDrawHealth() && displayHealth < 10;
+	}
+
 	/// <summary>
 	/// Heals the target by this squad's damage roll (healers have a non-positive damage range, so
 	/// its size is used).
