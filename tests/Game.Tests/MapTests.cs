@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -174,6 +175,47 @@ public class MapTests
 		Assert.Null(level.Cell(1, 1).squad);
 		Assert.False(hero.IsVisibleTo(level.local));
 		Assert.Contains(EVENT_TYPES.SQUAD_DEFEATED, level.events);
+		Assert.Empty(EngineHost.exceptions);
+	}
+
+	[Fact]
+	public void SquadEnteringATeleporterFadesOutThenReappearsByTheTwinAndFadesIn()
+	{
+		TestLevel level = new TestLevel(6, 3, "");
+		Squad hero = level.AddSquad(level.local, "Knight", 0, 1, 5);
+		Teleporter gate = level.AddTeleporters(1, 1, 4, 1);
+		level.Open();
+		Map.Cell start = hero.cellPosition;
+
+		// Entering FADING_OUT starts the squad's fade; the trip keeps its turn open.
+		Assert.False(gate.OnSquadEntered(hero));
+		Assert.True(hero.isInBoat);
+		Assert.False(hero.usedTurn);
+		// Frame by frame the fade's update clears the squad where it stands...
+		var fadeOut = new List<float> { hero.iconAlpha };
+		while (hero.cellPosition == start && fadeOut.Count < 60) { EngineHost.RunFrame(); fadeOut.Add(hero.iconAlpha); }
+		fadeOut.RemoveAt(fadeOut.Count - 1);	// the frame it left
+		Assert.Equal(1f, fadeOut[0]);
+		Assert.True(fadeOut.Zip(fadeOut.Skip(1), (a, b) => b < a).All(x => x));
+		Assert.True(fadeOut.Last() < 0.05f);
+		// ...then the fade's exit moves it to FADING_IN, whose enter puts it by the twin, camera on it.
+		Assert.Equal(1, level.map.Distance(hero.cellPosition, gate.twin.cellPosition));
+		Assert.Same(hero, hero.cellPosition.squad);
+		Assert.Null(start.squad);
+		Assert.False(hero.isHidden);
+		Assert.Equal(gate.twin.transform.position.x, Camera.main.transform.position.x);
+		Assert.True(hero.isInBoat);
+		Assert.DoesNotContain(EVENT_TYPES.HERO_MOVED, level.events);	// sent when FADING_IN is left
+		// It fades in there; the fade's exit sets NORMAL, and FADING_IN's exit ends the move.
+		var fadeIn = new List<float>();
+		while (hero.isInBoat && fadeIn.Count < 60) { EngineHost.RunFrame(); fadeIn.Add(hero.iconAlpha); }
+		Assert.True(fadeIn[0] < 0.05f);
+		Assert.True(fadeIn.Zip(fadeIn.Skip(1), (a, b) => b > a).All(x => x));
+		Assert.Equal(1f, fadeIn.Last());
+		Assert.True(hero.usedTurn);
+		Assert.Equal(1, level.map.Distance(hero.cellPosition, gate.twin.cellPosition));
+		Assert.Equal(new[] { EVENT_TYPES.HERO_MOVE_FINISHED, EVENT_TYPES.HERO_MOVED },
+			level.events.Where(e => e == EVENT_TYPES.HERO_MOVE_FINISHED || e == EVENT_TYPES.HERO_MOVED));
 		Assert.Empty(EngineHost.exceptions);
 	}
 }

@@ -174,6 +174,30 @@ public class TestLevel
 		return poi;
 	}
 
+	// A teleporter on (x, y) and its twin on (twinX, twinY), joined by a route drawn as a spline.
+	public Teleporter AddTeleporters(int x, int y, int twinX, int twinY)
+	{
+		GameObject route = Obj("Route", null);
+		SplineRenderer line = route.AddComponent<SplineRenderer>();
+		WaypointSet waypoints = route.AddComponent<WaypointSet>();
+		Teleporter[] ends = new Teleporter[2];
+		for (int i = 0; i < 2; ++i)
+		{
+			GameObject go = Obj("Teleporter" + i, Obj("POIs", null).transform);
+			go.transform.position = i == 0 ? World(x, y) : World(twinX, twinY);
+			ends[i] = go.AddComponent<Teleporter>();
+			ends[i].poiType = POI.POI_TYPE.TRAVEL;
+			ends[i].normalTokenSpriteName = "POI_TOWER_NORMAL";
+			ends[i].selectedTokenSpriteName = "POI_TOWER_SELECTED";
+			ends[i].waypoints = waypoints;
+			ends[i].splineRenderer = line;
+		}
+		ends[0].twin = ends[1];
+		ends[1].twin = ends[0];
+		waypoints.waypoints = new Transform[] { ends[0].transform, ends[1].transform };
+		return ends[0];
+	}
+
 	// Activates the objects in scene order (the map-mode object, which finds the others at Awake,
 	// last), records every event and runs the frames that start the session.
 	public void Open()
