@@ -133,6 +133,20 @@ public class MapEntity : PausableBehaviour
 		}
 	}
 
+	/// <summary>
+	/// Sets the lock as a save game holds it, without the isLocked setter's search for an open cell,
+	/// since the other entities may still be loading.
+	/// </summary>
+	protected void LoadLocked(string value)
+	{
+		bool locked = GameStateManager.ParseBool(value);
+		if (locked != this._isLocked)
+		{
+			this._isLocked = locked;
+			this.OnLockedSet(locked);
+		}
+	}
+
 	protected virtual void OnLockedSet(bool locked)
 	{
 		this.isHidden = locked;

@@ -424,14 +424,7 @@ public class POI : MapEntity, IPartialGameState, IDetailedInfoReference
 				_switchState = GameStateManager.ParseBool(value);
 				return true;
 			case PGS_MEMBERS.isLocked:
-				// Set directly: the isLocked setter would look for another cell while the other
-				// entities are still being loaded.
-				bool locked = GameStateManager.ParseBool(value);
-				if (locked != _isLocked)
-				{
-					_isLocked = locked;
-					OnLockedSet(locked);
-				}
+				LoadLocked(value);
 				return true;
 		}
 		return false;

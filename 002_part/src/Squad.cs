@@ -508,14 +508,7 @@ public class Squad : MapEntity, IPartialGameState, IDetailedInfoReference
 				usedTurn = GameStateManager.ParseBool(value);
 				return true;
 			case PGS_MEMBERS.isLocked:
-				// Set directly: the isLocked setter would look for another cell while the other
-				// squads are still being loaded.
-				bool locked = GameStateManager.ParseBool(value);
-				if (locked != _isLocked)
-				{
-					_isLocked = locked;
-					OnLockedSet(locked);
-				}
+				LoadLocked(value);
 				return true;
 			case PGS_MEMBERS.faction:
 				Faction savedFaction = GameStateManager.GetInstance().FindPartialGameState(value) as Faction;
