@@ -88,7 +88,8 @@ public class JetpadSession_Android : JetpadSession {
     List<JetpadRequest> _pendingRequests = new List<JetpadRequest>();
     List<JetpadRequest> _activeRequests = new List<JetpadRequest>();
 	
-    string _webserviceBaseUrl = "http://mp-server.example";
+    // the game server; the host may point it elsewhere (no trailing slash)
+    public static string _webserviceBaseUrl = "http://mp-server.example";
     string _gameId = string.Empty;
 	
     string _userId = string.Empty;

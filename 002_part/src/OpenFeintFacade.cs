@@ -55,7 +55,7 @@ public class OpenFeintFacade
 
 	/// <summary>
 	/// The friends list arrives asynchronously: poll AreFriendsFetched, then FinishFetchFriends
-	/// returns it as entries "id|AnotherStupidDivider|name" joined by "|BIGSTUPIDSTRINGDIVIDER|".
+	/// returns it as entries "name|AnotherStupidDivider|id" joined by "|BIGSTUPIDSTRINGDIVIDER|".
 	/// </summary>
 	public void StartFetchFriends() {
 		cls_OpenFeintFacade.CallStatic("StartFetchFriends");

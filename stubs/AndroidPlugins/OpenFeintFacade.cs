@@ -1,7 +1,7 @@
 // Plain stand-in for the Java sign-in plug-in com.unity3d.Plugin.OpenFeintFacade that the game's
 // OpenFeintFacade reaches through AndroidJavaClass. It talks to no service: after Init it is
-// initialised but nobody is logged in until a test calls LogIn; it records the dashboard openings and
-// the achievements submitted, and hands out the friends a test puts in `friends`.
+// initialised but nobody is logged in until the host or a test calls LogIn(id, name); it records the
+// dashboard openings and the achievements submitted, and hands out the friends then given to AddFriend.
 using System.Collections.Generic;
 
 namespace com.unity3d.Plugin
@@ -19,10 +19,12 @@ namespace com.unity3d.Plugin
 		public static readonly List<KeyValuePair<string, string>> friends = new List<KeyValuePair<string, string>>();	// id, name
 		static bool _friendsFetched;
 
-		// test hooks
-		public static void LogIn(string name, string id) { userName = name; userId = id; }
+		// the host's and tests' hooks: the signed-in user, then their friends
+		public static void LogIn(string id, string name) { userId = id; userName = name; friends.Clear(); }
 
-		public static void LogOut() { userName = null; userId = null; }
+		public static void AddFriend(string id, string name) { friends.Add(new KeyValuePair<string, string>(id, name)); }
+
+		public static void LogOut() { userName = null; userId = null; friends.Clear(); }
 
 		public static void Reset()
 		{
@@ -30,7 +32,6 @@ namespace com.unity3d.Plugin
 			LogOut();
 			dashboardOpenCount = 0;
 			submittedAchievements.Clear();
-			friends.Clear();
 			_friendsFetched = false;
 		}
 
@@ -52,12 +53,13 @@ namespace com.unity3d.Plugin
 
 		public static bool AreFriendsFetched() { return _friendsFetched; }
 
+		// each friend as name, then id: the game reads the first as the name and the second as the id
 		public static string FinishFetchFriends()
 		{
 			_friendsFetched = false;
 			List<string> entries = new List<string>();
 			foreach (KeyValuePair<string, string> friend in friends)
-				entries.Add(friend.Key + FIELD_DIVIDER + friend.Value);
+				entries.Add(friend.Value + FIELD_DIVIDER + friend.Key);
 			return string.Join(ENTRY_DIVIDER, entries);
 		}
 
