@@ -128,13 +128,13 @@ public class GameOptionsMenu : MonoBehaviour, IInputObject
 			{
 				// Thumb position as a clamped 0..1 fraction of the track; e.g. min 0.2, max 0.6,
 				// offset 0, touch at 0.5 of screen width gives (0.5-0.2)/0.4 = 0.75.
-				_options.sfxVolume = Mathf.Clamp((position.x/Screen.width - _minMusicPosition - _thumbOffset.x)/(_maxMusicPosition-_minMusicPosition), 0f, 1f);
+				_options.musicVolume = Mathf.Clamp((position.x/Screen.width - _minMusicPosition - _thumbOffset.x)/(_maxMusicPosition-_minMusicPosition), 0f, 1f);
 				
 				Vector3 pos = _musicThumb.transform.position;
 				
 				// Inverse of the mapping above, so the thumb lands where the stored fraction puts
 				// it rather than under the finger.
-				pos.x = (_maxMusicPosition - _minMusicPosition) * _options.sfxVolume + _minMusicPosition;
+				pos.x = (_maxMusicPosition - _minMusicPosition) * _options.musicVolume + _minMusicPosition;
 			
 				_musicThumb.transform.position = pos;			
 			
@@ -151,11 +151,11 @@ public class GameOptionsMenu : MonoBehaviour, IInputObject
 		{			
 			if( Platform.GetInstance().RelativeScreenRect(_rectSFXVolume).Contains(position) )
 			{
-				_options.musicVolume = Mathf.Clamp((position.x/Screen.width - _minSFXPosition - _thumbOffset.x)/(_maxSFXPosition-_minSFXPosition), 0f, 1f);
+				_options.sfxVolume = Mathf.Clamp((position.x/Screen.width - _minSFXPosition - _thumbOffset.x)/(_maxSFXPosition-_minSFXPosition), 0f, 1f);
 				
 				Vector3 pos = _sfxThumb.transform.position;
 				
-				pos.x = (_maxSFXPosition - _minSFXPosition) * _options.musicVolume + _minSFXPosition;
+				pos.x = (_maxSFXPosition - _minSFXPosition) * _options.sfxVolume + _minSFXPosition;
 			
 				_sfxThumb.transform.position = pos;
 			
@@ -452,14 +452,14 @@ public class GameOptionsMenu : MonoBehaviour, IInputObject
 		
 		Vector3 pos = _musicThumb.transform.position;
 			
-		pos.x = (_maxMusicPosition - _minMusicPosition) * _options.sfxVolume + _minMusicPosition;
+		pos.x = (_maxMusicPosition - _minMusicPosition) * _options.musicVolume + _minMusicPosition;
 
 		_musicThumb.transform.position = pos;
 					
 		
 		pos = _sfxThumb.transform.position;
 
-		pos.x = (_maxSFXPosition - _minSFXPosition) * _options.musicVolume + _minSFXPosition;
+		pos.x = (_maxSFXPosition - _minSFXPosition) * _options.sfxVolume + _minSFXPosition;
 
 		_sfxThumb.transform.position = pos;
 		

@@ -197,6 +197,8 @@ public class MapModeManager : PausableBehaviour, IPartialGameState, IMenuHandler
 	void StartSession()
 	{
 		_sessionStartTime = Time.time;
+		// The loading screen that brought the level up lifts now, as the front end lifts its own.
+		if (LevelManager.HasInstance()) LevelManager.GetInstance().HideLoadingScreen();
 
 		// Each squad joins the faction its scene field names.
 		foreach (Squad squad in FindObjectsOfType(typeof(Squad)))

@@ -208,15 +208,12 @@ public class MissionBriefingScreen : LevelSelector, IInputObject
 							{
 								case LevelManager.LevelType.CAMPAIGN:
 								{
-									// Set before the placeholder check, so an upsell tap leaves
-									// _levelToLoad non-null and later taps are blocked.
-									_levelToLoad = li;
-
 									if( ( ( IsLite || !Platform.GetInstance().OwnsDLC( li.dlcPackage ) ) && levelDataForSelection.isUpsellPlaceholder ) )
 									{
 										break;
 									}
 
+									_levelToLoad = li;
 									_hasCheckpoint = LevelManager.HasCheckpointForLevel( _levelToLoad.filename );
 									// The box only appears when there is something to resume;
 									// otherwise the mission restarts straight away.
