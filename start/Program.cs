@@ -1,25 +1,36 @@
 // The host: creates what a build's first scene holds, runs the frame loop and prints what the
-// screen shows (GUIText as it changes), each level load, and Quit.
+// screen shows (GUI label text and GUIText as they change), each level load, URLs opened, logged
+// errors and Quit. With standard input redirected it runs one command a line, with frames between:
+// "tap X Y" and "drag X1 Y1 X2 Y2" at screen pixels (y from the top, as the GUI rects), "wait N"
+// frames; the end of the input stops it.
 using System;
 using UnityEngine;
 
 public static class Program
 {
 	const int MaxFrames = 30 * 60;
+	static int _urlsShown, _labelFrame;
+	static string _label;
 
 	public static int Main(string[] args)
 	{
 		string build = args.Length > 0 ? args[0] : "AppUp";
 		EngineHost.onGUIText = (guiText, text) => Console.WriteLine("[{0}] {1}", guiText.name, text);
+		EngineHost.onLabel = Label;
+		EngineHost.log = line => { if (line.StartsWith("Error") || line.StartsWith("Exception")) Console.WriteLine(line); };
 		EngineHost.sceneBuilder = BuildScene;
 		if (!BuildFirstScene(build))
 		{
-			Console.WriteLine("unknown build: {0} (known: AppUp)", build);
+			Console.WriteLine("unknown build: {0} (known: AppUp, Android)", build);
 			return 2;
 		}
-		for (int frame = 0; frame < MaxFrames && !EngineHost.quitRequested; frame++)
-			EngineHost.RunFrame();
-		Console.WriteLine(EngineHost.quitRequested ? "Quit" : "stopped after " + MaxFrames + " frames");
+		if (Console.IsInputRedirected)
+		{
+			string line;
+			while (!EngineHost.quitRequested && (line = Console.ReadLine()) != null) Run(line.Trim());
+		}
+		else Frames(MaxFrames);
+		Console.WriteLine(EngineHost.quitRequested ? "Quit" : Console.IsInputRedirected ? "end of input" : "stopped after " + MaxFrames + " frames");
 		return 0;
 	}
 
@@ -35,12 +46,68 @@ public static class Program
 				intro.AddComponent<Intro>().IntelObject = text;
 				intro.AddComponent<Appstore>().IntelObject = text;
 				return true;
+			case "Android":
+				FrontEndScene.BuildFirstScene();
+				return true;
 		}
 		return false;
+	}
+
+	// A label drawn twice in a frame (a drop shadow under the text) is printed once.
+	static void Label(string text)
+	{
+		if (text == _label && Time.frameCount == _labelFrame) return;
+		_label = text;
+		_labelFrame = Time.frameCount;
+		Console.WriteLine("label: {0}", text);
 	}
 
 	static void BuildScene(string scene)
 	{
 		Console.WriteLine("LoadLevel: {0}", scene);
+		FrontEndScene.Build(scene);
+	}
+
+	static void Run(string command)
+	{
+		string[] w = command.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+		if (w.Length == 0 || w[0].StartsWith("#")) return;
+		float[] n = new float[w.Length - 1];
+		for (int i = 1; i < w.Length; i++) float.TryParse(w[i], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out n[i - 1]);
+		if (w[0] == "tap" && n.Length == 2)
+		{
+			Press(n[0], n[1], true);
+			Press(n[0], n[1], false);
+		}
+		else if (w[0] == "drag" && n.Length == 4)
+		{
+			Press(n[0], n[1], true);
+			for (int i = 1; i <= 10; i++) Move(n[0] + (n[2] - n[0]) * i / 10f, n[1] + (n[3] - n[1]) * i / 10f);
+			Press(n[2], n[3], false);
+		}
+		else if (w[0] == "wait" && n.Length == 1) Frames((int)n[0]);
+		else Console.WriteLine("unknown command: {0} (tap X Y, drag X1 Y1 X2 Y2, wait N)", command);
+	}
+
+	// The mouse (a touch on the device) at a screen pixel given from the top, for one frame.
+	static void Move(float x, float y)
+	{
+		EngineHost.mousePosition = new Vector3(x, Screen.height - y, 0f);
+		Frames(1);
+	}
+
+	static void Press(float x, float y, bool down)
+	{
+		EngineHost.SetMouseButton(0, down);
+		Move(x, y);
+	}
+
+	static void Frames(int n)
+	{
+		for (int i = 0; i < n && !EngineHost.quitRequested; i++)
+		{
+			EngineHost.RunFrame();
+			for (; _urlsShown < EngineHost.openedURLs.Count; _urlsShown++) Console.WriteLine("OpenURL: {0}", EngineHost.openedURLs[_urlsShown]);
+		}
 	}
 }

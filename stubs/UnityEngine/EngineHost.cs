@@ -27,7 +27,7 @@ namespace UnityEngine
 		// When true (as Unity on devices) the first touch in `touches` also drives mouse button 0 and mousePosition.
 		public static bool simulateMouseWithTouches = false;
 		public static Action<string> log = Console.WriteLine;
-		public static Action<string> onLabel;                 // GUI.Label/Box text, when it differs from the last one printed
+		public static Action<string> onLabel;                 // GUI.Label/Box text, when it differs from the last one printed or shows again
 		public static Action<GUIText, string> onGUIText;      // GUIText.text changes
 		public static readonly List<string> openedURLs = new List<string>();     // Application.OpenURL
 		public static readonly List<string> externalEvals = new List<string>();  // Application.ExternalEval
