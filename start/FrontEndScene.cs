@@ -146,8 +146,8 @@ public static class FrontEndScene
 		levels.active = true;
 		foreach (GameObject go in new GameObject[] { input.gameObject, audio.gameObject, fonts.gameObject, frontEnd.authScreen, main.gameObject, missions.gameObject, options.gameObject, box.gameObject, debug.gameObject, multiplayer.gameObject })
 		{
-			go.active = true;
 			foreach (Transform t in go.transform) if (t != friends.transform && t != games.transform) t.gameObject.active = true;
+			go.active = true;
 		}
 		frontEnd.gameObject.active = true;
 		return true;

@@ -74,19 +74,24 @@ public static class Program
 		if (w.Length == 0 || w[0].StartsWith("#")) return;
 		float[] n = new float[w.Length - 1];
 		for (int i = 1; i < w.Length; i++) float.TryParse(w[i], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out n[i - 1]);
-		if (w[0] == "tap" && n.Length == 2)
-		{
-			Press(n[0], n[1], true);
-			Press(n[0], n[1], false);
-		}
-		else if (w[0] == "drag" && n.Length == 4)
-		{
-			Press(n[0], n[1], true);
-			for (int i = 1; i <= 10; i++) Move(n[0] + (n[2] - n[0]) * i / 10f, n[1] + (n[3] - n[1]) * i / 10f);
-			Press(n[2], n[3], false);
-		}
+		if (w[0] == "tap" && n.Length == 2) Tap(n[0], n[1]);
+		else if (w[0] == "drag" && n.Length == 4) Drag(n[0], n[1], n[2], n[3]);
 		else if (w[0] == "wait" && n.Length == 1) Frames((int)n[0]);
 		else Console.WriteLine("unknown command: {0} (tap X Y, drag X1 Y1 X2 Y2, wait N)", command);
+	}
+
+	// Screen pixels, y from the top: a press and release a frame apart; a drag over ten frames.
+	public static void Tap(float x, float y)
+	{
+		Press(x, y, true);
+		Press(x, y, false);
+	}
+
+	public static void Drag(float x1, float y1, float x2, float y2)
+	{
+		Press(x1, y1, true);
+		for (int i = 1; i <= 10; i++) Move(x1 + (x2 - x1) * i / 10f, y1 + (y2 - y1) * i / 10f);
+		Press(x2, y2, false);
 	}
 
 	// The mouse (a touch on the device) at a screen pixel given from the top, for one frame.

@@ -118,7 +118,9 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			_inFrame = false;
-			foreach (GameObject go in _scene.ToArray()) if (!Object.IsNull(go) && go.transform._parent == null) DestroyNow(go);
+			// again while objects remain: OnDisable/OnDestroy may make new ones (as a singleton's GetInstance does)
+			for (int pass = 0; pass < 10 && _scene.Exists(go => !Object.IsNull(go)); pass++)
+				foreach (GameObject go in _scene.ToArray()) if (!Object.IsNull(go) && go.transform._parent == null) DestroyNow(go);
 			foreach (Object o in Resources._registered.Values) if (o is GameObject) DestroyNow(o);
 			_scene.Clear(); _destroyQueue.Clear(); _timedDestroy.Clear(); _coroutines.Clear(); _invokes.Clear();
 			Resources._registered.Clear(); Resources._textCache.Clear();

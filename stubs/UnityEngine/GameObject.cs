@@ -34,7 +34,9 @@ namespace UnityEngine
 		public Transform transform { get { return _transform; } }
 		public GameObject gameObject { get { return this; } }
 
-		// Unity 3.x: `active` is the object's own flag (a child keeps its own flag); SetActiveRecursively sets the subtree.
+		// Unity 3.x: `active` is the object's own flag (a child keeps its own flag); SetActiveRecursively sets the subtree,
+		// children before the object itself, so a child that the object's OnEnable hides stays hidden (as the menus'
+		// OnEnable hiding their pickers and dialogs expects).
 		public bool active
 		{
 			get { return _active; }
@@ -48,8 +50,8 @@ namespace UnityEngine
 		}
 		public void SetActiveRecursively(bool state)
 		{
-			active = state;
 			foreach (Transform c in _transform._children.ToArray()) c.gameObject.SetActiveRecursively(state);
+			active = state;
 		}
 		public bool CompareTag(string t) { return tag == t; }
 
