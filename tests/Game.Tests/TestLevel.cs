@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// A small level built the way a scene holds one: an event manager, the map camera, a Map from a
-/// terrain string, the local "Highborn" and AI "Decay" factions with their squads as children, POIs
+/// terrain string, the local "Knights" and AI "Decay" factions with their squads as children, POIs
 /// and the map-mode object (MapModeManager with its sprite manager, forests, input, hero select UI
 /// and story manager). Objects are made inactive, set up as the inspector would, then activated.
 /// </summary>
@@ -19,12 +19,18 @@ public class TestLevel
 	readonly List<GameObject> _scene = new List<GameObject>();
 	readonly GameObject _mapMode;
 
-	public TestLevel(int width, int height, string terrain)
+	public TestLevel(int width, int height, string terrain) : this(width, height, terrain, true) { }
+
+	// newWorld false: the level is built into the running world, as a level load builds its scene.
+	public TestLevel(int width, int height, string terrain, bool newWorld)
 	{
-		EngineHost.Reset();
-		EngineHost.SetScreenSize(1024, 768);
-		EngineHost.playerPrefsPath = null;
-		EngineHost.onLabel = null;
+		if (newWorld)
+		{
+			EngineHost.Reset();
+			EngineHost.SetScreenSize(1024, 768);
+			EngineHost.playerPrefsPath = null;
+			EngineHost.onLabel = null;
+		}
 		GameStateManager.ClearInstance();
 		foreach (GameManager.PAUSE_FLAGS f in System.Enum.GetValues(typeof(GameManager.PAUSE_FLAGS))) GameManager.SetPaused(f, false);
 
@@ -43,7 +49,7 @@ public class TestLevel
 		map.height = height;
 		map.terrain = terrain;
 
-		local = AddFaction("Highborn", eFactionType.PLAYER, Constants.FACTIONS.HIGHBORN, typeof(LocalFactionController));
+		local = AddFaction("Knights", eFactionType.PLAYER, Constants.FACTIONS.HIGHBORN, typeof(LocalFactionController));
 		ai = AddFaction("Decay", eFactionType.AI, Constants.FACTIONS.DECAY, typeof(AIFactionController));
 
 		_mapMode = Obj("Map Mode", null);
@@ -202,6 +208,12 @@ public class TestLevel
 	// last), records every event and runs the frames that start the session.
 	public void Open()
 	{
+		Activate();
+		EngineHost.RunFrames(2);
+	}
+
+	public void Activate()
+	{
 		foreach (GameObject go in _scene) if (go != _mapMode) go.active = true;
 		_mapMode.active = true;
 		foreach (EVENT_TYPES type in System.Enum.GetValues(typeof(EVENT_TYPES)))
@@ -209,7 +221,6 @@ public class TestLevel
 			EVENT_TYPES t = type;
 			EventManager.GetInstance().AddDelegate(t, delegate(Event evt) { events.Add(t); return false; });
 		}
-		EngineHost.RunFrames(2);
 	}
 
 	public Map.Cell Cell(int x, int y)
