@@ -1,8 +1,8 @@
 // The host: creates what a build's first scene holds, runs the frame loop and prints what the
 // screen shows (GUI label text and GUIText as they change), each level load, URLs opened, logged
-// errors and Quit. With standard input redirected it runs one command a line, with frames between:
-// "tap X Y" and "drag X1 Y1 X2 Y2" at screen pixels (y from the top, as the GUI rects), "wait N"
-// frames; the end of the input stops it.
+// errors and Quit. With standard input redirected (Android) it runs one command a line, with frames
+// between: "tap X Y" and "drag X1 Y1 X2 Y2" at screen pixels (y from the top, as the GUI rects),
+// "wait N" frames; the end of the input stops it.
 using System;
 using UnityEngine;
 
@@ -24,13 +24,14 @@ public static class Program
 			Console.WriteLine("unknown build: {0} (known: AppUp, Android)", build);
 			return 2;
 		}
-		if (Console.IsInputRedirected)
+		bool commands = build != "AppUp" && Console.IsInputRedirected;	// the licence check takes no input
+		if (commands)
 		{
 			string line;
 			while (!EngineHost.quitRequested && (line = Console.ReadLine()) != null) Run(line.Trim());
 		}
 		else Frames(MaxFrames);
-		Console.WriteLine(EngineHost.quitRequested ? "Quit" : Console.IsInputRedirected ? "end of input" : "stopped after " + MaxFrames + " frames");
+		Console.WriteLine(EngineHost.quitRequested ? "Quit" : commands ? "end of input" : "stopped after " + MaxFrames + " frames");
 		return 0;
 	}
 
