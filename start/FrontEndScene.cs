@@ -13,6 +13,7 @@ public static class FrontEndScene
 	public static void BuildFirstScene()
 	{
 		EngineHost.SetScreenSize(ScreenWidth, ScreenHeight);
+		RegisterResources();	// a build's resources are there from its start
 		new GameObject("RedirectScreen").AddComponent<RedirectScreen>();
 	}
 
@@ -20,7 +21,6 @@ public static class FrontEndScene
 	public static bool Build(string scene)
 	{
 		if (scene != StartScreen) return false;
-		RegisterResources();
 
 		GameObject levels = Obj("LevelManager", null);
 		Obj("LoadingScreenCamera", levels.transform).AddComponent<Camera>();

@@ -2,7 +2,9 @@
 // screen shows (GUI label text and GUIText as they change), each level load, URLs opened, logged
 // errors and Quit. With standard input redirected (Android) it runs one command a line, with frames
 // between: "tap X Y" and "drag X1 Y1 X2 Y2" at screen pixels (y from the top, as the GUI rects),
-// "wait N" frames; the end of the input stops it.
+// "wait N" frames, "type TEXT" into the open keyboard or the focused text field; the end of the
+// input stops it. Options after the build: "--server URL" points the online session at a game server,
+// "--user ID:NAME" signs a user in to the sign-in stand-in and each "--friend ID:NAME" gives them a friend.
 using System;
 using UnityEngine;
 
@@ -10,6 +12,7 @@ public static class Program
 {
 	const int MaxFrames = 30 * 60;
 	static int _urlsShown, _labelFrame;
+	static bool _realTime;	// the start paces its frames; the tests run them at once
 	static string _label;
 
 	public static int Main(string[] args)
@@ -19,6 +22,14 @@ public static class Program
 		EngineHost.onLabel = Label;
 		EngineHost.log = line => { if (line.StartsWith("Error") || line.StartsWith("Exception")) Console.WriteLine(line); };
 		EngineHost.sceneBuilder = BuildScene;
+		for (int i = 1; i + 1 < args.Length; i += 2)
+		{
+			string[] who = args[i + 1].Split(new char[] { ':' }, 2);
+			if (args[i] == "--server") JetpadSession_Android._webserviceBaseUrl = args[i + 1].TrimEnd('/');
+			else if (args[i] == "--user" && who.Length == 2) com.unity3d.Plugin.OpenFeintFacade.LogIn(who[0], who[1]);
+			else if (args[i] == "--friend" && who.Length == 2) com.unity3d.Plugin.OpenFeintFacade.AddFriend(who[0], who[1]);
+			else { Console.WriteLine("unknown option: {0} {1} (--server URL, --user ID:NAME, --friend ID:NAME)", args[i], args[i + 1]); return 2; }
+		}
 		if (!BuildFirstScene(build))
 		{
 			Console.WriteLine("unknown build: {0} (known: AppUp, Android)", build);
@@ -27,6 +38,7 @@ public static class Program
 		bool commands = build != "AppUp" && Console.IsInputRedirected;	// the licence check takes no input
 		if (commands)
 		{
+			_realTime = true;
 			string line;
 			while (!EngineHost.quitRequested && (line = Console.ReadLine()) != null) Run(line.Trim());
 		}
@@ -78,7 +90,8 @@ public static class Program
 		if (w[0] == "tap" && n.Length == 2) Tap(n[0], n[1]);
 		else if (w[0] == "drag" && n.Length == 4) Drag(n[0], n[1], n[2], n[3]);
 		else if (w[0] == "wait" && n.Length == 1) Frames((int)n[0]);
-		else Console.WriteLine("unknown command: {0} (tap X Y, drag X1 Y1 X2 Y2, wait N)", command);
+		else if (w[0] == "type" && w.Length > 1) { EngineHost.TypeText(command.Substring(5).Trim()); Frames(1); }
+		else Console.WriteLine("unknown command: {0} (tap X Y, drag X1 Y1 X2 Y2, wait N, type TEXT)", command);
 	}
 
 	// Screen pixels, y from the top: a press and release a frame apart; a drag over ten frames.
@@ -108,10 +121,12 @@ public static class Program
 		Move(x, y);
 	}
 
+	// At the frame rate in real time, as the device runs, so that replies from a server arrive between frames.
 	static void Frames(int n)
 	{
 		for (int i = 0; i < n && !EngineHost.quitRequested; i++)
 		{
+			if (_realTime) System.Threading.Thread.Sleep((int)(EngineHost.frameTime * 1000));
 			EngineHost.RunFrame();
 			for (; _urlsShown < EngineHost.openedURLs.Count; _urlsShown++) Console.WriteLine("OpenURL: {0}", EngineHost.openedURLs[_urlsShown]);
 		}
