@@ -71,7 +71,7 @@ namespace UnityEngine
 	// Deep copy used by Object.Instantiate: GameObjects with children and components; serialized fields
 	// (public or [SerializeField], not static/readonly/[NonSerialized]) are copied Unity-like: values,
 	// strings, engine structs, Object references (remapped when they point into the copied hierarchy),
-	// arrays/List<T> and [Serializable] classes deep-copied. Fields Unity cannot serialize (Hashtable,
+	// arrays/List<T> and [Serializable] classes deep-copied; a null string gives "", a null array an empty one. Fields Unity cannot serialize (Hashtable,
 	// Dictionary, delegates, ...) keep what the component's constructor gave them.
 	// Engine components (this assembly) copy all their own state.
 	static class Cloner
@@ -139,7 +139,11 @@ namespace UnityEngine
 			{
 				if (f.IsLiteral) continue;
 				if (!engine && (!Serialized(f) || !CanSerialize(f.FieldType))) continue;
-				f.SetValue(dst, CopyValue(f.GetValue(src), map, engine, depth));
+				object v = CopyValue(f.GetValue(src), map, engine, depth);
+				// as Unity's serializer: an unset string comes out "", an unset array empty
+				if (v == null && !engine && f.FieldType == typeof(string)) v = "";
+				else if (v == null && !engine && f.FieldType.IsArray) v = Array.CreateInstance(f.FieldType.GetElementType(), 0);
+				f.SetValue(dst, v);
 			}
 		}
 
