@@ -227,7 +227,7 @@ public abstract class AudioMgr : MonoBehaviour
         data.isPlaying = false;
         OnClipFinished(filename, data.type, data.data);
       }
-      else if (data.filename != null && data.filename.Substring(0, data.filename.LastIndexOf(".")) == filename)
+      else if (data.isPlaying && data.filename != null && data.filename.Substring(0, data.filename.LastIndexOf(".")) == filename)
       {
         data.isPlaying = false;
         OnClipFinished(filename, data.type, data.data);

@@ -103,7 +103,7 @@ public class PauseMenu : MonoBehaviour, IInputObject
 			}
 			else if ( Platform.GetInstance().useOpenFeint && _openFeintButton.buttonRect.Contains(guiPos))
 			{
-				AudioMgr.GetInstance().PlayClip("BUTTON _PRESS");
+				AudioMgr.GetInstance().PlayClip("BUTTON_PRESS");
 				OnOpenFeint();
 			}
 
