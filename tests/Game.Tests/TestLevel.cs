@@ -3,9 +3,10 @@ using UnityEngine;
 
 /// <summary>
 /// A small level built the way a scene holds one: an event manager, the map camera, a Map from a
-/// terrain string, the local "Highborn" and AI "Decay" factions with their squads as children, POIs
-/// and the map-mode object (MapModeManager with its sprite manager, forests, input, hero select UI
-/// and story manager). Objects are made inactive, set up as the inspector would, then activated.
+/// terrain string, the local "Knights" and AI "Decay" factions with their squads as children, POIs,
+/// the level's audio, pause menu and confirmation box, and the map-mode object (MapModeManager with
+/// its sprite manager, forests, input, hero select UI and ModeRefs, which loads the story manager
+/// and the combat mode). Objects are made inactive, set up as the inspector would, then activated.
 /// </summary>
 public class TestLevel
 {
@@ -19,14 +20,14 @@ public class TestLevel
 	readonly List<GameObject> _scene = new List<GameObject>();
 	readonly GameObject _mapMode;
 
-	public TestLevel(int width, int height, string terrain)
+	public TestLevel(int width, int height, string terrain) : this(width, height, terrain, true)
 	{
-		EngineHost.Reset();
-		EngineHost.SetScreenSize(1024, 768);
-		EngineHost.playerPrefsPath = null;
-		EngineHost.onLabel = null;
-		GameStateManager.ClearInstance();
-		foreach (GameManager.PAUSE_FLAGS f in System.Enum.GetValues(typeof(GameManager.PAUSE_FLAGS))) GameManager.SetPaused(f, false);
+	}
+
+	// freshEngine false: the level as a scene load builds it, beside what was kept across the load.
+	public TestLevel(int width, int height, string terrain, bool freshEngine)
+	{
+		if (freshEngine) ResetEngine();
 
 		Obj("Event Manager", null).AddComponent<EventManager>();
 		GameObject eye = Obj("Main Camera", null);
@@ -43,8 +44,10 @@ public class TestLevel
 		map.height = height;
 		map.terrain = terrain;
 
-		local = AddFaction("Highborn", eFactionType.PLAYER, Constants.FACTIONS.HIGHBORN, typeof(LocalFactionController));
+		local = AddFaction("Knights", eFactionType.PLAYER, Constants.FACTIONS.HIGHBORN, typeof(LocalFactionController));
 		ai = AddFaction("Decay", eFactionType.AI, Constants.FACTIONS.DECAY, typeof(AIFactionController));
+
+		_scene.Add((GameObject)Object.Instantiate(LevelContent.AudioPrefab()));
 
 		_mapMode = Obj("Map Mode", null);
 		Texture2D atlas = new Texture2D(2048, 2048);
@@ -60,9 +63,15 @@ public class TestLevel
 		_mapMode.AddComponent<MapInputProxy>()._inputManager = input;
 		manager = _mapMode.AddComponent<MapModeManager>();
 		manager.factions = new Faction[] { local, ai };
+		_mapMode.AddComponent<ModeRefs>().mapMode = _mapMode;
+		LevelContent.AddMenus(Obj("Pause Menu", null), Obj("Confirmation Box", null), sprites, input);
 
 		GameObject rects = EngineHost.NewPrefab("HeroSelectContextUIRects");
-		rects.AddComponent<HeroSelectContextUIRects>()._contextButtonScreenPosition = contextButton;
+		HeroSelectContextUIRects layout = rects.AddComponent<HeroSelectContextUIRects>();
+		layout._contextButtonScreenPosition = contextButton;
+		layout._leftInformationScreenRect = new Rect(0, 600, 300, 120);
+		layout._leftInformationBGScreenRect = new Rect(0, 590, 320, 140);
+		layout._specialAbilityIconSize = LevelContent.specialAbilityIcon;
 		EngineHost.RegisterResource("HD/User Interface/HeroSelectContextUIRects", rects);
 		HeroSelectContextUI ui = _mapMode.AddComponent<HeroSelectContextUI>();
 		ui._mapModeManager = manager;
@@ -82,12 +91,22 @@ public class TestLevel
 		ui._heroFrameSpriteName = "PORTRAIT_RING_HERO";
 		ui._portraitBGSpriteName = "PORTRAIT_BACKGROUND";
 		ui._opponentBannerSpriteName = "BANNER";
+		ui._spellDisabledOverlaySpriteName = "CARD_COOLDOWN_OVERLAY";
 		MapRotaryActions rotary = _mapMode.AddComponent<MapRotaryActions>();
 		rotary.heroSelectContextUI = ui;
 		rotary.endTurnStringID = "CONFIRMATION.TITLE.END_TURN";
-		story = _mapMode.AddComponent<StoryManager>();
-		story._inputManager = input;
-		story._spriteManager = sprites;
+	}
+
+	// A fresh engine world with the level's resources.
+	public static void ResetEngine()
+	{
+		EngineHost.Reset();
+		EngineHost.SetScreenSize(1024, 768);
+		EngineHost.playerPrefsPath = null;
+		EngineHost.onLabel = null;
+		EngineHost.sceneBuilder = null;
+		GameStateManager.ClearInstance();
+		LevelContent.RegisterResources();
 	}
 
 	// An inactive object, so that its components wake only once the inspector fields are set.
@@ -118,12 +137,14 @@ public class TestLevel
 	}
 
 	// A squad of the faction (or none) on cell (x, y): moves over empty cells and its side's squads
-	// and POIs, attacks enemies, captures POIs, heals hurt friends if its damage is negative.
+	// and POIs, attacks enemies, captures POIs, heals hurt friends if its damage is negative. Its
+	// properties and its combat squad are prefabs of its own.
 	public Squad AddSquad(Faction faction, string name, int x, int y, int movementPoints)
 	{
 		GameObject go = Obj(name, faction != null ? faction.transform : Obj("Neutral", null).transform);
 		go.transform.position = World(x, y);
-		SquadProperties props = go.AddComponent<SquadProperties>();
+		SquadProperties props = LevelContent.SquadPropertiesPrefab(name);
+		props.squadType = faction == local ? Constants.UNIT_TYPES.KNIGHTS : Constants.UNIT_TYPES.SKELETONS;
 		props.movementPoints = movementPoints;
 		props.minAttackRange = 1;
 		props.maxAttackRange = 1;
@@ -151,6 +172,7 @@ public class TestLevel
 		Squad squad = go.AddComponent<Squad>();
 		squad.faction = faction;
 		squad.squadProperties = props;
+		squad.combatSquadPrefab = LevelContent.CombatSquadPrefab(name);
 		squad.targettingInfo = targets;
 		squad.normalTokenSpriteName = "TOKEN_KNIGHT_NORMAL";
 		squad.selectedTokenSpriteName = "TOKEN_KNIGHT_SELECTED";
@@ -202,14 +224,21 @@ public class TestLevel
 	// last), records every event and runs the frames that start the session.
 	public void Open()
 	{
+		Activate();
+		EngineHost.RunFrames(2);
+	}
+
+	// The objects activated as a scene load does; the session starts with the next frames.
+	public void Activate()
+	{
 		foreach (GameObject go in _scene) if (go != _mapMode) go.active = true;
 		_mapMode.active = true;
+		story = (StoryManager)Object.FindObjectOfType(typeof(StoryManager));
 		foreach (EVENT_TYPES type in System.Enum.GetValues(typeof(EVENT_TYPES)))
 		{
 			EVENT_TYPES t = type;
 			EventManager.GetInstance().AddDelegate(t, delegate(Event evt) { events.Add(t); return false; });
 		}
-		EngineHost.RunFrames(2);
 	}
 
 	public Map.Cell Cell(int x, int y)
@@ -240,6 +269,13 @@ public class TestLevel
 		do { last = cam.position; EngineHost.RunFrame(); } while (last != cam.position && ++guard < 300);
 		Vector3 p = Camera.main.WorldToScreenPoint(cell.world);
 		Tap(new Vector2(p.x, p.y));
+	}
+
+	// Taps the middle of the UI sprite on the object of that name (drawn screen-centred, y up).
+	public void TapSprite(string name)
+	{
+		Vector3 p = GameObject.Find(name).transform.position;
+		Tap(new Vector2(p.x + Screen.width / 2f, p.y + Screen.height / 2f));
 	}
 
 	// A mouse tap: button down one frame, up the next.
