@@ -207,11 +207,16 @@ public class MapModeManager : PausableBehaviour, IPartialGameState, IMenuHandler
 		foreach (POI poi in FindObjectsOfType(typeof(POI))) _pois.Add(poi);
 		if (isMultiplayer) _turnReplay = FindObjectOfType(typeof(TurnReplay)) as TurnReplay;
 
-		// Everything that saves registers itself (map entities also set up their sprites here).
+		// Everything that saves registers itself (map entities also set up their sprites here),
+		// inactive parts too: an event condition may be switched on later.
 		ArrayList states = new ArrayList();
-		foreach (MonoBehaviour behaviour in FindObjectsOfType(typeof(MonoBehaviour)))
+		foreach (Transform root in FindObjectsOfType(typeof(Transform)))
 		{
-			if (behaviour is IPartialGameState) states.Add(behaviour);
+			if (root.parent != null) continue;
+			foreach (MonoBehaviour behaviour in root.GetComponentsInChildren(typeof(MonoBehaviour), true))
+			{
+				if (behaviour is IPartialGameState) states.Add(behaviour);
+			}
 		}
 		foreach (IPartialGameState pgs in states) pgs.BeforeGamestateLoaded();
 		_loadedGame = GameStateManager.GetInstance().LoadGameState(SaveName());
@@ -225,11 +230,18 @@ public class MapModeManager : PausableBehaviour, IPartialGameState, IMenuHandler
 		forestManager.DetermineRegions(groundMap);
 		forestManager.DetermineVisibility();
 
+		// The level's audio mode plays the map's sounds and its ambient track from now on.
+		((MapAudioMode)FindObjectOfType(typeof(MapAudioMode))).Initialize();
+
 		EventManager.GetInstance().AddDelegate(EVENT_TYPES.MISSION_ACCOMPLISHED, OnMissionAccomplished);
 		EventManager.GetInstance().AddDelegate(EVENT_TYPES.MISSION_FAILED, OnMissionFailed);
 
 		SendEvent(EVENT_TYPES.MAP_STARTED, EventManager.GetInstance().tempHashtable);
-		if (!_loadedGame) SendEvent(EVENT_TYPES.MISSION_STARTED, EventManager.GetInstance().tempHashtable);
+		if (!_loadedGame)
+		{
+			UserActivityLog.ResetUnitsKilled(LevelManager.GetInstance().loadedSceneName);
+			SendEvent(EVENT_TYPES.MISSION_STARTED, EventManager.GetInstance().tempHashtable);
+		}
 
 		// A turn loaded from a save that had already begun just carries on.
 		if (_turnStarted)
@@ -622,6 +634,7 @@ public class MapModeManager : PausableBehaviour, IPartialGameState, IMenuHandler
 		_combatAttacker = attacker;
 		_combatDefender = defender;
 		_combatPOI = contestedCell.poi;
+		defender.turnLog = new Squad.TurnLog();	// the attacker's controller made its own
 
 		Hashtable data = EventManager.GetInstance().tempHashtable;
 		data["leftSquad"] = attacker;
@@ -665,8 +678,9 @@ public class MapModeManager : PausableBehaviour, IPartialGameState, IMenuHandler
 
 	#region spells
 	/// <summary>
-	/// Casts a map spell of the selected squad, or else of the first squad that has it. Returns
-	/// false when nobody has the spell or it is still active or recharging for that faction.
+	/// Casts a map spell of the selected squad, or else of the first squad that has it; only the
+	/// local player's squads cast. Returns false when none of them has the spell or it is still
+	/// active or recharging for that faction.
 	/// </summary>
 	public bool CastSpell(eSpell spellID)
 	{
@@ -706,7 +720,7 @@ public class MapModeManager : PausableBehaviour, IPartialGameState, IMenuHandler
 
 	MapSpell FindMapSpell(Squad squad, eSpell spellID)
 	{
-		if (squad == null || squad.faction == null || squad.isLocked) return null;
+		if (squad == null || squad.faction != _localPlayerFaction || squad.isLocked) return null;
 		foreach (Spell spell in squad.availableSpells)
 		{
 			if (spell is MapSpell && spell.ID == spellID) return (MapSpell)spell;

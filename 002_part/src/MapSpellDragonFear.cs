@@ -124,7 +124,7 @@ public class MapSpellDragonFear : MapSpell
                 {
                     if (squad != null && squad.HasAffectingSpell(this))
                     {
-                        // Passing 0 here rather than the negative of the bonus applied above.
+                        // The adjustments are set, not added: 0 takes the bonus off.
                         squad.AdjustPhysicalDefense(0.0f);
                         squad.AdjustMagicalDefense(0.0f);
                         squad.RemoveAffectingSpell(this);

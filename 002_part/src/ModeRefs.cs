@@ -14,6 +14,8 @@ public class ModeRefs : MonoBehaviour
     
     private void Awake()
     {
+        // The pause flags are static: a level starts unpaused, whatever was up when the last one was left.
+        GameManager.SetPaused(GameManager.PAUSE_FLAGS.PAUSE_MENU | GameManager.PAUSE_FLAGS.STORY | GameManager.PAUSE_FLAGS.DIS | GameManager.PAUSE_FLAGS.CONFIRMATION, false);
         var storyManagerResource = Platform.GetInstance().LoadResource("User Interface/StoryManager");
         GameObject storyManagerGameObject = (GameObject)Instantiate(storyManagerResource);
         storyManagerGameObject.transform.parent = transform;

@@ -37,7 +37,7 @@ public class Squad : MapEntity, IPartialGameState, IDetailedInfoReference
 	public bool usedTurn;
 	public bool performedAttack;
 	public bool isInBoat;
-	public TurnLog turnLog;
+	public TurnLog turnLog = new TurnLog();
 
 	private int _damage;			// 0 is full health
 	private int _moveRangeAdjustment;
@@ -92,6 +92,8 @@ public class Squad : MapEntity, IPartialGameState, IDetailedInfoReference
 		health = 0;
 		usedTurn = true;
 		isLocked = true;
+		if (faction != null && faction == MapModeManager.GetInstance().localPlayerFaction)
+			UserActivityLog.LocalUnitKilled(LevelManager.GetInstance().loadedSceneName);
 
 		Hashtable data = EventManager.GetInstance().tempHashtable;
 		data["winner"] = killer;
@@ -148,14 +150,14 @@ public class Squad : MapEntity, IPartialGameState, IDetailedInfoReference
 		_moveRangeAdjustment += delta;
 	}
 
-	public void AdjustPhysicalDefense(float delta)
+	public void AdjustPhysicalDefense(float adjustment)
 	{
-		_physicalDefenseAdjustment += delta;
+		_physicalDefenseAdjustment = adjustment;
 	}
 
-	public void AdjustMagicalDefense(float delta)
+	public void AdjustMagicalDefense(float adjustment)
 	{
-		_magicalDefenseAdjustment += delta;
+		_magicalDefenseAdjustment = adjustment;
 	}
 
 	/// <summary>
