@@ -113,12 +113,14 @@ namespace UnityEngine
 			}
 		}
 
-		// Destroys every object (kept and prefab ones too) and clears timers, coroutines, resources, input,
-		// records and Time. Settings (sceneBuilder, log, callbacks, paths, screen size, platform) stay.
+		// Destroys every object (kept and prefab ones too, and any that OnDisable/OnDestroy make meanwhile)
+		// and clears timers, coroutines, resources, input, records and Time. Settings (sceneBuilder, log,
+		// callbacks, paths, screen size, platform) stay.
 		public static void Reset()
 		{
 			_inFrame = false;
-			foreach (GameObject go in _scene.ToArray()) if (!Object.IsNull(go) && go.transform._parent == null) DestroyNow(go);
+			for (int pass = 0; pass < 10 && _scene.Count > 0; pass++)
+				foreach (GameObject go in _scene.ToArray()) if (!Object.IsNull(go) && go.transform._parent == null) DestroyNow(go);
 			foreach (Object o in Resources._registered.Values) if (o is GameObject) DestroyNow(o);
 			_scene.Clear(); _destroyQueue.Clear(); _timedDestroy.Clear(); _coroutines.Clear(); _invokes.Clear();
 			Resources._registered.Clear(); Resources._textCache.Clear();
