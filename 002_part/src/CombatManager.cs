@@ -174,8 +174,10 @@ public class CombatManager : PausableBehaviour {
 		
 		// Idol effects run after both squads are initialized and before OnAllSquadsInitialized, so
 		// that callback sees the modified squads.
-		Idol.ApplyCombatEffects(_mapSquads[0].idol, _squads[0]);
-		Idol.ApplyCombatEffects(_mapSquads[1].idol, _squads[1]);
+		if (_mapSquads != null) {
+			Idol.ApplyCombatEffects(_mapSquads[0].idol, _squads[0]);
+			Idol.ApplyCombatEffects(_mapSquads[1].idol, _squads[1]);
+		}
 
 		//Note: _All_ squads need to be initialized _before_ calling this.
 		for (int i = 0; i < squads.Length; i++) {
@@ -209,8 +211,8 @@ public class CombatManager : PausableBehaviour {
 			_stateMachine.SetState((int)STATE.PANNING_IN);
 
 			if (combatHUD) {
-				combatHUD.SetCombatant(_squads[0], _playerSquad == 0, _mapSquads[0]);
-				combatHUD.SetCombatant(_squads[1], _playerSquad == 1, _mapSquads[1]);
+				combatHUD.SetCombatant(_squads[0], _playerSquad == 0, _mapSquads != null ? _mapSquads[0] : null);
+				combatHUD.SetCombatant(_squads[1], _playerSquad == 1, _mapSquads != null ? _mapSquads[1] : null);
 			}
 		}
 		else {
@@ -259,7 +261,7 @@ public class CombatManager : PausableBehaviour {
 			for (int i = 0; i < _squads.Length; i++) {
 				_squads[i].health = _finalHealths[i];
 			}
-			combatHUD.SetCombatant(squad, _playerSquad == index, _mapSquads[index]);
+			combatHUD.SetCombatant(squad, _playerSquad == index, _mapSquads != null ? _mapSquads[index] : null);
 		}
 	}
 	

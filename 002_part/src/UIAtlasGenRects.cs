@@ -47,7 +47,8 @@ public class UIAtlasGenRects
                         _atlas = new WebPlayerUIAtlasGenRects ();
                         break;
                     case Platform.PLATFORM.ANDROID:
-                        switch(MapModeManager.GetInstance().spriteAtlasVersion) {
+                        // A scene without a map-mode manager (the combat simulator's) uses the first atlas.
+                        switch(MapModeManager.GetInstance() != null ? MapModeManager.GetInstance().spriteAtlasVersion : 1) {
                         case 1:
                             _atlas = new AndroidUIAtlasGenRects ();
                             break;
