@@ -159,7 +159,6 @@ public class MapPlayTests
 		levels.LoadLevel(0);
 		Assert.True(EngineHost.RunUntil(() => level != null && level.manager.isRunning, 60));
 		Assert.Equal("Test Level", Application.loadedLevelName);
-		levels.HideLoadingScreen();	// the level's session start is to hide it; until it does, hidden here
 		Squad hero = (Squad)level.local.squads[0];
 		hero.health -= 5;
 		TestLevel.Walk(hero, TestLevel.PlanPath(hero, level.Cell(3, 1)));
