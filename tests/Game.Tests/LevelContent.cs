@@ -193,9 +193,10 @@ public static class LevelContent
 
 	// Where the pause menu puts its row: Main Menu 0, Set Checkpoint 1, Load Checkpoint 2, ... (a
 	// clock row first; then the rows, the OpenFeint button and Resume, centred in the menu's rect).
-	public static Vector2 PauseMenuRow(int row)
+	// A multiplayer map's menu has three items: Main Menu 0, Forfeit 1, Spellbook 2.
+	public static Vector2 PauseMenuRow(int row, int items = 5)
 	{
-		int rows = 5 + 2;
+		int rows = items + 2;
 		float spacing = 10f, inset = (_pauseMenu.width - _pauseMenuButton.x) / 2;
 		float height = rows * _pauseMenuButton.y + (rows - 1) * spacing + inset + 32;
 		float top = _pauseMenu.y + (_pauseMenu.height - height) / 2 + 32;

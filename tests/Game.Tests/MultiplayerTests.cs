@@ -2,98 +2,183 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
+using System.Reflection;
 using System.Threading;
 using UnityEngine;
 using Xunit;
 using SignInPlugin = com.unity3d.Plugin.OpenFeintFacade;
 
-// Two players through the game-server stand-in, each device a JetpadSession_Android run one at a
-// time (they share the one Java HTTP plug-in).
-public class MultiplayerTests
+// Issue 11: two players through the game-server stand-in and the front end's menus. Each device is
+// one engine world with its own PlayerPrefs, booted from the start's first scene; devices run one at
+// a time and each is left idle (they share the one Java HTTP plug-in). The multiplayer map MP01 is
+// the tests' level with two players: Bob's knights and Ann's skeletons.
+public class MultiplayerTests : IDisposable
 {
-	readonly List<string> banners = new List<string>();
+	readonly GameServer server = new GameServer();
+	readonly string annsPrefs = TempFile(), bobsPrefs = TempFile();
+	readonly List<string> labels = new List<string>(), loads = new List<string>();
+	TestLevel level;
+	Squad knight;
 
-	// Runs the session and the frame loop until the condition holds, noting each banner shown.
-	bool Run(JetpadSession session, Func<bool> condition)
+	public MultiplayerTests()
+	{
+		server.Start(LoopbackServer.FreePort());
+		JetpadSession_Android._webserviceBaseUrl = server.url;
+	}
+
+	public void Dispose()
+	{
+		server.Stop();
+		SignInPlugin.Reset();
+		EngineHost.sceneBuilder = null;
+		EngineHost.onLabel = null;
+		EngineHost.playerPrefsPath = null;
+		File.Delete(annsPrefs);
+		File.Delete(bobsPrefs);
+	}
+
+	static string TempFile()
+	{
+		return Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
+	}
+
+	static T Find<T>() where T : UnityEngine.Object
+	{
+		return (T)UnityEngine.Object.FindObjectOfType(typeof(T));
+	}
+
+	static JetpadSession_Android Session()
+	{
+		return (JetpadSession_Android)Platform.GetInstance().jetpadSession;
+	}
+
+	static void Tap(Rect guiRect)
+	{
+		Program.Tap(guiRect.center.x, guiRect.center.y);
+	}
+
+	// Frames until the condition holds, in real time as the server's replies come (at most 10 s).
+	static bool Until(Func<bool> condition)
 	{
 		var clock = Stopwatch.StartNew();
 		while (!condition() && clock.ElapsedMilliseconds < 10000)
 		{
-			session.Update();
 			EngineHost.RunFrame();
-			foreach (MultiplayerNotification banner in GameObject.FindObjectsOfType(typeof(MultiplayerNotification)))
-				if (!banners.Contains(banner.message))
-					banners.Add(banner.message);
 			Thread.Sleep(1);
 		}
 		return condition();
 	}
 
-	// A new device whose user signs in through its sign-in plug-in, as the main menu starts it.
-	JetpadSession_Android SignIn(string id, string name, string friendId, string friendName)
+	// No request of the session queued or in flight.
+	static bool Idle(JetpadSession_Android session)
 	{
+		foreach (string list in new string[] { "_pendingRequests", "_activeRequests" })
+			if (((IList)typeof(JetpadSession_Android).GetField(list, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(session)).Count > 0) return false;
+		return true;
+	}
+
+	// A device: a new engine world with the device's PlayerPrefs and its user signed in to the
+	// sign-in plug-in, from the first scene to the main menu, which signs the user in to the server.
+	void Boot(string prefs, string id, string name, string friendId, string friendName)
+	{
+		EngineHost.Reset();
+		EngineHost.playerPrefsPath = prefs;
 		SignInPlugin.Reset();
 		SignInPlugin.LogIn(id, name);
 		SignInPlugin.AddFriend(friendId, friendName);
-		var session = new JetpadSession_Android();
-		session.notificationPrefab = EngineHost.NewPrefab("MultiplayerNotification");
-		session.notificationPrefab.AddComponent<MultiplayerNotification>();
-		int lists = 0;
-		session.MultiplayerGameListUpdated += (sender, data) => lists++;
-		session.InitializeSessionWithGameId("YOUR_GAME_ID");
-		session.BeginAndroidOpenFeintLogin(null);
-		Assert.True(Run(session, () => session.IsLoggedIn));
-		// queued behind the sign-in's own requests, so its reply leaves the device idle
-		session.RefreshMultiplayerGameList();
-		Assert.True(Run(session, () => lists == 2 && session.Friends.Count == 1));
-		return session;
+		labels.Clear();
+		loads.Clear();
+		EngineHost.onLabel = labels.Add;
+		EngineHost.sceneBuilder = scene => { loads.Add(scene); if (!FrontEndScene.Build(scene)) BuildMap(); };
+		FrontEndScene.BuildFirstScene();
+		Assert.True(Until(() => Find<MainMenu>() != null && Session().IsLoggedIn && Idle(Session())));
+	}
+
+	// The scene of a multiplayer map, as the level manager loads it by the game's map-name.
+	void BuildMap()
+	{
+		level = new TestLevel(8, 6, "", false, true);
+		knight = level.AddSquad(level.local, "Knight", 1, 1, 4);
+		level.AddSquad(level.ai, "Skeleton", 6, 4, 4);
+		level.Activate();
+	}
+
+	// The multiplayer menu, from the main menu's Multiplayer.
+	static MultiplayerMenu Multiplayer()
+	{
+		if (FrontEnd.activeMenu != FrontEnd.SUBMENU.MULTIPLAYER) Tap(Find<MainMenu>()._rectMultiplayer);
+		return Find<MultiplayerMenu>();
+	}
+
+	// Ann's device: Multiplayer, Create, Bob from her friends, the first map, the name, Create.
+	void CreateGame(string name)
+	{
+		MultiplayerMenu menu = Multiplayer();
+		Tap(menu._createGameButtonRect);
+		Tap(menu._pickAFriendButtonRect);
+		FriendsPicker friends = menu._friendsPicker;
+		Tap(new Rect(friends.scrollViewRect.x, friends.scrollViewRect.y, friends.buttonSize.x, friends.buttonSize.y));
+		Tap(menu._pickAScenarioButtonRect);
+		MissionBriefingScreen maps = Find<MissionBriefingScreen>();
+		EngineHost.RunFrame();
+		Tap(new Rect(maps.scrollViewRect.x, maps.scrollViewRect.y + maps.chapterHeadingSize.y, maps.buttonSize.x, maps.buttonSize.y));
+		Tap(menu._createAGameTextField);	// the on-screen keyboard
+		EngineHost.TypeText(name);
+		EngineHost.RunFrame();
+		Tap(menu._createAGameCreateButtonRect);
+	}
+
+	// The device's game list: Multiplayer, Continue.
+	MultiplayerGameSelect OpenGameList()
+	{
+		MultiplayerMenu menu = Multiplayer();
+		Tap(menu._continueGameButtonRect);
+		EngineHost.RunFrame();
+		return menu._gameSelect;
+	}
+
+	// Taps the first game of the list.
+	static void TapFirstGame(MultiplayerGameSelect games)
+	{
+		Tap(new Rect(games.scrollViewRect.x, games.scrollViewRect.y + games._scrollAreaPadding / 2 + games.chapterHeadingSize.y, games.buttonSize.x, games.buttonSize.y));
 	}
 
 	[Fact]
-	public void ChallengeReachesTheInvitedPlayersListAndBannerAndAStaleSignatureIsRefused()
+	public void GameCreatedThroughTheMenusIsInTheInvitedPlayersListAndADeviceSigningWithAStaleSecretIsRefused()
 	{
-		EngineHost.Reset();
-		EngineHost.isEditor = false;
-		new GameObject("Fonts").AddComponent<FontManager>();
-		var server = new GameServer();
-		server.Start(LoopbackServer.FreePort());
-		JetpadSession_Android._webserviceBaseUrl = server.url;
-		try
-		{
-			// Signing in again elsewhere gets a new secret: the first device now signs wrongly.
-			JetpadSession_Android oldDevice = SignIn("101", "Ann", "102", "Bob");
-			JetpadSession_Android ann = SignIn("101", "Ann", "102", "Bob");
-			Friend bob = ann.Friends[0];
-			Hashtable metadata = new Hashtable { { "map-name", "TestLevel" }, { "player1-name", bob.FullName }, { "player2-name", ann.CurrentUsername } };
-			string refused = null;
-			bool created = false;
-			oldDevice.MultiplayerGameWasCreated = (sender, data) => created = true;
-			oldDevice.CreateMultiplayerGame("Old device", bob.ID, metadata, 5, (request, data) => refused = (string)data);
-			Assert.True(Run(oldDevice, () => refused != null));
-			Assert.False(created);
-			Assert.Contains("signature", refused);
+		Boot(annsPrefs, "101", "Ann", "102", "Bob");
+		MultiplayerMenu menu = Multiplayer();
+		Tap(menu._createGameButtonRect);
+		Tap(menu._createAGameCreateButtonRect);		// no friend picked yet
+		Assert.Contains("You must select a friend before continuing.", labels);
+		Tap(Find<SimpleMessageBox>().confirmationButtonRect);
+		Tap(menu._backButtonRect);
 
-			// as the multiplayer menu creates it: the friend picked by id
-			ann.MultiplayerGameWasCreated = (sender, data) => created = true;
-			ann.CreateMultiplayerGame("Ann vs Bob", bob.ID, metadata, 5, (request, data) => refused = (string)data);
-			Assert.True(Run(ann, () => created && ann.MultiplayerGames.Count == 1));
+		CreateGame("Ann vs Bob");
+		Assert.True(Until(() => Session().MultiplayerGames.Count == 1 && Idle(Session())));
 
-			JetpadSession_Android bobsDevice = SignIn("102", "Bob", "101", "Ann");
-			Assert.True(Run(bobsDevice, () => banners.Count == 2));
-			Hashtable game = (Hashtable)Assert.Single(bobsDevice.MultiplayerGames);
-			Assert.Equal("Ann vs Bob", game["name"]);
-			Assert.Equal("pending", game["state"]);
-			Assert.Equal(bobsDevice.CurrentUserId, game["player_one_uid"]);	// his to open: player one, turn 0
-			Assert.Equal(0.0, game["whos_turn"]);
-			Assert.Equal("101", game["player_two_uid"]);
-			Assert.Equal("TestLevel", ((Hashtable)game["metadata"])["map-name"]);
-			Assert.Equal(new[] { "You have 1 pending game invites.", "You have been challenged to \"Ann vs Bob\"." }, banners);
-			Assert.Empty(EngineHost.exceptions);
-		}
-		finally
-		{
-			server.Stop();
-			SignInPlugin.Reset();
-		}
+		// Ann signs in on another device: this one now signs with a stale secret and is refused.
+		var other = new JetpadSession_Android();
+		other.InitializeSessionWithGameId("YOUR_GAME_ID");
+		other.Login("Ann", null, null, false, "101");
+		var clock = Stopwatch.StartNew();
+		while (!(other.IsLoggedIn && Idle(other)) && clock.ElapsedMilliseconds < 10000) { other.Update(); Thread.Sleep(1); }
+		CreateGame("Rematch");
+		Assert.True(Until(() => labels.Contains("Network error - unable to create your multiplayer game!") && Idle(Session())));
+		Assert.Empty(EngineHost.exceptions);
+
+		Boot(bobsPrefs, "102", "Bob", "101", "Ann");
+		OpenGameList();
+		Hashtable game = (Hashtable)Assert.Single(Session().MultiplayerGames);
+		Assert.Equal("Ann vs Bob", game["name"]);
+		Assert.Equal("pending", game["state"]);
+		Assert.Equal("MP01", ((Hashtable)game["metadata"])["map-name"]);
+		Assert.Contains("Challenges Received", labels);
+		Assert.Contains("Bob (you) vs ann", labels);
+		Assert.True(Until(() => labels.Contains("You have been challenged to \"Ann vs Bob\".")));
+		Assert.Contains("You have 1 pending game invites.", labels);
+		Assert.DoesNotContain(labels, l => l.Contains("Rematch"));
+		Assert.Empty(EngineHost.exceptions);
 	}
 }

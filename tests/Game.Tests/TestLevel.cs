@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// A small level built the way a scene holds one: an event manager, the map camera, a Map from a
-/// terrain string, the local "Knights" and AI "Decay" factions with their squads as children, POIs,
+/// terrain string, the local "Knights" and AI "Decay" factions with their squads as children (in a
+/// two-player level "Decay" is the second player's, with the turn replay of a multiplayer map), POIs,
 /// the level's audio, pause menu and confirmation box, and the map-mode object (MapModeManager with
 /// its sprite manager, forests, input, hero select UI and ModeRefs, which loads the story manager
 /// and the combat mode). Objects are made inactive, set up as the inspector would, then activated.
@@ -25,7 +26,7 @@ public class TestLevel
 	}
 
 	// freshEngine false: the level as a scene load builds it, beside what was kept across the load.
-	public TestLevel(int width, int height, string terrain, bool freshEngine)
+	public TestLevel(int width, int height, string terrain, bool freshEngine, bool twoPlayers = false)
 	{
 		if (freshEngine) ResetEngine();
 		else LevelContent.RegisterResources();	// a build holds the level's resources from its start
@@ -46,7 +47,12 @@ public class TestLevel
 		map.terrain = terrain;
 
 		local = AddFaction("Knights", eFactionType.PLAYER, Constants.FACTIONS.HIGHBORN, typeof(LocalFactionController));
-		ai = AddFaction("Decay", eFactionType.AI, Constants.FACTIONS.DECAY, typeof(AIFactionController));
+		if (twoPlayers)
+		{
+			ai = AddFaction("Decay", eFactionType.PLAYER, Constants.FACTIONS.DECAY, typeof(LocalFactionController));
+			Obj("Turn Replay", null).AddComponent<TurnReplay>();
+		}
+		else ai = AddFaction("Decay", eFactionType.AI, Constants.FACTIONS.DECAY, typeof(AIFactionController));
 
 		_scene.Add((GameObject)Object.Instantiate(LevelContent.AudioPrefab()));
 
@@ -163,7 +169,7 @@ public class TestLevel
 			Rule(TargettingInfo.TARGET_TYPE.ENEMY_SQUAD, TargettingInfo.ACTION_TYPE.ATTACK, true, false),
 			Rule(TargettingInfo.TARGET_TYPE.UNCONTROLLED_POI, TargettingInfo.ACTION_TYPE.CAPTURE, true, false),
 		};
-		if (faction != ai) go.AddComponent<LocalHeroController>();
+		if (faction != ai || ai.type == eFactionType.PLAYER) go.AddComponent<LocalHeroController>();
 		else
 		{
 			AIHeroController brain = go.AddComponent<AIHeroController>();
