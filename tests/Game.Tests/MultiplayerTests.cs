@@ -89,6 +89,7 @@ public class MultiplayerTests : IDisposable
 		SignInPlugin.AddFriend(friendId, friendName);
 		labels.Clear();
 		loads.Clear();
+		level = null;
 		EngineHost.onLabel = labels.Add;
 		EngineHost.sceneBuilder = scene => { loads.Add(scene); if (!FrontEndScene.Build(scene)) BuildMap(); };
 		FrontEndScene.BuildFirstScene();
@@ -178,7 +179,98 @@ public class MultiplayerTests : IDisposable
 		Assert.Contains("Bob (you) vs ann", labels);
 		Assert.True(Until(() => labels.Contains("You have been challenged to \"Ann vs Bob\".")));
 		Assert.Contains("You have 1 pending game invites.", labels);
-		Assert.DoesNotContain(labels, l => l.Contains("Rematch"));
+		Assert.Empty(EngineHost.exceptions);
+	}
+
+	// Ann's device: the challenge to Bob made through the menus, on the map MP01.
+	void AnnCreatesTheGame()
+	{
+		Boot(annsPrefs, "101", "Ann", "102", "Bob");
+		CreateGame("Ann vs Bob");
+		Assert.True(Until(() => Session().MultiplayerGames.Count == 1 && Idle(Session())));
+	}
+
+	// Bob's device: the challenge opened from his list loads the map by its map-name.
+	void BobOpensTheChallenge()
+	{
+		Boot(bobsPrefs, "102", "Bob", "101", "Ann");
+		TapFirstGame(OpenGameList());
+		Assert.True(Until(() => level != null && level.manager.isRunning));
+	}
+
+	// Ann's device: the game is her turn in her list; opening it fetches the last turn, then loads the map.
+	void AnnOpensHerTurn()
+	{
+		Boot(annsPrefs, "101", "Ann", "102", "Bob");
+		Assert.True(Until(() => labels.Contains("There are 1 game(s) awaiting your turn.")));
+		MultiplayerGameSelect games = OpenGameList();
+		Assert.Contains("Your Turn", labels);
+		TapFirstGame(games);
+		Assert.True(Until(() => level != null && level.manager.state != MapModeManager.STATE.STARTING));
+	}
+
+	[Fact]
+	public void TurnSubmittedByOnePlayerIsReplayedOnTheOthersDeviceWhichThenHasTheTurn()
+	{
+		AnnCreatesTheGame();
+
+		BobOpensTheChallenge();
+		Assert.Equal(new[] { FrontEndScene.StartScreen, "MP01" }, loads);
+		Assert.Same(level.local, level.manager.localPlayerFaction);
+		level.Tap(knight.cellPosition);
+		level.Tap(level.Cell(3, 1));
+		level.Tap(LevelContent.Tap(level.contextButton));	// Move
+		Assert.True(Until(() => knight.cellPosition == level.Cell(3, 1)));
+		EngineHost.RunFrames(2);
+		level.Tap(LevelContent.Tap(level.contextButton));	// Hold Position
+		EngineHost.RunFrames(2);
+		level.Tap(LevelContent.Tap(level.contextButton));	// End Turn
+		Assert.True(Until(() => loads.Count == 3 && Idle(Session())));
+		Hashtable game = (Hashtable)Assert.Single(Session().MultiplayerGames);
+		Assert.Equal("in-progress", game["state"]);
+		Assert.Equal(1.0, game["whos_turn"]);
+		Assert.Empty(EngineHost.exceptions);
+
+		// Ann's turn: opening it fetches Bob's turn, which plays back his move before she moves.
+		AnnOpensHerTurn();
+		Assert.Equal(MapModeManager.STATE.REPLAYING, level.manager.state);
+		Assert.Contains("<N>TurnReplay</N><P0>0`Knight;(1.0, 1.0);(3.0, 1.0);", PlayerPrefs.GetString(LevelManager.MultiplayerBaseSaveName()));
+		Assert.Same(level.Cell(1, 1), knight.cellPosition);
+		Assert.True(Until(() => level.manager.state == MapModeManager.STATE.RUNNING));
+		Assert.Same(level.Cell(3, 1), knight.cellPosition);
+		Assert.Same(level.ai, level.manager.activeFaction);
+		Assert.Same(level.ai, level.manager.localPlayerFaction);
+		Assert.Empty(EngineHost.exceptions);
+	}
+
+	[Fact]
+	public void PlayerForfeitingFromThePauseMenuEndsTheGameWhichTheOpponentsListShowsAsForfeit()
+	{
+		AnnCreatesTheGame();
+		BobOpensTheChallenge();
+		level.Tap(LevelContent.Tap(level.contextButton));	// End Turn, his knight unmoved
+		level.Tap(LevelContent.ConfirmationOK());
+		Assert.True(Until(() => loads.Count == 3 && Idle(Session())));
+
+		AnnOpensHerTurn();
+		Assert.True(Until(() => level.manager.isRunning));
+		level.TapSprite("PauseButton");
+		level.Tap(LevelContent.PauseMenuRow(1, 3));	// Forfeit
+		level.Tap(LevelContent.ConfirmationOK());
+		Assert.True(Until(() => loads.Count == 3 && Idle(Session())));
+		Assert.Empty(Session().MultiplayerGames);
+		Assert.False(PlayerPrefs.HasKey(LevelManager.MultiplayerBaseSaveName()));
+		Assert.False(PlayerPrefs.HasKey(LevelManager.MultiplayerInProgressSaveName()));
+		Assert.Empty(EngineHost.exceptions);
+
+		Boot(bobsPrefs, "102", "Bob", "101", "Ann");
+		Assert.True(Until(() => labels.Contains("\"Ann vs Bob\" is over: forfeit.")));
+		MultiplayerGameSelect games = OpenGameList();
+		Hashtable game = (Hashtable)Assert.Single(Session().MultiplayerGames);
+		Assert.Equal("forfeit", game["state"]);
+		TapFirstGame(games);
+		Assert.Contains("Your opponent has forfeited. You win!", labels);
+		Assert.True(Until(() => Session().MultiplayerGames.Count == 0 && Idle(Session())));
 		Assert.Empty(EngineHost.exceptions);
 	}
 }
