@@ -43,6 +43,7 @@ public abstract class AudioMgr : MonoBehaviour
   //Method defined in your platform class
   protected abstract void Initialize();
   protected abstract bool PlaySoundForPlatform(string filename, float volume);
+  protected abstract void StopSoundForPlatform(string filename);
 
   protected AudioMgr()
   {
@@ -155,10 +156,28 @@ public abstract class AudioMgr : MonoBehaviour
       _mode.OnClipFinished(clip, type, data);
     }
       _numPlaying--;
+    // Nothing plays any more, so the mode may start its background again.
+    if(_numPlaying == 0 && _mode != null)
+    {
+      _mode.OnAllClipsFinished();
+    }
   }
 
+  /// <summary>
+  /// Frees the slots that play the clip and stops it on the platform. A stop reports nothing to the
+  /// mode: neither the clip's finish nor all finished.
+  /// </summary>
   public void StopClip(string clip)
   {
+    foreach (AudioSourceData data in _audioSources)
+    {
+      if (data.isPlaying && data.filename == clip)
+      {
+        data.isPlaying = false;
+        _numPlaying--;
+        StopSoundForPlatform(clip);
+      }
+    }
   }
 
   public void StopAll()
@@ -173,11 +192,20 @@ public abstract class AudioMgr : MonoBehaviour
     _volumes[(int)type] = volume;
   }
 
+  /// <summary>
+  /// The mode replaced is deactivated first; null, as a level goes, leaves no mode.
+  /// </summary>
   public void SetMode(AudioMode mode)
   {
+    if (_mode != null)
+    {
+      _mode.OnDeactivated();
+    }
     _mode = mode;
-    // mode must be non-null.
-    _mode.OnActivated();
+    if (_mode != null)
+    {
+      _mode.OnActivated();
+    }
   }
 
   public void AddAudioPackage(AudioPackage package)

@@ -5,6 +5,8 @@ using System.Collections.Generic;
 public class AudioMgrAndroid : AudioMgr
 {
   AudioSource[] _audioSources;
+  // Counts each source's plays, so the timer of a play that was stopped reports nothing.
+  int[] _plays;
 
   public AudioMgrAndroid()
   {
@@ -16,6 +18,7 @@ public class AudioMgrAndroid : AudioMgr
     // Each slot gets its own AudioSource object, parented next to the level manager and kept
     // across scene loads.
     _audioSources = new AudioSource[MAX_CLIPS_AT_ONCE];
+    _plays = new int[MAX_CLIPS_AT_ONCE];
 
     //Initialize Audio Sources
     for(int i=0; i<_audioSources.Length; i++)
@@ -52,11 +55,12 @@ public class AudioMgrAndroid : AudioMgr
     {
       if (!_audioSources[i].isPlaying)
       {
+        _audioSources[i].clip = clip;
         _audioSources[i].PlayOneShot(clip, volume);
 
         // Completion is reported by a timer of the clip's length, since PlayOneShot gives no
         // callback.
-        StartCoroutine(NotifyClipFinished(clip.name,clip.length));
+        StartCoroutine(NotifyClipFinished(clip.name,clip.length,i,++_plays[i]));
         return true;
       }
     }
@@ -64,9 +68,26 @@ public class AudioMgrAndroid : AudioMgr
     return false;
   }
 
-  IEnumerator NotifyClipFinished(string clipName, float waitTime)
+  protected override void StopSoundForPlatform(string filename)
+  {
+    string clipName = filename.Substring(0, filename.LastIndexOf("."));
+
+    for (int i=0; i<_audioSources.Length; i++)
+    {
+      if (_audioSources[i].isPlaying && _audioSources[i].clip.name == clipName)
+      {
+        _audioSources[i].Stop();
+        _plays[i]++;
+      }
+    }
+  }
+
+  IEnumerator NotifyClipFinished(string clipName, float waitTime, int source, int play)
   {
     yield return new WaitForSeconds(waitTime);
-    OnSoundFinished(clipName);
+    if (_plays[source] == play)
+    {
+      OnSoundFinished(clipName);
+    }
   }
 }

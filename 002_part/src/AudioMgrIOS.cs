@@ -33,6 +33,13 @@ public class AudioMgrIOS : AudioMgr
     return true;
   }
   
+  /// <summary>
+  /// Nothing plays, so nothing is stopped.
+  /// </summary>
+  protected override void StopSoundForPlatform(string filename)
+  {
+  }
+
   private bool PlayClipOnEmptySource(AudioClip clip, float volume)
   {
     return true;

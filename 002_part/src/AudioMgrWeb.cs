@@ -6,6 +6,8 @@ public class AudioMgrWeb : AudioMgr
 {
   Object[] _audioClips;
   AudioSource[] _audioSources;
+  // Counts each source's plays, so the timer of a play that was stopped reports nothing.
+  int[] _plays;
 
   public AudioMgrWeb()
   {
@@ -15,6 +17,7 @@ public class AudioMgrWeb : AudioMgr
   protected override void Initialize()
   {
     _audioSources = new AudioSource[MAX_CLIPS_AT_ONCE];
+    _plays = new int[MAX_CLIPS_AT_ONCE];
     
       //Initialize Audio Sources
       for(int i=0; i<_audioSources.Length; i++)
@@ -51,11 +54,12 @@ public class AudioMgrWeb : AudioMgr
     {
       if (!_audioSources[i].isPlaying)
       {
+        _audioSources[i].clip = clip;
         _audioSources[i].PlayOneShot(clip, volume);
 
         // Completion is reported by a timer of the clip's length and matched by name in
         // OnSoundFinished.
-        StartCoroutine(NotifyClipFinished(clip.name,clip.length));
+        StartCoroutine(NotifyClipFinished(clip.name,clip.length,i,++_plays[i]));
         return true;
       }
     }
@@ -63,9 +67,26 @@ public class AudioMgrWeb : AudioMgr
     return false;
   }
 
-  IEnumerator NotifyClipFinished(string clipName, float waitTime)
+  protected override void StopSoundForPlatform(string filename)
+  {
+    string clipName = filename.Substring(0, filename.LastIndexOf("."));
+
+    for (int i=0; i<_audioSources.Length; i++)
+    {
+      if (_audioSources[i].isPlaying && _audioSources[i].clip.name == clipName)
+      {
+        _audioSources[i].Stop();
+        _plays[i]++;
+      }
+    }
+  }
+
+  IEnumerator NotifyClipFinished(string clipName, float waitTime, int source, int play)
   {
     yield return new WaitForSeconds(waitTime);
-    OnSoundFinished(clipName);
+    if (_plays[source] == play)
+    {
+      OnSoundFinished(clipName);
+    }
   }
 }

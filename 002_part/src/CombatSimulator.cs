@@ -37,7 +37,8 @@ public class CombatSimulator : MonoBehaviour
         if (_combatSquads != null)
         {
             // Reloading the current level starts a fresh random fight; the null check skips this
-            // if combat was never set up.
+            // if combat was never set up. The level's audio mode goes with it.
+            AudioMgr.GetInstance().SetMode(null);
             Application.LoadLevel(Application.loadedLevel);
         }
     }

@@ -444,6 +444,8 @@ public class LevelManager : MonoBehaviour
 	
 	private void TriggerLevelLoad() {
 		this.Cleanup();
+		// The level's audio mode goes with it.
+		AudioMgr.GetInstance().SetMode(null);
 		Application.LoadLevel(loadedSceneName);	
 		this.Cleanup();
 	}

@@ -455,7 +455,8 @@ public class MapAudioMode : AudioMode
 		
 		if(_queuedCompressedSFX.Count == 0)
 		{
-			// The loop flag is true, so it repeats until StopClip or the next PlayAmbientSound.
+			// It plays again whenever nothing plays any more (OnAllClipsFinished), until StopClip or the
+			// next PlayAmbientSound.
 			AudioMgr.GetInstance().PlayFile(clip, 1.0f, true, AudioMgr.CLIP_TYPES.SFX, CLIP_TYPES.AMBIENT_BACKGROUND);
 		}
 	}

@@ -136,8 +136,8 @@ public class MapPlayTests
 		return level;
 	}
 
-	[Fact]
-	public void PauseMenuSetsACheckpointAndLoadCheckpointReloadsTheLevelFromItThroughTheLevelManager()
+	// The level manager kept from the front end, with "Test Level" its one campaign level.
+	static LevelManager FrontEndLevelManager()
 	{
 		TestLevel.ResetEngine();
 		GameObject front = new GameObject("LevelManager");		// kept from the front end
@@ -153,6 +153,13 @@ public class MapPlayTests
 		levels._skirmishLevels = levels._multiplayerLevels = new LevelManager.LevelInfo[0];
 		levels._demoLevels = new string[0];
 		front.active = true;
+		return levels;
+	}
+
+	[Fact]
+	public void PauseMenuSetsACheckpointAndLoadCheckpointReloadsTheLevelFromItThroughTheLevelManager()
+	{
+		LevelManager levels = FrontEndLevelManager();
 		TestLevel level = null;
 		EngineHost.sceneBuilder = name => { level = BuildLevel(false); level.Activate(); };
 
@@ -216,6 +223,57 @@ public class MapPlayTests
 		level.manager.SelectHero(hero);
 		Assert.Equal(3, Playing().Count);
 		Assert.False(AudioMgr.GetInstance().ShouldPlayFile("step.wav", AudioMgr.CLIP_TYPES.SFX, MapAudioMode.CLIP_TYPES.MISC));
+		Assert.Empty(EngineHost.exceptions);
+	}
+
+	static int Playing(string clip)
+	{
+		return Playing().FindAll(source => source.oneShots[source.oneShots.Count - 1].name == clip).Count;
+	}
+
+	[Fact]
+	public void TheAmbientTrackGivesWayToStingsRepeatsAndGoesWithItsLevel()
+	{
+		LevelManager levels = FrontEndLevelManager();
+		EngineHost.RegisterResource("Audio/ambient", new AudioClip("ambient", 2f));
+		EngineHost.RegisterResource("Audio/chapter", new AudioClip("chapter", 1f));
+		EngineHost.RegisterResource("Audio/captured", new AudioClip("captured", 1f));
+		EngineHost.RegisterResource("Audio/turn", new AudioClip("turn", 0.5f));
+		TestLevel level = null;
+		EngineHost.sceneBuilder = name =>
+		{
+			if (name != "Test Level") return;
+			level = BuildLevel(false);
+			level.audio.ambientBackgroundFile = "ambient.wav";
+			level.audio.chapterMusicFile = "chapter.wav";
+			level.audio.poiCapturedFile = "captured.wav";
+			level.audio.playerTurnStartFile = "turn.wav";	// waits for the chapter music
+			level.Activate();
+		};
+		levels.LoadLevel(0);
+		Assert.True(EngineHost.RunUntil(() => level != null && level.manager.isRunning, 60));
+		Assert.Equal(1, Playing("chapter"));	// the mission's start stopped the ambient track for it
+		Assert.Equal(0, Playing("ambient"));
+		Assert.True(EngineHost.RunUntil(() => Playing("ambient") == 1, 120));
+		System.Collections.Hashtable captured = new System.Collections.Hashtable { { "poiRef", null }, { "factionRef", level.local } };
+		new Event(EVENT_TYPES.POI_CAPTURED, level.local, captured).Send();
+		Assert.Equal(1, Playing("captured"));
+		Assert.Equal(0, Playing("ambient"));
+		Assert.True(EngineHost.RunUntil(() => Playing("ambient") == 1, 60));
+		EngineHost.RunFrames(90);	// longer than the track: it ended and plays again
+		Assert.Equal(1, Playing("ambient"));
+
+		level.TapSprite("PauseButton");
+		level.Tap(LevelContent.PauseMenuRow(3));	// Restart
+		level.Tap(LevelContent.ConfirmationOK());
+		TestLevel left = level;
+		Assert.True(EngineHost.RunUntil(() => level != left && level.manager.isRunning, 60));
+		EngineHost.RunFrames(90);
+		Assert.Equal(1, Playing("ambient"));
+		level.TapSprite("PauseButton");
+		level.Tap(LevelContent.PauseMenuRow(0));	// Main Menu
+		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName != "Test Level", 60));
+		Assert.Empty(Playing());
 		Assert.Empty(EngineHost.exceptions);
 	}
 

@@ -15,6 +15,7 @@ public class TestLevel
 	public Map map;
 	public Faction local, ai;
 	public StoryManager story;
+	public MapAudioMode audio;
 	public readonly List<EVENT_TYPES> events = new List<EVENT_TYPES>();
 	public readonly Rect contextButton = new Rect(824, 0, 200, 80);	// screen pixels, y from the top
 
@@ -54,7 +55,9 @@ public class TestLevel
 		}
 		else ai = AddFaction("Decay", eFactionType.AI, Constants.FACTIONS.DECAY, typeof(AIFactionController));
 
-		_scene.Add((GameObject)Object.Instantiate(LevelContent.AudioPrefab()));
+		GameObject sounds = (GameObject)Object.Instantiate(LevelContent.AudioPrefab());
+		_scene.Add(sounds);
+		audio = sounds.GetComponent<MapAudioMode>();
 
 		_mapMode = Obj("Map Mode", null);
 		Texture2D atlas = new Texture2D(2048, 2048);
