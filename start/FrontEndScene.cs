@@ -167,6 +167,8 @@ public static class FrontEndScene
 		levels._campaignLevels[0] = Level("T01", 0, string.Empty);
 		for (int i = 0; i < 24; i++)
 			levels._campaignLevels[i + 1] = Level(string.Format("C{0:00}M{1:00}", i / 8 + 1, i % 8 + 1), i / 8, i < 8 ? string.Empty : "Chapter" + (i / 8 + 1));
+		// The Amazon list goes from T01 to chapter two, so C02M01 opens without C01M08 (still a package).
+		levels._campaignLevels[9].alwaysUnlocked = true;
 		levels._skirmishLevels = new LevelManager.LevelInfo[0];
 		levels._multiplayerLevels = new LevelManager.LevelInfo[4];
 		for (int i = 0; i < 4; i++) levels._multiplayerLevels[i] = Level("MP0" + (i + 1), 0, string.Empty);

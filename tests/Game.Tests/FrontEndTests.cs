@@ -51,7 +51,7 @@ public class FrontEndTests : IDisposable
 	}
 
 	[Fact]
-	public void CampaignListLoadsT01ByNameIgnoresALockedMissionAndKeepsAnUnpaidPackageAPlaceholder()
+	public void CampaignListIgnoresALockedMissionKeepsAnUnpaidPackageAPlaceholderAndLoadsC02M01ByNameOnceBought()
 	{
 		Boot(null);
 		Tap(Find<MainMenu>()._rectCampaign);
@@ -66,18 +66,36 @@ public class FrontEndTests : IDisposable
 		Tap(list.backButtonRect);
 		Assert.False(FrontEnd.levelSelectShowing);
 
-		DlcStore.SetPaidForTest("Chapter2", true);	// C02M01 is now listed, locked until C01M08 is done
+		DlcStore.SetPaidForTest("Chapter2", true);	// chapter two is now listed, C02M02 locked until C02M01 is done
 		Tap(Find<MainMenu>()._rectCampaign);
 		EngineHost.RunFrame();
 		Assert.Contains(StringTable.GetString("LEVEL.NAME.LOCKED"), labels);
-		Tap(row(1));
+		Tap(row(2));
 		EngineHost.RunFrames(20);
 		Assert.True(FrontEnd.levelSelectShowing);
 		Assert.False(list._confirmationBoxBackground.gameObject.active);
 
-		Tap(row(0));	// T01
-		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "T01", 30));
-		Assert.Equal(new[] { FrontEndScene.StartScreen, "T01" }, loads);
+		Tap(row(1));	// C02M01, open with the tutorial's
+		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "C02M01", 30));
+		Assert.Equal(new[] { FrontEndScene.StartScreen, "C02M01" }, loads);
+		Assert.Empty(EngineHost.exceptions);
+	}
+
+	[Fact]
+	public void WinningT01GoesOnToC02M01OnlyWithChapterTwoBought()
+	{
+		foreach (bool paid in new[] { false, true })
+		{
+			DlcStore.SetPaidForTest("Chapter2", paid);
+			loads.Clear();
+			labels.Clear();
+			Boot(scene => { TestLevel level = new TestLevel(6, 4, "", false); level.AddSquad(level.local, "Knight", 1, 1, 4); level.Activate(); });
+			LevelManager.GetInstance().LoadLevel("T01");
+			Assert.True(EngineHost.RunUntil(() => MapModeManager.GetInstance() != null && MapModeManager.GetInstance().isRunning, 60));
+			new Event(EVENT_TYPES.MISSION_ACCOMPLISHED, this, new Hashtable()).Send();
+			Assert.True(EngineHost.RunUntil(() => loads.Count == 3, 10 * 30));
+			Assert.Equal(paid ? "C02M01" : FrontEndScene.StartScreen, loads[2]);
+		}
 		Assert.Empty(EngineHost.exceptions);
 	}
 
