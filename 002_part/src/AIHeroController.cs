@@ -212,7 +212,11 @@ public class AIHeroController : HeroController
 		// always ends.
 		if(_goalStack.Count == 0 && defaultGoals != null)
 		{
-			_goalStack = new Stack(defaultGoals);
+			_goalStack = new Stack();
+			foreach(Goal defaultGoal in defaultGoals)
+			{
+				_goalStack.Push(defaultGoal.CreateCopy());
+			}
 			while(!this.ReconfirmGoalViability())
 			{
 				_goalStack.Pop();
@@ -255,7 +259,11 @@ public class AIHeroController : HeroController
 	protected override void Awake()
 	{
 		_aiActive = aiStartsActive;
-		_goalStack = new Stack(defaultGoals);
+		_goalStack = new Stack();
+		foreach(Goal defaultGoal in defaultGoals)
+		{
+			_goalStack.Push(defaultGoal.CreateCopy());
+		}
 		base.Awake();
 	}
 
@@ -484,7 +492,7 @@ public class AIHeroController : HeroController
     private Map.Path GetPathWithMowThrough(Map.Cell targetPos,
                                          bool forAttacking)
     {
-		Map.Path path = FindBestPath(targetPos, forAttacking, CanPassThrough);
+		Map.Path path = FindBestPath(targetPos, forAttacking, CanPassThrough_MowThrough);
 		
 		return path;
     }
@@ -979,7 +987,7 @@ public class AIHeroController : HeroController
 				// found, victims that can strike back are skipped, and the lowest health wins
 				// within each group.
 				bool outOfVictimRange = distance > victim.squadProperties.maxAttackRange;
-				if(distance < victim.squadProperties.minAttackRange)
+				if(distance < hero.squadProperties.minAttackRange)
 				{
 					continue;
 				}
@@ -1112,13 +1120,14 @@ public class AIHeroController : HeroController
         switch((PGS_MEMBERS)key)
         {
         case PGS_MEMBERS.goalStack:
-            // Goals are pushed in saved order, which puts the first saved goal (the old top) at
-            // the bottom. A save and restore round trip therefore reverses the order of the goal
+            // Goals are pushed in reverse saved order, which puts the first saved goal (the old
+            // top) back on top. A save and restore round trip therefore keeps the order of the goal
             // stack.
             string[] strings = value.Split('~');
 			_goalStack.Clear();
-            foreach(string str in strings)
+            for(int i = strings.Length - 1; i >= 0; i--)
             {
+                string str = strings[i];
                 if(str == string.Empty)
 				{
 					continue;
