@@ -62,10 +62,10 @@ public class CombatTheater : PausableBehaviour
             {
                 terrainObject.SetActive(true);
 
-                // This branch does not set RenderSettings.fog to true; fog shows only if it is
-                // already on.
+                // This branch switches RenderSettings.fog on and applies the terrain's fog settings.
                 if (terrainObject.fog)
                 {
+                    RenderSettings.fog = true;
                     RenderSettings.fogDensity = terrainObject.fogDensity;
                     RenderSettings.fogColor = terrainObject.fogColor;
                 }
