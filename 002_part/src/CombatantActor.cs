@@ -162,6 +162,7 @@ public abstract class CombatantActor : PausableBehaviour
         {
             // Setting false returns to whatever state was active before the last SetState, which
             // is only the pre-death state if nothing else changed state since.
+            _isDead = value;
             if(value)
             {
                 _stateMachine.SetState((int)STATE.DEAD);
