@@ -130,7 +130,7 @@ public class DetailedInfoScreen : MonoBehaviour, IInputObject
 				SetupDetailedInfo( _info );
 			}
 		}
-		else if ( _info.type != BriefingInfo.eInfoType.SPELL && platformInst.RelativeScreenRect( _tabSpellbookScreenRect ).Contains( pos ) )
+		else if ( _info.type != BriefingInfo.eInfoType.SPELL && _info.type != BriefingInfo.eInfoType.STATS && platformInst.RelativeScreenRect( _tabSpellbookScreenRect ).Contains( pos ) )
 		{
 			// we can't switch to this tab if we are there already
 			if ( _info.objectRef == _detailedInfo.objectRef )
@@ -560,7 +560,7 @@ public class DetailedInfoScreen : MonoBehaviour, IInputObject
 			float scaleY = rect.height;
 			
 			float posX = rect.x + ( ( rect.width - Screen.width ) / 2.0f );
-			float posY = rect.y + ( ( Screen.height - rect.height ) / 2.0f );
+			float posY = ( Screen.height - rect.height ) / 2.0f - rect.y;
 			portraitSpriteInstance.transform.position = new Vector3( posX, posY, 1.0f );
 			
 			// set the sprite to the given UILayer
