@@ -61,6 +61,7 @@ public class DetailedInfoSpellbook : DetailedInfoBase
 		if (_selectedEntryHighlight != null)
 		{
 			_screenBase.RemoveSprite(_selectedEntryHighlight);
+			_selectedEntryHighlight = null;
 		}
 	}
 
@@ -95,8 +96,8 @@ public class DetailedInfoSpellbook : DetailedInfoBase
 	{
 		SetupSpellData();
 		Platform platformRef = Platform.GetInstance();
-		// Separate scale factors are applied to widths and heights, but the per-entry vertical
-		// step below uses xScale. For example, an entry height of 60 with xScale 1.5 places the
+		// Separate scale factors are applied to widths and heights, and the per-entry vertical
+		// step below uses yScale. For example, an entry height of 60 with yScale 1.5 places the
 		// entries 90 pixels apart.
 		float xScale = (float)Screen.width / platformRef.screenWidth;
 		float yScale = (float)Screen.height / platformRef.screenHeight;
@@ -151,11 +152,13 @@ public class DetailedInfoSpellbook : DetailedInfoBase
 		foreach (SpellbookEntry entry in this._spellbookEntries)
 		{
 			entry.entryTextRect = relEntryRect;
-			relEntryRect.y += _screenBase._spellEntrySize.y * xScale;
+			relEntryRect.y += _screenBase._spellEntrySize.y * yScale;
+			entry.entryHighlightScreenRect = relEntryHighlightRect;
+			relEntryHighlightRect.y += _screenBase._spellEntrySize.y * yScale;
 			
 			// If this entry has an icon sprite, setup the rect to draw that
 			entry.entrySpriteRect = relEntryIconRect;
-			relEntryIconRect.y += _screenBase._spellEntrySize.y * xScale;
+			relEntryIconRect.y += _screenBase._spellEntrySize.y * yScale;
 			// Entries whose icon name is empty get no icon sprite. OnDisable and LateUpdate skip
 			// those null sprites.
 			if (entry.iconSpriteName != string.Empty)
@@ -165,7 +168,7 @@ public class DetailedInfoSpellbook : DetailedInfoBase
 			
 			// Divider rects/sprite
 			entry.entryDividerSpriteRect = relEntryDividerRect;
-			relEntryDividerRect.y += _screenBase._spellEntrySize.y * xScale;
+			relEntryDividerRect.y += _screenBase._spellEntrySize.y * yScale;
 			if (relEntryDividerRect.width > _screenBase._rightPageContentScreenRect.width)
 			{
 				relEntryDividerRect.width = _screenBase._rightPageContentScreenRect.width;
