@@ -383,9 +383,8 @@ public class DetailedInfoSquad : DetailedInfoBase
 			Rect _textCalcRect = GUILayoutUtility.GetRect(new GUIContent(_detailedInfoCache), _screenBase.textStyle, GUILayout.Width(_scrollContentRect.width), GUILayout.ExpandWidth(false));
 			if (UnityEngine.Event.current.type == EventType.Repaint)
 			{
-				// This uses the unscaled entry height, while ShowPage placed the rows using a
-				// scaled step.
-				float spellEntryHeights = _screenBase._spellEntrySize.y * this._specialAbilitiesList.Count;
+				// This uses the same scaled entry height that ShowPage used to place the rows.
+				float spellEntryHeights = _screenBase._spellEntrySize.y * ((float)Screen.width / platformRef.screenWidth) * this._specialAbilitiesList.Count;
 				this._scrollContentRect.height = Mathf.Max(_textCalcRect.height + spellEntryHeights, _scrollAreaRect.height);
 
 				this._backgroundTextRect.height = this._scrollContentRect.height - spellEntryHeights;
