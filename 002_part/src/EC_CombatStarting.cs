@@ -15,9 +15,9 @@ public class EC_CombatStarting : EventCondition
 	
 	private bool OnEventTriggered(Event evt)
 	{
-		// With neither a squad nor a faction set, every combat fires this trigger, including ones
-		// that use _factionType or _mpFactionNumber.
-		if (_squad == null && _faction == null)
+		// With no squad, faction or faction type set, and no multiplayer number in a multiplayer
+		// game, every combat fires this trigger.
+		if (_squad == null && _faction == null && _factionType == Constants.FACTIONS.NONE && (_mpFactionNumber == -1 || !MapModeManager.GetInstance().isMultiplayer))
 		{
 			TriggerResult();
 			return false;
