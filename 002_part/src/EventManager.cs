@@ -67,6 +67,13 @@ public class EventManager : MonoBehaviour
 
 		ArrayList array = (ArrayList)_eventHash[eventType];
 		
+		for (int i = _toRemove.Count - 1; i >= 0; i--)
+		{
+			DictionaryEntry pending = (DictionaryEntry)_toRemove[i];
+			if ((int)pending.Key == (int)eventType && (EventCallback)pending.Value == function)
+				_toRemove.RemoveAt(i);
+		}
+		
 		// If we are not already listening (and not already in the to add list)
 		// queue this up to be added to the array.
 		if (array.Contains(function) == false)
@@ -109,34 +116,39 @@ public class EventManager : MonoBehaviour
 
 		ArrayList array = (ArrayList)_eventHash[evt.eventType];
 
-		foreach(EventCallback func in array)
+		try
 		{
-			// This prevents us from calling a dead callback, might be unnecessary but it's good to be careful
-			if (IsCallbackDead(func, evt.eventType))
+			foreach(EventCallback func in array)
 			{
-				continue;
-			}
+				// This prevents us from calling a dead callback, might be unnecessary but it's good to be careful
+				if (IsCallbackDead(func, evt.eventType))
+				{
+					continue;
+				}
 
-			// The first callback that returns true stops later callbacks from getting this event.
-			bool stopExecution = (func(evt));
+				// The first callback that returns true stops later callbacks from getting this event.
+				bool stopExecution = (func(evt));
 
-			if(stopExecution)
-			{
-				break;
+				if(stopExecution)
+				{
+					break;
+				}
 			}
 		}
-
-		// Clears the shared table so the next sender at this depth starts empty.
-		if(evt.data != null)
-			evt.data.Clear(); //clear it out
-		
-		_eventDepth--;
-
-		// If all of the events have been dispatched, we can safely remove the dead callbacks and add the pending ones
-		if (_eventDepth == 0)
+		finally
 		{
-			CleanupDeadCallbacks();
-			AddPendingCallbacks();
+			// Clears the shared table so the next sender at this depth starts empty.
+			if(evt.data != null)
+				evt.data.Clear(); //clear it out
+		
+			_eventDepth--;
+
+			// If all of the events have been dispatched, we can safely remove the dead callbacks and add the pending ones
+			if (_eventDepth == 0)
+			{
+				CleanupDeadCallbacks();
+				AddPendingCallbacks();
+			}
 		}
 	}
 

@@ -133,6 +133,26 @@ public class CoreTests
 	}
 
 	[Fact]
+	public void EventManagerKeepsAListenerRemovedAndAddedAgainAndAddsListenersAfterOneThrew()
+	{
+		EngineHost.Reset();
+		EventManager events = new GameObject("EventManager").AddComponent<EventManager>();
+		int heard = 0;
+		EventManager.EventCallback listener = e => { heard++; return false; };
+		events.AddDelegate(EVENT_TYPES.TURN_BEGAN, listener);
+		events.RemoveDelegate(EVENT_TYPES.TURN_BEGAN, listener);
+		events.AddDelegate(EVENT_TYPES.TURN_BEGAN, listener);
+		events.DispatchEvent(new Event(EVENT_TYPES.TURN_BEGAN, null, null));
+		Assert.Equal(1, heard);
+
+		events.AddDelegate(EVENT_TYPES.GAME_PAUSED, e => throw new System.InvalidOperationException());
+		Assert.Throws<System.InvalidOperationException>(() => events.DispatchEvent(new Event(EVENT_TYPES.GAME_PAUSED, null, null)));
+		events.AddDelegate(EVENT_TYPES.TURN_ENDED, listener);
+		events.DispatchEvent(new Event(EVENT_TYPES.TURN_ENDED, null, null));
+		Assert.Equal(2, heard);
+	}
+
+	[Fact]
 	public void GameRunsOnlyWhileNoPauseFlagIsSet()
 	{
 		EngineHost.Reset();
