@@ -63,13 +63,13 @@ public class FactionHQ : MonoBehaviour, IPartialGameState {
 				case PGS_MEMBERS.squads:
 					string[] packedItems = GameStateManager.ParseArray(value);
 					// Each saved entry is parsed as two items, name then turns, so pairs are
-					// rejoined and the index moves by 3 per pair; a unit that can no longer be
+					// rejoined and the index moves by 2 per pair; a unit that can no longer be
 					// found is dropped.
 					for (int i = 0;i < packedItems.Length - 1;++i) {
 						string tupleStr = packedItems[i] + ", " + packedItems[i+1];
 						SquadTimeout st = new SquadTimeout();
 						st.LoadFromString(tupleStr);
-						i += 2;
+						i += 1;
 						if (st.squad != null) {
 							_squads.Add(st);
 							Imprison(st.squad);
