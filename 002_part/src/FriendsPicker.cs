@@ -158,7 +158,8 @@ public class FriendsPicker : MonoBehaviour, IInputObject
 				{
 					GUIStyle emailStyle = new GUIStyle(FontManager.textStyleFE);
 					emailStyle.alignment = TextAnchor.UpperCenter;
-					GUI.Label(Platform.GetInstance().RelativeScreenRect(emailRect), dataEmail, emailStyle);			
+					Rect emailLabelScreenRect = new Rect(emailRect.x, emailRect.y+buttonRect.y, emailRect.width, emailRect.height);
+					GUI.Label(Platform.GetInstance().RelativeScreenRect(emailLabelScreenRect), dataEmail, emailStyle);			
 				}
 				
 				// Row positions recorded here are what OnTap uses for hit testing, so a friend not
@@ -185,7 +186,7 @@ public class FriendsPicker : MonoBehaviour, IInputObject
 			gameObject.SetActiveRecursively(false);
 		}
 		// Did we press the search button?
-		else if (Platform.GetInstance().RelativeScreenRect(searchButtonRect).Contains(screenTouch))
+		else if (Platform.GetInstance().platform != Platform.PLATFORM.ANDROID && Platform.GetInstance().RelativeScreenRect(searchButtonRect).Contains(screenTouch))
 		{
 			// invoke callback for name and email
 			if (_callback != null)
@@ -229,7 +230,7 @@ public class FriendsPicker : MonoBehaviour, IInputObject
 				}
 			}
 			
-			if (selectedFriend != null && _callback != null)
+			if (selectedFriend != null && _callback != null && svr.Contains(screenTouch))
 			{
 				// invoke callback for name and email
 				_callback(selectedFriend.FullName, selectedFriend.ID);
