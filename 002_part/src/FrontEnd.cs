@@ -34,7 +34,9 @@ public class FrontEnd : MonoBehaviour {
         // hidden before the new menu is shown.
         set {
             if(_instance != null) {
-                _instance.GetMenu(_activeMenu).SetActiveRecursively(false);
+                if(_instance.GetMenu(_activeMenu) != null) {
+                    _instance.GetMenu(_activeMenu).SetActiveRecursively(false);
+                }
                 _instance.missionSelect.SetActiveRecursively(false);
                 _levelSelectShowing = false;
                 _activeMenu = value;
