@@ -596,8 +596,8 @@ public class HeroController : PausableBehaviour, IPartialGameState
 			// Now put this hero back at his last good location
 			hero.cellPosition = (Map.Cell)_path.cells[cellIndex];
 
-			// finish is true because we bounced backwards
-			finish = true;
+			// finish stays false so the lerp back to the landing cell runs
+			finish = false;
 			// doSetter false keeps the announce block below from moving the hero onto the blocked
 			// cell.
 			doSetter = false;
@@ -749,7 +749,11 @@ public class HeroController : PausableBehaviour, IPartialGameState
 				}
 
 				else
+				{
+					// the lerp back ends on the landing cell
+					hero.spritePosition = _nextPos;
 					finish = true;
+				}
 			}
 		}
 
