@@ -894,12 +894,13 @@ public class HeroSelectContextUI : MonoBehaviour, IInputObject
 
             _leftInformationBG.ShowBGSprite(_spriteManager, gameObject, _UILayer, 8, backgroundScreenRect);
 
+            bool genSpecialAbilityButton = false;
             Squad squad = _leftSelectedEntity.entity as Squad;
             POI poi = _leftSelectedEntity.entity as POI;
             if (squad != null)
             {
                 // Only the first MapSpell in availableSpells gets a button. A squad with no
-                // MapSpell leaves any earlier left ability sprite in place.
+                // MapSpell gets no left ability button.
                 foreach (Spell spell in squad.availableSpells)
                 {
                     // display special ability icon for heroes
@@ -940,6 +941,7 @@ public class HeroSelectContextUI : MonoBehaviour, IInputObject
                         // store spell for later checks
                         _specialAbilityIDLeft = spell.ID;
                         _specialAbilityLeft = spell;
+                        genSpecialAbilityButton = true;
 
                         break;
                     }
@@ -993,7 +995,23 @@ public class HeroSelectContextUI : MonoBehaviour, IInputObject
                     // store spell for later checks
                     _specialAbilityIDLeft = specialAbility.ID;
                     _specialAbilityLeft = specialAbility;
+                    genSpecialAbilityButton = true;
                 }
+            }
+
+            if (!genSpecialAbilityButton && _specialAbilitySpriteLeft != null)
+            {
+                Destroy(_specialAbilitySpriteLeft.client.gameObject);
+                _spriteManager.RemoveSprite(_specialAbilitySpriteLeft);
+                _specialAbilitySpriteLeft = null;
+
+                if (_specialAbilityDisabledOverlayLeft != null)
+                {
+                    Destroy(_specialAbilityDisabledOverlayLeft.client.gameObject);
+                    _spriteManager.RemoveSprite(_specialAbilityDisabledOverlayLeft);
+                    _specialAbilityDisabledOverlayLeft = null;
+                }
+                _specialAbilityRechargeTurnsLeft = 0;
             }
         }
         else if (contentBox == _briefingInfoRight)
@@ -1061,7 +1079,7 @@ public class HeroSelectContextUI : MonoBehaviour, IInputObject
             }
 
             // The right side removes its ability button when the entity has no capture spell. The
-            // left side has no such removal.
+            // left side does the same when no ability is found.
             if (!genSpecialAbilityButton && _specialAbilitySpriteRight != null)
             {
                 Destroy(_specialAbilitySpriteRight.client.gameObject);
