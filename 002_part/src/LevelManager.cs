@@ -176,10 +176,14 @@ public class LevelManager : MonoBehaviour
 				}
 				break;
 			case LevelType.SKIRMISH:
-				levelInfo = _skirmishLevels[_loadedLevel];
+				if( _loadedLevel < _skirmishLevels.Length && _loadedLevel > -1 ) {
+					levelInfo = _skirmishLevels[_loadedLevel];
+				}
 				break;
 			case LevelType.MULTIPLAYER:
-				levelInfo = _multiplayerLevels[_loadedLevel];
+				if( _loadedLevel < _multiplayerLevels.Length && _loadedLevel > -1 ) {
+					levelInfo = _multiplayerLevels[_loadedLevel];
+				}
 				break;
 			}
 
@@ -429,7 +433,8 @@ public class LevelManager : MonoBehaviour
 				_loadingScreen.gameObject.layer = 13;
 
 				DisableAllCameras();
-				_loadingScreenCamera.enabled = true;
+				if (_loadingScreenCamera != null)
+					_loadingScreenCamera.enabled = true;
 			}
 			else
 			{
@@ -564,7 +569,8 @@ public class LevelManager : MonoBehaviour
 				_loadingScreen.texture = null;
 			}
 			
-			_loadingScreenCamera.enabled = false;
+			if (_loadingScreenCamera != null)
+				_loadingScreenCamera.enabled = false;
 		}
 	}
 	

@@ -278,6 +278,17 @@ public class MapPlayTests
 	}
 
 	[Fact]
+	public void MainMenuFromALevelOpenedWithoutTheFrontEndLoadsTheStartScreen()
+	{
+		TestLevel level = BuildLevel(true);
+		level.Open();
+		level.TapSprite("PauseButton");
+		level.Tap(LevelContent.PauseMenuRow(0));	// Main Menu, through a level manager made on the spot
+		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == LevelManager.GetInstance().startScreenScene, 60));
+		Assert.Empty(EngineHost.exceptions);
+	}
+
+	[Fact]
 	public void DragonFearRaisesTheEnemysDefencesForItsDurationOnly()
 	{
 		TestLevel level = new TestLevel(8, 6, "");
