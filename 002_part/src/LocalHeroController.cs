@@ -228,7 +228,7 @@ public class LocalHeroController : HeroController, IMenuHandler
 		}
 		else
 		{
-			_doubleTapTest = 0;
+			_doubleTapTest = 1;
 		}
 		_lastTapTime = Time.time;
 		
@@ -459,8 +459,8 @@ public class LocalHeroController : HeroController, IMenuHandler
 		if (!IsPathGood(_drawnPath) || !foundPath)
 		{
 			_lastCell = cell;
-			_drawnPath.cells.Clear();
 			ChangeState(STATE.IDLE);
+			_drawnPath.cells.Clear();
 			return false;
 		}
 
