@@ -89,15 +89,15 @@ public class MainMenu : LevelSelector, IInputObject
 			{
 				// Above the top of the padded content the drag is damped exponentially by the
 				// overshoot distance, so pulling further past the edge moves less. Clamping
-				// between delta and -delta keeps the damped step no larger than the raw step; with
-				// a negative delta the bounds are reversed and Mathf.Clamp returns the raw value.
-				delta = Mathf.Clamp(delta * _scrollAreaPadding / Mathf.Exp(_scrollContentRect.y - _scrollPos.y), delta, -delta );
+				// between -|delta| and |delta| keeps the damped step no larger than the raw step,
+				// whatever the sign of delta.
+				delta = Mathf.Clamp(delta * _scrollAreaPadding / Mathf.Exp(_scrollContentRect.y - _scrollPos.y), -Mathf.Abs(delta), Mathf.Abs(delta) );
 			}
 			else if( _scrollPos.y + _scrollAreaRect.height > _scrollContentRect.yMax )
 			{
 				// Same exponential damping for overshoot past the bottom of the content; e.g. with
 				// padding 20 and an overshoot of 3, the step is delta * 20 / e^3, about delta * 1.
-				delta = Mathf.Clamp(delta * _scrollAreaPadding / Mathf.Exp(_scrollPos.y + _scrollAreaRect.height - _scrollContentRect.yMax), delta, -delta );
+				delta = Mathf.Clamp(delta * _scrollAreaPadding / Mathf.Exp(_scrollPos.y + _scrollAreaRect.height - _scrollContentRect.yMax), -Mathf.Abs(delta), Mathf.Abs(delta) );
 			}
 			
 			_scrollPos.y += delta;
