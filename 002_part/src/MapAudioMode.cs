@@ -251,7 +251,7 @@ public class MapAudioMode : AudioMode
 	
 	public override void OnDeactivated()
 	{
-		AudioMgr.GetInstance().StopClip(ambientBackgroundFile);
+		AudioMgr.GetInstance().StopClip(_currentBackground);
 		
 		if(_registered)
 		{
@@ -451,6 +451,8 @@ public class MapAudioMode : AudioMode
 			AudioMgr.GetInstance().StopClip((string)_queuedCompressedSFX.Dequeue());
 		}
 		
+		// the background replaced stops
+		AudioMgr.GetInstance().StopClip(_currentBackground);
 		_currentBackground = clip;
 		
 		if(_queuedCompressedSFX.Count == 0)
@@ -478,15 +480,15 @@ public class MapAudioMode : AudioMode
 		Squad lSquad = evt.data["leftSquad"] as Squad;
 		Squad rSquad = evt.data["rightSquad"] as Squad;
 	
+		// set combat back ground
+		PlayAmbientSound(combatAmbientBackgroundFile);
+		
 		// Only hero-versus-hero combat gets the start sting.
 		if(lSquad != null && rSquad != null && lSquad.squadProperties.hero && rSquad.squadProperties.hero)
 		{
 			// always play this as it clears the music queue
 			EnqueueCompressedSFX(initiateCombatFile, true);
 		}
-		
-		// set combat back ground
-		PlayAmbientSound(combatAmbientBackgroundFile);
 		
 		return false;
 	}

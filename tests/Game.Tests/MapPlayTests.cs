@@ -239,6 +239,8 @@ public class MapPlayTests
 		EngineHost.RegisterResource("Audio/chapter", new AudioClip("chapter", 1f));
 		EngineHost.RegisterResource("Audio/captured", new AudioClip("captured", 1f));
 		EngineHost.RegisterResource("Audio/turn", new AudioClip("turn", 0.5f));
+		EngineHost.RegisterResource("Audio/initiate", new AudioClip("initiate", 1f));
+		EngineHost.RegisterResource("Audio/combat", new AudioClip("combat", 100f));
 		TestLevel level = null;
 		EngineHost.sceneBuilder = name =>
 		{
@@ -248,6 +250,8 @@ public class MapPlayTests
 			level.audio.chapterMusicFile = "chapter.wav";
 			level.audio.poiCapturedFile = "captured.wav";
 			level.audio.playerTurnStartFile = "turn.wav";	// waits for the chapter music
+			level.audio.initiateCombatFile = "initiate.wav";
+			level.audio.combatAmbientBackgroundFile = "combat.wav";
 			level.Activate();
 		};
 		levels.LoadLevel(0);
@@ -262,6 +266,13 @@ public class MapPlayTests
 		Assert.True(EngineHost.RunUntil(() => Playing("ambient") == 1, 60));
 		EngineHost.RunFrames(90);	// longer than the track: it ended and plays again
 		Assert.Equal(1, Playing("ambient"));
+		Squad[] heroes = { (Squad)level.local.squads[0], (Squad)level.ai.squads[0] };
+		foreach (Squad hero in heroes) hero.squadProperties.hero = true;
+		new Event(EVENT_TYPES.COMBAT_BEGINNING, level.manager, new System.Collections.Hashtable { { "leftSquad", heroes[0] }, { "rightSquad", heroes[1] } }).Send();
+		Assert.Equal(1, Playing("initiate"));	// two heroes meet: their sting, then the combat track in the ambient one's place
+		Assert.Equal(0, Playing("ambient") + Playing("combat"));
+		Assert.True(EngineHost.RunUntil(() => Playing("combat") == 1, 60));
+		Assert.Equal(0, Playing("ambient"));
 
 		level.TapSprite("PauseButton");
 		level.Tap(LevelContent.PauseMenuRow(3));	// Restart
@@ -270,6 +281,7 @@ public class MapPlayTests
 		Assert.True(EngineHost.RunUntil(() => level != left && level.manager.isRunning, 60));
 		EngineHost.RunFrames(90);
 		Assert.Equal(1, Playing("ambient"));
+		Assert.Equal(0, Playing("combat"));	// the combat track went with the level it played in
 		level.TapSprite("PauseButton");
 		level.Tap(LevelContent.PauseMenuRow(0));	// Main Menu
 		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName != "Test Level", 60));
