@@ -9,6 +9,7 @@ public class MapModeCamera : PausableBehaviour
 		set
 		{
 			camera.orthographicSize = value;
+			CalculateViewportDimensions();
 		}
 		get
 		{
