@@ -132,6 +132,10 @@ public class MapRotaryActions : MonoBehaviour, ISpellCaster, IMenuHandler, IHero
             // If the last selected squad is no longer in the list, IndexOf gives -1 and the search
             // starts at index 0.
             startIndex = squads.IndexOf(_lastSelectedSquad);
+            if (startIndex < 0)
+            {
+                startIndex = squads.Count - 1;
+            }
             // With no previous selection the search starts at index 0 and startIndex stays 0.
             curIndex = (startIndex + 1) % squads.Count;
         }
@@ -180,6 +184,10 @@ public class MapRotaryActions : MonoBehaviour, ISpellCaster, IMenuHandler, IHero
         if (_lastSelectedSquad != null)
         {
             startIndex = squads.IndexOf(_lastSelectedSquad);
+            if (startIndex < 0)
+            {
+                startIndex = 0;
+            }
             // Steps back one place, wrapping to the end; e.g. with 4 squads and the last at index
             // 0, the search starts at index 3.
             curIndex = startIndex - 1;

@@ -97,6 +97,7 @@ public class MapModeTests
 		Squad hero = level.AddSquad(level.local, "Knight", 2, 2, 4);
 		Squad guard = level.AddSquad(level.ai, "Skeleton", 4, 3, 4);
 		Squad lurker = level.AddSquad(level.ai, "Wraith", 6, 0, 4);	// in the forest
+		Squad[] deserters = { level.AddSquad(level.local, "Squire", 0, 5, 4), level.AddSquad(level.local, "Page", 1, 5, 4) };
 		level.Open();
 
 		level.Tap(guard.cellPosition);	// an enemy in sight is selected to be looked at
@@ -105,6 +106,19 @@ public class MapModeTests
 		Assert.Same(hero, level.manager.currentSelectedEntity);
 		level.Tap(lurker.cellPosition);	// a hidden one is not: its cell counts as empty
 		Assert.Null(level.manager.currentSelectedEntity);
+
+		// Next and previous hero, after the squad selected last left the faction, stop at the one left.
+		IHeroSelector selector = level.manager.rotaryActionsProxy;
+		System.Action[] steps = { selector.SelectNextHero, selector.SelectPreviousHero };
+		hero.usedTurn = true;
+		for (int i = 0; i < steps.Length; i++)
+		{
+			level.Tap(deserters[i].cellPosition);
+			deserters[i].SetFaction(level.ai);
+			deserters[1 - i].usedTurn = true;
+			Assert.True(System.Threading.Tasks.Task.Run(steps[i]).Wait(5000));
+			Assert.Same(i == 0 ? deserters[1] : hero, level.manager.currentSelectedEntity);
+		}
 		Assert.Empty(EngineHost.exceptions);
 	}
 
