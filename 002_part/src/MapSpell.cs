@@ -209,7 +209,7 @@ public abstract class MapSpell : Spell
         paramString += "-" + ((int)(ID)).ToString();
         paramString += "-" + _castingSquad.GetName();
         paramString += "-" + _turnsRemaining;
-        paramString += "-" + _rechargeTurnsRemaining;
+        paramString += "-" + Mathf.Max(0, _rechargeTurnsRemaining);
         paramString += "-" + _isSpellActive;
 
         // Save the object name as well as the name of the prefab

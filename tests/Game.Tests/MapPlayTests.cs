@@ -329,4 +329,33 @@ public class MapPlayTests
 		Assert.False(skeleton.HasAffectingSpell(level.local.GetActiveMapSpell(eSpell.DRAGON_FEAR)));
 		Assert.Empty(EngineHost.exceptions);
 	}
+
+	[Fact]
+	public void MapSpellOutlastingItsRechargeIsSavedAndRestoredWithItsTurnsLeft()
+	{
+		TestLevel level = new TestLevel(8, 6, "");
+		Squad hero = level.AddSquad(level.local, "Knight", 2, 2, 4);
+		level.AddSquad(level.ai, "Skeleton", 5, 3, 4);
+		MapSpellDragonFear fear = EngineHost.NewPrefab("DragonFear").AddComponent<MapSpellDragonFear>();
+		fear.spriteNameEnabled = "SPELL_DRAGON_FEAR";
+		fear.vfxTime = 0.5f;
+		fear._turnsDuration = 4;
+		fear._rechargeDuration = 1;
+		hero.squadSpells = new Spell[] { fear };
+		level.Open();
+		level.Tap(hero.cellPosition);
+		EngineHost.RunFrames(2);
+		level.TapSprite("SpecialAbilitySprite");
+		Assert.True(EngineHost.RunUntil(() => !level.manager.isPlayingCinematic, 300));
+		for (int round = 2; round <= 3; round++)
+		{
+			level.local.EndTurn();
+			Assert.True(EngineHost.RunUntil(() => level.manager.roundNumber == round && level.manager.activeFaction == level.local, 300));
+		}
+
+		MapSpell active = level.local.GetActiveMapSpell(eSpell.DRAGON_FEAR);	// its recharge ran out while the effect lasts
+		MapSpell restored = MapSpell.RestoreFromSave(active.BuildPGSString());
+		Assert.Equal(active.cooldownTurnsRemaining, restored.cooldownTurnsRemaining);
+		Assert.Empty(EngineHost.exceptions);
+	}
 }
