@@ -85,7 +85,7 @@ public class MapSpellRandom : MapSpell
 				spell.name = "RandomSpell" + _spellsCasted++;
 				spell.PerformSpell(_castingSquad);
 
-				MapModeManager.GetInstance().spriteManager.RemoveSprite(_sprite);
+				MapModeManager.GetInstance().rotaryActionsProxy.heroSelectContextUI._spriteManager.RemoveSprite(_sprite);
 
 
 				FinishVFX();
@@ -103,7 +103,7 @@ public class MapSpellRandom : MapSpell
 		index = index % spellList.Length; // put it in range
 		if(_sprite != null)
 		{
-			MapModeManager.GetInstance().spriteManager.RemoveSprite(_sprite);
+			MapModeManager.GetInstance().rotaryActionsProxy.heroSelectContextUI._spriteManager.RemoveSprite(_sprite);
 		}
 				
 		SpriteManagerProxy si = MapModeManager.GetInstance().rotaryActionsProxy.heroSelectContextUI._spriteManager;
