@@ -373,8 +373,8 @@ public class MissionBriefingScreen : LevelSelector, IInputObject
 		Rect chapterHeadingRect = new Rect( 0.0f, 0.0f, scrollViewRect.width, _chapters.Count * chapterHeadingSize.y + _numMissionsCached * buttonSize.y + scrollViewMargin );
 		chapterHeadingRect = Platform.GetInstance().RelativeScreenRect( chapterHeadingRect );
 		
-		// The visible area runs from the unscaled scrollViewRect top to the bottom of the screen.
-		float cutOff = scrollViewRect.y;
+		// The visible area runs from the scaled scrollViewRect top to the bottom of the screen.
+		float cutOff = Platform.GetInstance().RelativeScreenRect( scrollViewRect ).y;
 
 		Rect fileAreaRect = Platform.GetInstance().RelativeScreenRect( scrollViewRect );
 		fileAreaRect.y = cutOff;
