@@ -211,7 +211,7 @@ public class MultiplayerGameSelect : MonoBehaviour, IInputObject
             // Content height in design units, scaled to pixels. Example: 4 games at 100, 2
             // headings at 40, padding 20 gives 500; on a 960-pixel screen with a 640-unit design
             // height that is 750 pixels.
-            Rect tvFrame = new Rect(0f, 0f, scrollViewRect.width, (gameList.Count * buttonSize.y + _numCategories * chapterHeadingSize.y + _scrollAreaPadding) * Screen.height / Platform.GetInstance().screenHeight);
+            Rect tvFrame = new Rect(0f, 0f, scrollViewRect.width, gameList.Count * buttonSize.y + _numCategories * chapterHeadingSize.y + _scrollAreaPadding);
             tvFrame = Platform.GetInstance().RelativeScreenRect(tvFrame);
             Rect scrollRect = Platform.GetInstance().RelativeScreenRect(scrollViewRect);
             // Widening by the scrollbar width keeps the bar from covering the rows.
@@ -389,6 +389,7 @@ public class MultiplayerGameSelect : MonoBehaviour, IInputObject
                 AudioMgr.GetInstance().PlayClip("BUTTON_PRESS");
 
                 string current_user_id = Platform.GetInstance().jetpadSession.CurrentUserId.ToLower();
+                string current_username = Platform.GetInstance().jetpadSession.CurrentUsername.ToLower();
                 string player_one_uid = ((string)selectedClickedGame["player_one_uid"]).ToLower();
                 string player_two_uid = ((string)selectedClickedGame["player_two_uid"]).ToLower();
                 double whos_turn = (double)selectedClickedGame["whos_turn"];
@@ -441,8 +442,8 @@ public class MultiplayerGameSelect : MonoBehaviour, IInputObject
 					FrontEnd.ShowMessageBox("Your challenge has been declined.", null);
 					Platform.GetInstance().jetpadSession.MarkGameAsRead((int)game_id);
 				}
-				else if (player_one_uid.Equals(current_user_id) && whos_turn == 0 ||
-                    player_two_uid.Equals(current_user_id) && whos_turn == 1)
+				else if ((player_one_uid.Equals(current_user_id) || player_one_uid.Equals(current_username)) && whos_turn == 0 ||
+                    (player_two_uid.Equals(current_user_id) || player_two_uid.Equals(current_username)) && whos_turn == 1)
                 {
                    Console.WriteLine("Multiplayer turn GO!!!");
 
