@@ -126,7 +126,7 @@ public class PauseMenu : MonoBehaviour, IInputObject
 						}
 						else
 						{
-							GameManager.SetPaused(GameManager.PAUSE_FLAGS.PAUSE_MENU, false);
+							GameManager.SetPaused(GameManager.PAUSE_FLAGS.PAUSE_MENU, true);
 						}
 					}
 				}
