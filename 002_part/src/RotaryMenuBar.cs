@@ -106,7 +106,7 @@ public class RotaryMenuBar : MonoBehaviour, IInputObject, IContextButtonAction
                     if (spellItem != null)
                     {
                         // A tap on a card during an existing cast is consumed but does not cast.
-                        if (_castSpellIndex == -1)
+                        if (_castSpellIndex == -1 && !_buttonsLocked)
                         {
                             // Only when the caster accepts the cast does the card leave the dial;
                             // the start pose is saved so Update can lerp from it.
@@ -213,11 +213,16 @@ public class RotaryMenuBar : MonoBehaviour, IInputObject, IContextButtonAction
 
     /// <summary>
     /// Unity never calls a method named Destroy as a message (the callback is OnDestroy), so
-    /// nothing here unregisters automatically.
+    /// OnDestroy forwards to it.
     /// </summary>
     void Destroy()
     {
         inputManager.UnregisterInputObject(this);
+    }
+
+    void OnDestroy()
+    {
+        Destroy();
     }
 
     // Update is called once per frame
@@ -401,6 +406,8 @@ public class RotaryMenuBar : MonoBehaviour, IInputObject, IContextButtonAction
             if (spellItem != null && spellItem.spellID == spellID)
             {
                 _spellMenuItems[i] = null;
+                if (i == _castSpellIndex) _castSpellIndex = -1;
+                if (i == _castRecoveryIndex) _castRecoveryIndex = -1;
                 spriteManager.RemoveSprite(spellItem.sprite);
                 Destroy(spellItem.gameObject);
                 _numSpells--;
