@@ -92,7 +92,7 @@ public class SquadProperties : MonoBehaviour
     }
 
     // keep these the same
-    SquadProperties combinedStats = new SquadProperties();
+    SquadProperties combinedStats = new GameObject().AddComponent( typeof( SquadProperties ) ) as SquadProperties;
     combinedStats.hero = this.hero;
     combinedStats.squadNameStringTableKey = this.squadNameStringTableKey;
 
@@ -121,7 +121,7 @@ public class SquadProperties : MonoBehaviour
     }
 
     // keep these the same
-    SquadProperties combinedStats = new SquadProperties();
+    SquadProperties combinedStats = new GameObject().AddComponent( typeof( SquadProperties ) ) as SquadProperties;
     combinedStats.hero = this.hero;
     combinedStats.squadNameStringTableKey = this.squadNameStringTableKey;
 
