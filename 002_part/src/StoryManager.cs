@@ -467,7 +467,7 @@ public class StoryManager : MonoBehaviour, IInputObject
                 _leftPage = null;
                 _rightPage = null;
             }
-            _pageState = PageState.ACTIVE;
+            _pageState = PageState.ENTER;
             ShowStoryPage( page, false );
         }
         else if ( page._transitionType == StoryTransitionType.SLIDE_OUT ||
