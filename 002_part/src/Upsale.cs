@@ -89,9 +89,9 @@ public class Upsale : MonoBehaviour, IInputObject
 
 	void OnGUI()
 	{
-		// The rects are drawn as given here but scaled with RelativeScreenRect for hit tests.
-		GUI.Label( _rectBuy, "Buy", FontManager.textStyleBoldWhite );
-		GUI.Label( _rectContinue, "Continue", FontManager.textStyleBoldWhite );
+		// The rects are scaled with RelativeScreenRect here, the same as for hit tests.
+		GUI.Label( Platform.GetInstance().RelativeScreenRect( _rectBuy ), "Buy", FontManager.textStyleBoldWhite );
+		GUI.Label( Platform.GetInstance().RelativeScreenRect( _rectContinue ), "Continue", FontManager.textStyleBoldWhite );
 	}
 
 
