@@ -153,9 +153,8 @@ public class UserActivityLog {
 			TimeSpan timespan = now - lastLogin;
             Hashtable values = new Hashtable();
             values.Add(KEY_FRIEND_COUNT, numFriends.ToString());
-            // TimeSpan.Minutes is only the minutes part, from 0 to 59, not the total; a gap of
-            // 2h05m reports "5".
-            values.Add(KEY_LOGIN_SPAN, timespan.Minutes.ToString());
+            // TimeSpan.TotalMinutes is the whole span in minutes; a gap of 2h05m reports "125".
+            values.Add(KEY_LOGIN_SPAN, ((int)timespan.TotalMinutes).ToString());
             Platform.GetInstance().flurry.LogEventWithParameters("DidLoginToFacebook", values);
         }
     }
