@@ -43,9 +43,9 @@ namespace Bridaro.Communications.Http
           }
 
           // This only begins asynchronous work, so it returns quickly while the lock is held.
+          _pendingRequests.Remove(nextRequest);
           ProcessRequest(nextRequest);
           _activeRequests.Add(nextRequest);
-          _pendingRequests.Remove(nextRequest);
         }
 
         // Finished requests are collected first and removed afterwards, because a list cannot be
@@ -149,9 +149,9 @@ namespace Bridaro.Communications.Http
             if (request.RequestFailedCallback != null)
 			{
 				request.RequestFailedCallback.Invoke(request, null);
-				RequestFinished(request);
-				return;
 			}
+			RequestFinished(request);
+			return;
           }
 
           // The response is only requested once the body has been written.
@@ -177,6 +177,10 @@ namespace Bridaro.Communications.Http
         contentBuilder.Append(keypair.Value);
         contentBuilder.Append(boundary);
       }
+
+      // turn the last boundary into the closing delimiter
+      contentBuilder.Length -= Eol.Length;
+      contentBuilder.Append("--" + Eol);
 
       return System.Text.Encoding.UTF8.GetBytes(contentBuilder.ToString());
     }

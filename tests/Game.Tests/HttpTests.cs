@@ -25,7 +25,9 @@ public class HttpTests
 			var request = new JsonHttpPostRequest { Url = server.url + "MultiplayerGames" };
 			request.PostParameters.Add("gameId", "42");
 			request.RequestFinishedCallback = (sender, data) => results = data;
+			controller.QueueRequest(new JsonHttpPostRequest { Url = "not a url" });
 			controller.QueueRequest(request);
+			Assert.ThrowsAny<System.UriFormatException>(() => controller.ServiceController());	// the malformed one leaves the queue
 
 			Assert.True(WaitFor(() => { controller.ServiceController(); return results != null; }));
 			var table = (Hashtable)results;
@@ -33,6 +35,7 @@ public class HttpTests
 			Assert.Equal(7.0, ((Hashtable)((ArrayList)table["games"])[0])["id"]);
 			Assert.Contains("name=\"gameId\"\r\n\r\n42", server.bodies[0]);
 			Assert.StartsWith("multipart/form-data; boundary=", server.contentTypes[0]);
+			Assert.EndsWith("\r\n--" + server.contentTypes[0].Split('=')[1] + "--\r\n", server.bodies[0]);
 		}
 	}
 
