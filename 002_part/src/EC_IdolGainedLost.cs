@@ -25,9 +25,8 @@ public class EC_IdolGainedLost : EventCondition
 		IDOL_TYPES	prevIdol = (IDOL_TYPES)evt.data["prevIdol"];
 		Faction		faction = evt.data["faction"] as Faction;
 		
-		// A null _faction accepts any faction, so the multiplayer number only matters when a
-		// faction is set.
-		if (_faction == null || _faction == faction || (MapModeManager.GetInstance().isMultiplayer && faction.multiplayerPlayerNumber == _mpFactionNumber))
+		// A null _faction accepts any faction, unless a multiplayer number is set in a multiplayer game.
+		if ((_faction == null && (_mpFactionNumber == -1 || !MapModeManager.GetInstance().isMultiplayer)) || _faction == faction || (MapModeManager.GetInstance().isMultiplayer && faction.multiplayerPlayerNumber == _mpFactionNumber))
 		{		
 			// Lost is read from the previous idol and gained from the new one, so a swap can count
 			// as lost for one idol and gained for another.

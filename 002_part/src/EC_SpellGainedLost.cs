@@ -44,7 +44,7 @@ public class EC_SpellGainedLost : EventCondition
 			
 			// The faction-type test is applied as well, even when the faction or the player number
 			// matched.
-			if (_faction == null || (_faction == faction) || (MapModeManager.GetInstance().isMultiplayer && faction.multiplayerPlayerNumber == _mpFactionNumber))
+			if ((_faction == null && (_mpFactionNumber == -1 || !MapModeManager.GetInstance().isMultiplayer)) || (_faction == faction) || (MapModeManager.GetInstance().isMultiplayer && faction.multiplayerPlayerNumber == _mpFactionNumber))
 			{
 				if (_factionType == Constants.FACTIONS.NONE || _factionType == faction.faction)
 				{	
