@@ -270,11 +270,11 @@ public class DetailedInfoBase : MonoBehaviour, IDetailedInfo
                 // Past the top edge, movement is damped exponentially by the overshoot distance
                 // and clamped to the raw drag magnitude. With padding off the factor is zero, so
                 // overshooting movement stops entirely.
-                dragOffset = Mathf.Clamp(dragOffset * padScrollingFactor / Mathf.Exp(_scrollContentRect.y - _scrollPos.y), dragOffset, -dragOffset);
+                dragOffset = Mathf.Clamp(dragOffset * padScrollingFactor / Mathf.Exp(_scrollContentRect.y - _scrollPos.y), -Mathf.Abs(dragOffset), Mathf.Abs(dragOffset));
             }
             else if (_scrollPos.y + _scrollAreaRect.height > _scrollContentRect.yMax)
             {
-                dragOffset = Mathf.Clamp(dragOffset * padScrollingFactor / Mathf.Exp(_scrollPos.y + _scrollAreaRect.height - _scrollContentRect.yMax), dragOffset, -dragOffset);
+                dragOffset = Mathf.Clamp(dragOffset * padScrollingFactor / Mathf.Exp(_scrollPos.y + _scrollAreaRect.height - _scrollContentRect.yMax), -Mathf.Abs(dragOffset), Mathf.Abs(dragOffset));
             }
 
             _scrollPos.y += dragOffset;
