@@ -193,8 +193,8 @@ public class MissionBriefingScreen : LevelSelector, IInputObject
 					}
 				}
 
-				// Locked missions are ignored unless they are buy-now placeholders.
-				if( levelDataForSelection != null && ( !levelDataForSelection.locked || levelDataForSelection.isUpsellPlaceholder ) )
+				// Locked missions are ignored unless they are buy-now placeholders; a tap above the list selects none.
+				if( levelDataForSelection != null && i_pos.y >= sv.y && ( !levelDataForSelection.locked || levelDataForSelection.isUpsellPlaceholder ) )
 				{
 					AudioMgr.GetInstance().PlayClip( "BUTTON_PRESS" );
 

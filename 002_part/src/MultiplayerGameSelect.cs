@@ -384,7 +384,7 @@ public class MultiplayerGameSelect : MonoBehaviour, IInputObject
                 }
             }
 
-            if (selectedClickedGame != null)
+            if (selectedClickedGame != null && fileBrowserPos.Contains(tapPt))
             {
                 AudioMgr.GetInstance().PlayClip("BUTTON_PRESS");
 
