@@ -19,7 +19,7 @@ namespace UnityEngine
 		public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		// Build order of the levels for Application.loadedLevel / LoadLevel(int); a loaded name not in it is appended.
 		public static List<string> levelNames = new List<string>();
-		// Folder of text resources (default: "Resources" beside the program, where the tests copy 002_part/Resources).
+		// Folder of text resources (default: "Resources" beside the program, where the build copies the game's Resources).
 		public static string resourcesFolder = Path.Combine(AppContext.BaseDirectory, "Resources");
 		public static string playerPrefsPath { get { return PlayerPrefs._path; } set { PlayerPrefs.SetPath(value); } }
 		public static List<Touch> touches = new List<Touch>();
