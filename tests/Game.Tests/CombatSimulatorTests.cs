@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Issue 10: the combat simulator scene runs its fights to a result.
+// The combat simulator scene runs its fights to a result.
 public class CombatSimulatorTests
 {
 	// The simulator scene as it holds it (its objects deserialized as the scene's): an event

@@ -5,7 +5,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Issue 8: the Android build from its start, through the start's scenes and its taps.
+// The Android build from its start, through the start's scenes and its taps.
 public class FrontEndTests : IDisposable
 {
 	static readonly string Version = "Version " + Constants.VERSION_STRING + " D";

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Issue 5: the map mode's turn flow, input and story cards on a small level.
+// The map mode's turn flow, input and story cards on a small level.
 public class MapModeTests
 {
 	static Vector2 Point(Rect guiRect)	// a GUI rect's centre as a tap position (y from the bottom)

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Issue 9: combat from the map, the AI's attacks, map spells, audio and the pause menu on the tests' level.
+// Combat from the map, the AI's attacks, map spells, audio and the pause menu on the tests' level.
 public class MapPlayTests
 {
 	[Fact]

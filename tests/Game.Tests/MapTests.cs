@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 4: the map, its squads and POIs, as a level holds them.
+// The map, its squads and POIs, as a level holds them.
 public class MapTests
 {
 	// The health number shown over the squad or POI, or null.

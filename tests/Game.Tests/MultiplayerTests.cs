@@ -9,7 +9,7 @@ using UnityEngine;
 using Xunit;
 using SignInPlugin = com.unity3d.Plugin.OpenFeintFacade;
 
-// Issue 11: two players through the game-server stand-in and the front end's menus. Each device is
+// Two players through the game-server stand-in and the front end's menus. Each device is
 // one engine world with its own PlayerPrefs, booted from the start's first scene; devices run one at
 // a time and each is left idle (they share the one Java HTTP plug-in). The multiplayer map MP01 is
 // the tests' level with two players: Bob's knights and Ann's skeletons.
