@@ -198,8 +198,8 @@ public class MapEntity : PausableBehaviour
 		{
 			// Screen pixels per world unit for the orthographic camera. With a height of 768 and a
 			// size of 6, that gives 64.
-			float num = (float)Screen.height / (2f * Camera.main.orthographicSize);
-			return Platform.GetInstance().spriteScale * this.centerBottomOffsetPixel / num;
+			float pixelsPerUnit = (float)Screen.height / (2f * Camera.main.orthographicSize);
+			return Platform.GetInstance().spriteScale * this.centerBottomOffsetPixel / pixelsPerUnit;
 		}
 	}
 
@@ -561,14 +561,14 @@ public class MapEntity : PausableBehaviour
 		this._timeAtEffect += Time.deltaTime;
 		// 18.849556 is 6*pi, so the tint pulses three times over maxTimeAtEffect. Its brightness
 		// swings between 0.4 and 1.0 of the attack colour.
-		float num = Mathf.Sin(18.849556f * this._timeAtEffect / this.maxTimeAtEffect) * 0.3f + 0.7f;
+		float brightness = Mathf.Sin(18.849556f * this._timeAtEffect / this.maxTimeAtEffect) * 0.3f + 0.7f;
 		// When something outside the effect changed the tint since the last frame, that new tint
 		// becomes the colour Enter_EffectStateNone restores.
 		if (this._spriteTint.r != this._curColor.r || this._spriteTint.g != this._curColor.g || this._spriteTint.b != this._curColor.b || this._spriteTint.a != this._curColor.a)
 		{
 			this._prevColor = this._spriteTint;
 		}
-		this._curColor = num * this._attackColor;
+		this._curColor = brightness * this._attackColor;
 		this.SetIconTint(this._curColor, false);
 		if (this._timeAtEffect > this.maxTimeAtEffect)
 		{
@@ -597,8 +597,8 @@ public class MapEntity : PausableBehaviour
 		this._timeAtEffect += Time.deltaTime;
 		// The sine term stays within ±1/3, so the red channel moves between about 0.17 and 0.83
 		// while green and blue stay at 0.25.
-		float num = Mathf.Sin(18.849556f * (this._timeAtEffect / this.maxTimeAtEffect + 1f)) * 0.5f / 1.5f;
-		this.SetIconTint(new Color(0.5f + num, 0.25f, 0.25f), false);
+		float redOffset = Mathf.Sin(18.849556f * (this._timeAtEffect / this.maxTimeAtEffect + 1f)) * 0.5f / 1.5f;
+		this.SetIconTint(new Color(0.5f + redOffset, 0.25f, 0.25f), false);
 		this.UpdateSprites();
 		if (this._timeAtEffect > this.maxTimeAtEffect)
 		{
@@ -623,14 +623,14 @@ public class MapEntity : PausableBehaviour
 	private void Update_EffectStateFade()
 	{
 		this._elapsedFadeTime += Time.deltaTime * this._fadeSpeed;
-		float num = this._elapsedFadeTime / this._fadeTime;
+		float progress = this._elapsedFadeTime / this._fadeTime;
 		// The state change happens before the last alpha is applied in this frame.
 		// Exit_EffectStateFade then sets the exact target alpha, which covers any overshoot.
-		if (num >= 1f)
+		if (progress >= 1f)
 		{
 			this._effectState.SetState(0);
 		}
-		float alpha = Mathf.Lerp(this._startForestAlpha, this._targetAlpha, num);
+		float alpha = Mathf.Lerp(this._startForestAlpha, this._targetAlpha, progress);
 		this.SetIconAlpha(alpha);
 	}
 	private void Exit_EffectStateFade()
@@ -685,11 +685,11 @@ public class MapEntity : PausableBehaviour
 		// A negative value (healing) clamps to 0, and a value of 10 is skipped, so only 1..9 are
 		// floated. For example, 7 damage out of 20 maxHealth gives 3.5, which rounds to 4 and is
 		// shown as "-4".
-		int num = Mathf.RoundToInt((float)damageDone * 10f / (float)maxHealth);
-		num = Mathf.Clamp(num, 0, 10);
-		if (num >= 1 && num <= 9)
+		int damageTenths = Mathf.RoundToInt((float)damageDone * 10f / (float)maxHealth);
+		damageTenths = Mathf.Clamp(damageTenths, 0, 10);
+		if (damageTenths >= 1 && damageTenths <= 9)
 		{
-			HitpointManager.GetInstance().PlaceHitpoint(base.transform.position, color, (-1 * num).ToString(), HitpointManager.ANIM_TYPE.FLOATING, 2);
+			HitpointManager.GetInstance().PlaceHitpoint(base.transform.position, color, (-1 * damageTenths).ToString(), HitpointManager.ANIM_TYPE.FLOATING, 2);
 		}
 	}
 	public void PlaySpellcastEffect(eSpell spell)
@@ -851,43 +851,43 @@ public class MapEntity : PausableBehaviour
 
 		// The UVs are mirrored in place, but switching back needs fresh sprites, so any change in
 		// reflection rebuilds them all.
-		bool flag = this.ShouldReflectToken();
-		if (flag != this._oldShouldReflect)
+		bool reflect = this.ShouldReflectToken();
+		if (reflect != this._oldShouldReflect)
 		{
 			this.DestroySprites();
 		}
-		this._oldShouldReflect = flag;
+		this._oldShouldReflect = reflect;
 		// Layer base for this row. It stays 0 when there is no cell.
 		int height = MapModeManager.GetInstance().groundMap.height;
 		Vector2 pos = Platform.GetInstance().RelativeScreenPos(this.NormalizeScaleForSprite(this.normalSpriteUV));
 		SpriteManagerProxy spriteMgr = MapModeManager.GetInstance().spriteManager;
-		bool flag2 = false;
-		int num = 0;
+		bool hidden = false;
+		int rowLayer = 0;
 		if (this.cellPosition != null)
 		{
-			num = 10 * (height - this._cellPosition.y);
+			rowLayer = 10 * (height - this._cellPosition.y);
 		}
-		bool flag3 = false;
-		bool flag4 = false;
-		float num2 = (float)Screen.width / Platform.GetInstance().screenWidth;
-		float num3 = (float)Screen.height / Platform.GetInstance().screenHeight;
+		bool spritesChanged = false;
+		bool spriteCreated = false;
+		float xScale = (float)Screen.width / Platform.GetInstance().screenWidth;
+		float yScale = (float)Screen.height / Platform.GetInstance().screenHeight;
 		if (this._iconSprite == null)
 		{
 			this._iconSprite = spriteMgr.AddSprite(base.gameObject, pos.x, pos.y, (int)this.normalSpriteUV.x, (int)this.normalSpriteUV.yMax, (int)this.normalSpriteUV.width, (int)this.normalSpriteUV.height, false);
-			flag4 = true;
+			spriteCreated = true;
 		}
-		flag2 = this._isHidden;
-		if (!flag2)
+		hidden = this._isHidden;
+		if (!hidden)
 		{
-			int num4 = (int)this.baseDrawOrder + num;
-			if (this._iconSprite.drawLayer != (int)this.baseDrawOrder + num && this.cellPosition != null)
+			int iconLayer = (int)this.baseDrawOrder + rowLayer;
+			if (this._iconSprite.drawLayer != (int)this.baseDrawOrder + rowLayer && this.cellPosition != null)
 			{
-				this._iconSprite.SetDrawLayer(num4);
+				this._iconSprite.SetDrawLayer(iconLayer);
 			}
 			this._iconSprite.Transform();
 		}
-		flag3 = (flag3 || this._iconSprite.hidden != flag2);
-		this._iconSprite.hidden = flag2;
+		spritesChanged = (spritesChanged || this._iconSprite.hidden != hidden);
+		this._iconSprite.hidden = hidden;
 		if (this.ShouldDrawHealth() && !this._isHidden && this.cellPosition != null && this.map != null)
 		{
 			// The health number is rebuilt on every call so it tracks displayHealth. Its client
@@ -905,8 +905,8 @@ public class MapEntity : PausableBehaviour
 				this._healthClient.transform.parent = base.transform;
 			}
 			Rect normalizedUV = UIAtlasGenRects.Rectangle("NUMBER_" + this.displayHealth.ToString());
-			Vector2 pos2 = Platform.GetInstance().RelativeScreenPos(this.NormalizeScaleForSprite(normalizedUV)) / 2f;
-			this._healthSprite = this._spriteMgr.AddSprite(this._healthClient, pos2.x, pos2.y, (int)normalizedUV.x, (int)normalizedUV.yMax, (int)normalizedUV.width, (int)normalizedUV.height, false);
+			Vector2 healthPos = Platform.GetInstance().RelativeScreenPos(this.NormalizeScaleForSprite(normalizedUV)) / 2f;
+			this._healthSprite = this._spriteMgr.AddSprite(this._healthClient, healthPos.x, healthPos.y, (int)normalizedUV.x, (int)normalizedUV.yMax, (int)normalizedUV.width, (int)normalizedUV.height, false);
 			// A fixed high layer keeps the health number above the tokens of every row.
 			this._healthSprite.SetDrawLayer(3110);
 			this._healthSprite.Transform();
@@ -923,30 +923,30 @@ public class MapEntity : PausableBehaviour
 				GameObject gameObject = new GameObject(base.name + "Pedestal");
 				gameObject.transform.parent = base.transform;
 				gameObject.transform.Rotate(0f, 180f, 0f);
-				Vector2 vector = this.pedestalOffset * Platform.GetInstance().spriteScale * Camera.main.orthographicSize * 2f / (float)Screen.height;
-				vector.x *= num2;
-				vector.y *= num3;
+				Vector2 pedestalOffsetWorld = this.pedestalOffset * Platform.GetInstance().spriteScale * Camera.main.orthographicSize * 2f / (float)Screen.height;
+				pedestalOffsetWorld.x *= xScale;
+				pedestalOffsetWorld.y *= yScale;
 				if (!this.ShouldReflectToken())
 				{
-					vector.x *= -1f;
+					pedestalOffsetWorld.x *= -1f;
 				}
-				gameObject.transform.position = new Vector3(base.transform.position.x + vector.x, base.transform.position.y, base.transform.position.z + vector.y);
-				Vector2 pos3 = Platform.GetInstance().RelativeScreenPos(this.NormalizeScaleForSprite(pedestalCoords));
-				this._pedestalSprite = spriteMgr.AddSprite(gameObject, pos3.x, pos3.y, (int)pedestalCoords.x, (int)pedestalCoords.yMax, (int)pedestalCoords.width, (int)pedestalCoords.height, false);
-				flag4 = true;
+				gameObject.transform.position = new Vector3(base.transform.position.x + pedestalOffsetWorld.x, base.transform.position.y, base.transform.position.z + pedestalOffsetWorld.y);
+				Vector2 pedestalPos = Platform.GetInstance().RelativeScreenPos(this.NormalizeScaleForSprite(pedestalCoords));
+				this._pedestalSprite = spriteMgr.AddSprite(gameObject, pedestalPos.x, pedestalPos.y, (int)pedestalCoords.x, (int)pedestalCoords.yMax, (int)pedestalCoords.width, (int)pedestalCoords.height, false);
+				spriteCreated = true;
 			}
-			flag2 = this._isHidden;
-			if (!flag2)
+			hidden = this._isHidden;
+			if (!hidden)
 			{
-				int num5 = 4 + num;
-				if (this._pedestalSprite.drawLayer != 4 + num && this.cellPosition != null)
+				int pedestalLayer = 4 + rowLayer;
+				if (this._pedestalSprite.drawLayer != 4 + rowLayer && this.cellPosition != null)
 				{
-					this._pedestalSprite.SetDrawLayer(num5);
+					this._pedestalSprite.SetDrawLayer(pedestalLayer);
 				}
 				this._pedestalSprite.Transform();
 			}
-			flag3 = (flag3 || this._pedestalSprite.hidden != flag2);
-			this._pedestalSprite.hidden = flag2;
+			spritesChanged = (spritesChanged || this._pedestalSprite.hidden != hidden);
+			this._pedestalSprite.hidden = hidden;
 		}
 		// The shadow is positioned from the pedestal's client, so it exists only when there is a
 		// pedestal.
@@ -957,112 +957,112 @@ public class MapEntity : PausableBehaviour
 				GameObject gameObject2 = new GameObject(base.name + "Shadow");
 				gameObject2.transform.parent = base.transform;
 				gameObject2.transform.Rotate(0f, 180f, 0f);
-				Vector2 vector2 = Platform.GetInstance().spriteScale * new Vector2(4f, 6.5f) * Camera.main.orthographicSize * 2f / (float)Screen.height;
-				gameObject2.transform.position = this._pedestalSprite.client.transform.position + new Vector3(vector2.x, 0f, vector2.y);
+				Vector2 shadowOffsetWorld = Platform.GetInstance().spriteScale * new Vector2(4f, 6.5f) * Camera.main.orthographicSize * 2f / (float)Screen.height;
+				gameObject2.transform.position = this._pedestalSprite.client.transform.position + new Vector3(shadowOffsetWorld.x, 0f, shadowOffsetWorld.y);
 				Rect sQUAD_SHADOW_RECT = Constants.MapMode.SQUAD_SHADOW_RECT;
-				Vector2 pos4 = Platform.GetInstance().RelativeScreenPos(this.NormalizeScaleForSprite(sQUAD_SHADOW_RECT));
-				this._shadowSprite = spriteMgr.AddSprite(gameObject2, pos4.x, pos4.y, (int)sQUAD_SHADOW_RECT.x, (int)sQUAD_SHADOW_RECT.yMax, (int)sQUAD_SHADOW_RECT.width, (int)sQUAD_SHADOW_RECT.height, false);
-				flag4 = true;
+				Vector2 shadowPos = Platform.GetInstance().RelativeScreenPos(this.NormalizeScaleForSprite(sQUAD_SHADOW_RECT));
+				this._shadowSprite = spriteMgr.AddSprite(gameObject2, shadowPos.x, shadowPos.y, (int)sQUAD_SHADOW_RECT.x, (int)sQUAD_SHADOW_RECT.yMax, (int)sQUAD_SHADOW_RECT.width, (int)sQUAD_SHADOW_RECT.height, false);
+				spriteCreated = true;
 			}
-			flag2 = this._isHidden;
-			if (!flag2)
+			hidden = this._isHidden;
+			if (!hidden)
 			{
-				int num6 = 3 + num;
-				if (this._shadowSprite.drawLayer != num6 && this.cellPosition != null)
+				int shadowLayer = 3 + rowLayer;
+				if (this._shadowSprite.drawLayer != shadowLayer && this.cellPosition != null)
 				{
-					this._shadowSprite.SetDrawLayer(num6);
+					this._shadowSprite.SetDrawLayer(shadowLayer);
 				}
 				this._shadowSprite.Transform();
 			}
-			flag3 = (flag3 || this._shadowSprite.hidden != flag2);
-			this._shadowSprite.hidden = flag2;
+			spritesChanged = (spritesChanged || this._shadowSprite.hidden != hidden);
+			this._shadowSprite.hidden = hidden;
 		}
 		if (this._highlightSprite == null)
 		{
-			Vector2 pos5 = Platform.GetInstance().RelativeScreenPos(this.NormalizeScaleForSprite(this.selectedSpriteUV));
+			Vector2 highlightPos = Platform.GetInstance().RelativeScreenPos(this.NormalizeScaleForSprite(this.selectedSpriteUV));
 			GameObject gameObject3 = new GameObject("highlight");
 			gameObject3.transform.Rotate(0f, 180f, 0f);
-			Vector2 vector3 = Platform.GetInstance().spriteScale * this.highlightOffset * Camera.main.orthographicSize * 2f / (float)Screen.height;
+			Vector2 highlightOffsetWorld = Platform.GetInstance().spriteScale * this.highlightOffset * Camera.main.orthographicSize * 2f / (float)Screen.height;
 			if (!this.ShouldReflectToken())
 			{
-				vector3.x *= -1f;
+				highlightOffsetWorld.x *= -1f;
 			}
-			gameObject3.transform.position = new Vector3(base.transform.position.x - vector3.x, base.transform.position.y, base.transform.position.z - vector3.y);
+			gameObject3.transform.position = new Vector3(base.transform.position.x - highlightOffsetWorld.x, base.transform.position.y, base.transform.position.z - highlightOffsetWorld.y);
 			gameObject3.transform.parent = base.gameObject.transform;
-			this._highlightSprite = this._spriteMgr.AddSprite(gameObject3, pos5.x, pos5.y, (int)this.selectedSpriteUV.x, (int)this.selectedSpriteUV.yMax, (int)this.selectedSpriteUV.width, (int)this.selectedSpriteUV.height, false);
-			flag4 = true;
+			this._highlightSprite = this._spriteMgr.AddSprite(gameObject3, highlightPos.x, highlightPos.y, (int)this.selectedSpriteUV.x, (int)this.selectedSpriteUV.yMax, (int)this.selectedSpriteUV.width, (int)this.selectedSpriteUV.height, false);
+			spriteCreated = true;
 		}
-		flag2 = (this._isHidden || !this._selected);
-		if (!flag2)
+		hidden = (this._isHidden || !this._selected);
+		if (!hidden)
 		{
-			int num7 = 7 + num;
-			if (this._highlightSprite.drawLayer != num7 && this.cellPosition != null)
+			int highlightLayer = 7 + rowLayer;
+			if (this._highlightSprite.drawLayer != highlightLayer && this.cellPosition != null)
 			{
-				this._highlightSprite.SetDrawLayer(num7);
+				this._highlightSprite.SetDrawLayer(highlightLayer);
 			}
 			this._highlightSprite.Transform();
 		}
-		flag3 = (flag3 || this._highlightSprite.hidden != flag2);
-		this._highlightSprite.hidden = flag2;
+		spritesChanged = (spritesChanged || this._highlightSprite.hidden != hidden);
+		this._highlightSprite.hidden = hidden;
 		if (this._invisibleSprite == null)
 		{
-			Vector2 pos6 = Platform.GetInstance().RelativeScreenPos(this.NormalizeScaleForSprite(this.selectedSpriteUV));
+			Vector2 invisiblePos = Platform.GetInstance().RelativeScreenPos(this.NormalizeScaleForSprite(this.selectedSpriteUV));
 			GameObject gameObject4 = new GameObject("invisible");
 			gameObject4.transform.Rotate(0f, 180f, 0f);
-			Vector2 vector4 = Platform.GetInstance().spriteScale * this.highlightOffset * Camera.main.orthographicSize * 2f / (float)Screen.height;
+			Vector2 invisibleOffsetWorld = Platform.GetInstance().spriteScale * this.highlightOffset * Camera.main.orthographicSize * 2f / (float)Screen.height;
 			if (!this.ShouldReflectToken())
 			{
-				vector4.x *= -1f;
+				invisibleOffsetWorld.x *= -1f;
 			}
-			gameObject4.transform.position = new Vector3(base.transform.position.x - vector4.x, base.transform.position.y, base.transform.position.z - vector4.y);
+			gameObject4.transform.position = new Vector3(base.transform.position.x - invisibleOffsetWorld.x, base.transform.position.y, base.transform.position.z - invisibleOffsetWorld.y);
 			gameObject4.transform.parent = base.gameObject.transform;
-			this._invisibleSprite = this._spriteMgr.AddSprite(gameObject4, pos6.x, pos6.y, (int)this.selectedSpriteUV.x, (int)this.selectedSpriteUV.yMax, (int)this.selectedSpriteUV.width, (int)this.selectedSpriteUV.height, false);
+			this._invisibleSprite = this._spriteMgr.AddSprite(gameObject4, invisiblePos.x, invisiblePos.y, (int)this.selectedSpriteUV.x, (int)this.selectedSpriteUV.yMax, (int)this.selectedSpriteUV.width, (int)this.selectedSpriteUV.height, false);
 			this._invisibleSprite.SetColor(this._invisibleSpriteColor);
-			flag4 = true;
+			spriteCreated = true;
 		}
 		// The hidden marker and the selection highlight share the selected sprite's rectangle. The
 		// marker is hidden while the entity is selected, so only one of them shows.
-		flag2 = (this._isHidden || !this._showInvisibleSprite || this._selected);
-		if (!flag2)
+		hidden = (this._isHidden || !this._showInvisibleSprite || this._selected);
+		if (!hidden)
 		{
-			int num8 = 6 + num;
-			if (this._invisibleSprite.drawLayer != num8 && this.cellPosition != null)
+			int invisibleLayer = 6 + rowLayer;
+			if (this._invisibleSprite.drawLayer != invisibleLayer && this.cellPosition != null)
 			{
-				this._invisibleSprite.SetDrawLayer(num8);
+				this._invisibleSprite.SetDrawLayer(invisibleLayer);
 			}
 			this._invisibleSprite.Transform();
 		}
-		flag3 = (flag3 || this._invisibleSprite.hidden != flag2);
-		this._invisibleSprite.hidden = flag2;
-		flag3 = (flag3 || flag4);
+		spritesChanged = (spritesChanged || this._invisibleSprite.hidden != hidden);
+		this._invisibleSprite.hidden = hidden;
+		spritesChanged = (spritesChanged || spriteCreated);
 		if (this.ShouldReflectToken())
 		{
 			if (this._iconSprite != null)
 			{
 				// Mirroring works by starting the UV at the right edge and giving it a negative
 				// width.
-				Vector2 vector5 = this._spriteMgr.PixelCoordToUVCoord((int)this.normalSpriteUV.xMax, (int)this.normalSpriteUV.yMax);
-				if (this._iconSprite.lowerLeftUV != vector5)
+				Vector2 iconLowerLeft = this._spriteMgr.PixelCoordToUVCoord((int)this.normalSpriteUV.xMax, (int)this.normalSpriteUV.yMax);
+				if (this._iconSprite.lowerLeftUV != iconLowerLeft)
 				{
-					this._iconSprite.lowerLeftUV = vector5;
+					this._iconSprite.lowerLeftUV = iconLowerLeft;
 				}
 				this._iconSprite.uvDimensions = this._spriteMgr.PixelSpaceToUVSpace((int)(-this.normalSpriteUV.width), (int)this.normalSpriteUV.height);
 			}
 			if (this._highlightSprite != null)
 			{
-				Vector2 vector6 = this._spriteMgr.PixelCoordToUVCoord((int)this.selectedSpriteUV.xMax, (int)this.selectedSpriteUV.yMax);
-				if (this._highlightSprite.lowerLeftUV != vector6)
+				Vector2 highlightLowerLeft = this._spriteMgr.PixelCoordToUVCoord((int)this.selectedSpriteUV.xMax, (int)this.selectedSpriteUV.yMax);
+				if (this._highlightSprite.lowerLeftUV != highlightLowerLeft)
 				{
-					this._highlightSprite.lowerLeftUV = vector6;
+					this._highlightSprite.lowerLeftUV = highlightLowerLeft;
 				}
 				this._highlightSprite.uvDimensions = this._spriteMgr.PixelSpaceToUVSpace((int)(-this.selectedSpriteUV.width), (int)this.selectedSpriteUV.height);
 			}
 			if (this._invisibleSprite != null)
 			{
-				Vector2 vector7 = this._spriteMgr.PixelCoordToUVCoord((int)this.selectedSpriteUV.xMax, (int)this.selectedSpriteUV.yMax);
-				if (this._invisibleSprite.lowerLeftUV != vector7)
+				Vector2 invisibleLowerLeft = this._spriteMgr.PixelCoordToUVCoord((int)this.selectedSpriteUV.xMax, (int)this.selectedSpriteUV.yMax);
+				if (this._invisibleSprite.lowerLeftUV != invisibleLowerLeft)
 				{
-					this._invisibleSprite.lowerLeftUV = vector7;
+					this._invisibleSprite.lowerLeftUV = invisibleLowerLeft;
 				}
 				this._invisibleSprite.uvDimensions = this._spriteMgr.PixelSpaceToUVSpace((int)(-this.selectedSpriteUV.width), (int)this.selectedSpriteUV.height);
 			}
@@ -1070,11 +1070,11 @@ public class MapEntity : PausableBehaviour
 		// Colours are reapplied when visibility changed, when a sprite was created, or when the
 		// stored alpha or tint has drifted from the icon. New sprites start without the entity's
 		// colour.
-		if (flag3 || this._spriteAlpha != this._iconSprite.color.a)
+		if (spritesChanged || this._spriteAlpha != this._iconSprite.color.a)
 		{
 			this.SetIconAlpha(this._spriteAlpha);
 		}
-		if (flag3 || this._iconSprite.color.r != this._spriteTint.r || this._iconSprite.color.g != this._spriteTint.g || this._iconSprite.color.b != this._spriteTint.b)
+		if (spritesChanged || this._iconSprite.color.r != this._spriteTint.r || this._iconSprite.color.g != this._spriteTint.g || this._iconSprite.color.b != this._spriteTint.b)
 		{
 			this.SetIconTint(this._spriteTint);
 		}
@@ -1096,8 +1096,8 @@ public class MapEntity : PausableBehaviour
 		{
 			camera = Camera.main;
 		}
-		float num = (float)Screen.height / (2f * camera.orthographicSize);
-		return new Vector2(spriteUVs.width / num, spriteUVs.height / num);
+		float pixelsPerUnit = (float)Screen.height / (2f * camera.orthographicSize);
+		return new Vector2(spriteUVs.width / pixelsPerUnit, spriteUVs.height / pixelsPerUnit);
 	}
 
 	private bool _oldShouldReflect;
@@ -1185,12 +1185,12 @@ public class MapEntity : PausableBehaviour
 	private void Update_EffectStateHeal()
 	{
 		this._elapsedHealTime += Time.deltaTime;
-		// After _healTime = 0.5 s, num reaches 1. The glow then reaches twice its size and its
+		// After _healTime = 0.5 s, progress reaches 1. The glow then reaches twice its size and its
 		// alpha falls from 1.4 to 0.4.
-		float num = this._elapsedHealTime / this._healTime;
-		this._healSprite.SetSizeXZ(num * 2f, num * 2f);
-		this._healSprite.SetColor(new Color(1f, 1f, 0f, 1f - num + 0.4f));
-		if (num >= 1f)
+		float progress = this._elapsedHealTime / this._healTime;
+		this._healSprite.SetSizeXZ(progress * 2f, progress * 2f);
+		this._healSprite.SetColor(new Color(1f, 1f, 0f, 1f - progress + 0.4f));
+		if (progress >= 1f)
 		{
 			this._effectState.SetState(0);
 		}
@@ -1248,27 +1248,27 @@ public class MapEntity : PausableBehaviour
 		this._explodeTimeRemaining -= Time.deltaTime;
 		// Progress runs from 0 to 1 over 0.65 s. At 0.325 s elapsed it is 0.5. A long frame can
 		// push it past 1 before the state leaves.
-		float num = (EXPLODE_TIME - this._explodeTimeRemaining) / EXPLODE_TIME;
-		float r = 1f - num;
+		float progress = (EXPLODE_TIME - this._explodeTimeRemaining) / EXPLODE_TIME;
+		float r = 1f - progress;
 		for (int i = 0; i < 16; i++)
 		{
 			// The integer overload of Random.Range excludes its upper bound, so Range(0, 1) always
 			// yields 0.
-			float num2 = (float)UnityEngine.Random.Range(0, 1) * Time.deltaTime / 16f;
-			float num3 = (float)UnityEngine.Random.Range(0, 1) * Time.deltaTime / 16f;
-			float num4 = UnityEngine.Random.Range(0f, 0.25f) * Time.deltaTime / 16f;
-			float num5 = UnityEngine.Random.Range(0f, 0.1f) * Time.deltaTime / 16f;
+			float sizeJitter = (float)UnityEngine.Random.Range(0, 1) * Time.deltaTime / 16f;
+			float redJitter = (float)UnityEngine.Random.Range(0, 1) * Time.deltaTime / 16f;
+			float greenJitter = UnityEngine.Random.Range(0f, 0.25f) * Time.deltaTime / 16f;
+			float blueJitter = UnityEngine.Random.Range(0f, 0.1f) * Time.deltaTime / 16f;
 			float d = (float)UnityEngine.Random.Range(0, 360);
 			// Inner rings grow slower than outer ones: at the end ring 0 reaches size 3 and ring
 			// 15 reaches 3*1/16 = 0.1875.
-			float num6 = num * 3f * (float)(16 - i) / 16f + num2;
-			this._explodeSprites[i].SetSizeXZ(num6, num6);
+			float ringSize = progress * 3f * (float)(16 - i) / 16f + sizeJitter;
+			this._explodeSprites[i].SetSizeXZ(ringSize, ringSize);
 			// Channels 0..15 of the ring fade together, while alpha falls linearly from 1 to 0
 			// over EXPLODE_TIME.
-			this._explodeSprites[i].SetColor(new Color(num3 + this._explodeSprites[i].color.r - num / (float)(16 * i / 16) + (float)i * 0.1f / 16f, num4 + this._explodeSprites[i].color.g - num / (float)(16 * i / 16), num5 + this._explodeSprites[i].color.b - num / (float)(16 * i / 16), r));
+			this._explodeSprites[i].SetColor(new Color(redJitter + this._explodeSprites[i].color.r - progress / (float)(16 * i / 16) + (float)i * 0.1f / 16f, greenJitter + this._explodeSprites[i].color.g - progress / (float)(16 * i / 16), blueJitter + this._explodeSprites[i].color.b - progress / (float)(16 * i / 16), r));
 			this._explodeSprites[i].client.transform.RotateAround(Vector3.up, d);
 		}
-		if (num >= 1f)
+		if (progress >= 1f)
 		{
 			this._effectState.SetState(0);
 		}
