@@ -920,9 +920,9 @@ public class MapEntity : PausableBehaviour
 			if (this._pedestalSprite == null)
 			{
 				Rect pedestalCoords = this.GetPedestalCoords();
-				GameObject gameObject = new GameObject(base.name + "Pedestal");
-				gameObject.transform.parent = base.transform;
-				gameObject.transform.Rotate(0f, 180f, 0f);
+				GameObject pedestalObject = new GameObject(base.name + "Pedestal");
+				pedestalObject.transform.parent = base.transform;
+				pedestalObject.transform.Rotate(0f, 180f, 0f);
 				Vector2 pedestalOffsetWorld = this.pedestalOffset * Platform.GetInstance().spriteScale * Camera.main.orthographicSize * 2f / (float)Screen.height;
 				pedestalOffsetWorld.x *= xScale;
 				pedestalOffsetWorld.y *= yScale;
@@ -930,9 +930,9 @@ public class MapEntity : PausableBehaviour
 				{
 					pedestalOffsetWorld.x *= -1f;
 				}
-				gameObject.transform.position = new Vector3(base.transform.position.x + pedestalOffsetWorld.x, base.transform.position.y, base.transform.position.z + pedestalOffsetWorld.y);
+				pedestalObject.transform.position = new Vector3(base.transform.position.x + pedestalOffsetWorld.x, base.transform.position.y, base.transform.position.z + pedestalOffsetWorld.y);
 				Vector2 pedestalPos = Platform.GetInstance().RelativeScreenPos(this.NormalizeScaleForSprite(pedestalCoords));
-				this._pedestalSprite = spriteMgr.AddSprite(gameObject, pedestalPos.x, pedestalPos.y, (int)pedestalCoords.x, (int)pedestalCoords.yMax, (int)pedestalCoords.width, (int)pedestalCoords.height, false);
+				this._pedestalSprite = spriteMgr.AddSprite(pedestalObject, pedestalPos.x, pedestalPos.y, (int)pedestalCoords.x, (int)pedestalCoords.yMax, (int)pedestalCoords.width, (int)pedestalCoords.height, false);
 				spriteCreated = true;
 			}
 			hidden = this._isHidden;
@@ -954,14 +954,14 @@ public class MapEntity : PausableBehaviour
 		{
 			if (this._shadowSprite == null)
 			{
-				GameObject gameObject2 = new GameObject(base.name + "Shadow");
-				gameObject2.transform.parent = base.transform;
-				gameObject2.transform.Rotate(0f, 180f, 0f);
+				GameObject shadowObject = new GameObject(base.name + "Shadow");
+				shadowObject.transform.parent = base.transform;
+				shadowObject.transform.Rotate(0f, 180f, 0f);
 				Vector2 shadowOffsetWorld = Platform.GetInstance().spriteScale * new Vector2(4f, 6.5f) * Camera.main.orthographicSize * 2f / (float)Screen.height;
-				gameObject2.transform.position = this._pedestalSprite.client.transform.position + new Vector3(shadowOffsetWorld.x, 0f, shadowOffsetWorld.y);
-				Rect sQUAD_SHADOW_RECT = Constants.MapMode.SQUAD_SHADOW_RECT;
-				Vector2 shadowPos = Platform.GetInstance().RelativeScreenPos(this.NormalizeScaleForSprite(sQUAD_SHADOW_RECT));
-				this._shadowSprite = spriteMgr.AddSprite(gameObject2, shadowPos.x, shadowPos.y, (int)sQUAD_SHADOW_RECT.x, (int)sQUAD_SHADOW_RECT.yMax, (int)sQUAD_SHADOW_RECT.width, (int)sQUAD_SHADOW_RECT.height, false);
+				shadowObject.transform.position = this._pedestalSprite.client.transform.position + new Vector3(shadowOffsetWorld.x, 0f, shadowOffsetWorld.y);
+				Rect shadowRect = Constants.MapMode.SQUAD_SHADOW_RECT;
+				Vector2 shadowPos = Platform.GetInstance().RelativeScreenPos(this.NormalizeScaleForSprite(shadowRect));
+				this._shadowSprite = spriteMgr.AddSprite(shadowObject, shadowPos.x, shadowPos.y, (int)shadowRect.x, (int)shadowRect.yMax, (int)shadowRect.width, (int)shadowRect.height, false);
 				spriteCreated = true;
 			}
 			hidden = this._isHidden;
@@ -980,16 +980,16 @@ public class MapEntity : PausableBehaviour
 		if (this._highlightSprite == null)
 		{
 			Vector2 highlightPos = Platform.GetInstance().RelativeScreenPos(this.NormalizeScaleForSprite(this.selectedSpriteUV));
-			GameObject gameObject3 = new GameObject("highlight");
-			gameObject3.transform.Rotate(0f, 180f, 0f);
+			GameObject highlightObject = new GameObject("highlight");
+			highlightObject.transform.Rotate(0f, 180f, 0f);
 			Vector2 highlightOffsetWorld = Platform.GetInstance().spriteScale * this.highlightOffset * Camera.main.orthographicSize * 2f / (float)Screen.height;
 			if (!this.ShouldReflectToken())
 			{
 				highlightOffsetWorld.x *= -1f;
 			}
-			gameObject3.transform.position = new Vector3(base.transform.position.x - highlightOffsetWorld.x, base.transform.position.y, base.transform.position.z - highlightOffsetWorld.y);
-			gameObject3.transform.parent = base.gameObject.transform;
-			this._highlightSprite = this._spriteMgr.AddSprite(gameObject3, highlightPos.x, highlightPos.y, (int)this.selectedSpriteUV.x, (int)this.selectedSpriteUV.yMax, (int)this.selectedSpriteUV.width, (int)this.selectedSpriteUV.height, false);
+			highlightObject.transform.position = new Vector3(base.transform.position.x - highlightOffsetWorld.x, base.transform.position.y, base.transform.position.z - highlightOffsetWorld.y);
+			highlightObject.transform.parent = base.gameObject.transform;
+			this._highlightSprite = this._spriteMgr.AddSprite(highlightObject, highlightPos.x, highlightPos.y, (int)this.selectedSpriteUV.x, (int)this.selectedSpriteUV.yMax, (int)this.selectedSpriteUV.width, (int)this.selectedSpriteUV.height, false);
 			spriteCreated = true;
 		}
 		hidden = (this._isHidden || !this._selected);
@@ -1007,16 +1007,16 @@ public class MapEntity : PausableBehaviour
 		if (this._invisibleSprite == null)
 		{
 			Vector2 invisiblePos = Platform.GetInstance().RelativeScreenPos(this.NormalizeScaleForSprite(this.selectedSpriteUV));
-			GameObject gameObject4 = new GameObject("invisible");
-			gameObject4.transform.Rotate(0f, 180f, 0f);
+			GameObject invisibleObject = new GameObject("invisible");
+			invisibleObject.transform.Rotate(0f, 180f, 0f);
 			Vector2 invisibleOffsetWorld = Platform.GetInstance().spriteScale * this.highlightOffset * Camera.main.orthographicSize * 2f / (float)Screen.height;
 			if (!this.ShouldReflectToken())
 			{
 				invisibleOffsetWorld.x *= -1f;
 			}
-			gameObject4.transform.position = new Vector3(base.transform.position.x - invisibleOffsetWorld.x, base.transform.position.y, base.transform.position.z - invisibleOffsetWorld.y);
-			gameObject4.transform.parent = base.gameObject.transform;
-			this._invisibleSprite = this._spriteMgr.AddSprite(gameObject4, invisiblePos.x, invisiblePos.y, (int)this.selectedSpriteUV.x, (int)this.selectedSpriteUV.yMax, (int)this.selectedSpriteUV.width, (int)this.selectedSpriteUV.height, false);
+			invisibleObject.transform.position = new Vector3(base.transform.position.x - invisibleOffsetWorld.x, base.transform.position.y, base.transform.position.z - invisibleOffsetWorld.y);
+			invisibleObject.transform.parent = base.gameObject.transform;
+			this._invisibleSprite = this._spriteMgr.AddSprite(invisibleObject, invisiblePos.x, invisiblePos.y, (int)this.selectedSpriteUV.x, (int)this.selectedSpriteUV.yMax, (int)this.selectedSpriteUV.width, (int)this.selectedSpriteUV.height, false);
 			this._invisibleSprite.SetColor(this._invisibleSpriteColor);
 			spriteCreated = true;
 		}
@@ -1173,11 +1173,11 @@ public class MapEntity : PausableBehaviour
 	private float _explodeTimeRemaining;
 	private void Enter_EffectStateHeal()
 	{
-		GameObject gameObject = new GameObject("RADIANT_GLOW");
-		gameObject.transform.parent = base.transform;
-		gameObject.transform.position = this.spritePosition;
+		GameObject glowObject = new GameObject("RADIANT_GLOW");
+		glowObject.transform.parent = base.transform;
+		glowObject.transform.position = this.spritePosition;
 		Rect normalizedUV = UIAtlasGenRects.Rectangle("EFFECT_RADIANT_GLOW");
-		this._healSprite = MapModeManager.GetInstance().spriteManager.AddSprite(gameObject, 0f, 0f, (int)normalizedUV.x, (int)normalizedUV.yMax, (int)normalizedUV.width, (int)normalizedUV.height, false);
+		this._healSprite = MapModeManager.GetInstance().spriteManager.AddSprite(glowObject, 0f, 0f, (int)normalizedUV.x, (int)normalizedUV.yMax, (int)normalizedUV.width, (int)normalizedUV.height, false);
 		this._healSprite.SetDrawLayer(310);
 		this._healSprite.SetColor(Color.yellow);
 		this._elapsedHealTime = 0f;
@@ -1228,16 +1228,16 @@ public class MapEntity : PausableBehaviour
 	}
 	private void Enter_EffectStateExplode()
 	{
-		GameObject gameObject = new GameObject("EFFECT_RING");
-		gameObject.transform.parent = base.transform;
-		gameObject.transform.position = this.cellPosition.world;
+		GameObject ringObject = new GameObject("EFFECT_RING");
+		ringObject.transform.parent = base.transform;
+		ringObject.transform.position = this.cellPosition.world;
 		Rect normalizedUV = UIAtlasGenRects.Rectangle("EFFECT_RING");
 		// One ring sprite is created per channel. All the rings share a single client object, so
 		// they rotate together.
 		this._explodeSprites = new Sprite[16];
 		for (int i = 0; i < NUM_EXPLODE_SPRITES; i++)
 		{
-			this._explodeSprites[i] = MapModeManager.GetInstance().spriteManager.AddSprite(gameObject, 0f, 0f, (int)normalizedUV.x, (int)normalizedUV.yMax, (int)normalizedUV.width, (int)normalizedUV.height, false);
+			this._explodeSprites[i] = MapModeManager.GetInstance().spriteManager.AddSprite(ringObject, 0f, 0f, (int)normalizedUV.x, (int)normalizedUV.yMax, (int)normalizedUV.width, (int)normalizedUV.height, false);
 			this._explodeSprites[i].SetColor(Color.red);
 			this._explodeSprites[i].SetDrawLayer(310);
 			this._explodeTimeRemaining = EXPLODE_TIME;
