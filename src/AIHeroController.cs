@@ -212,11 +212,7 @@ public class AIHeroController : HeroController
 		// always ends.
 		if(_goalStack.Count == 0 && defaultGoals != null)
 		{
-			_goalStack = new Stack();
-			foreach(Goal defaultGoal in defaultGoals)
-			{
-				_goalStack.Push(defaultGoal.CreateCopy());
-			}
+			_goalStack = CopyOfDefaultGoals();
 			while(!this.ReconfirmGoalViability())
 			{
 				_goalStack.Pop();
@@ -259,12 +255,19 @@ public class AIHeroController : HeroController
 	protected override void Awake()
 	{
 		_aiActive = aiStartsActive;
-		_goalStack = new Stack();
+		_goalStack = CopyOfDefaultGoals();
+		base.Awake();
+	}
+
+	// Each default goal is copied, so the turn counts that a run uses up stay out of the inspector's goals.
+	private Stack CopyOfDefaultGoals()
+	{
+		Stack goals = new Stack();
 		foreach(Goal defaultGoal in defaultGoals)
 		{
-			_goalStack.Push(defaultGoal.CreateCopy());
+			goals.Push(defaultGoal.CreateCopy());
 		}
-		base.Awake();
+		return goals;
 	}
 
 	protected override void Start()
