@@ -67,11 +67,10 @@ public class EventManager : MonoBehaviour
 
 		ArrayList array = (ArrayList)_eventHash[eventType];
 		
-		for (int i = _toRemove.Count - 1; i >= 0; i--)
+		// A removal still pending is cancelled, so the listener stays.
+		while (IsCallbackDead(function, eventType))
 		{
-			DictionaryEntry pending = (DictionaryEntry)_toRemove[i];
-			if ((int)pending.Key == (int)eventType && (EventCallback)pending.Value == function)
-				_toRemove.RemoveAt(i);
+			_toRemove.Remove(new DictionaryEntry(eventType, function));
 		}
 		
 		// If we are not already listening (and not already in the to add list)
