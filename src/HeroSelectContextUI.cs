@@ -668,19 +668,7 @@ public class HeroSelectContextUI : MonoBehaviour, IInputObject
             _waitForInfoResizeLeft = false;
             _briefingInfoLeft = null;
 
-            if (_specialAbilitySpriteLeft != null)
-            {
-                Destroy(_specialAbilitySpriteLeft.client.gameObject);
-                _spriteManager.RemoveSprite(_specialAbilitySpriteLeft);
-                _specialAbilitySpriteLeft = null;
-            }
-            if (_specialAbilityDisabledOverlayLeft != null)
-            {
-                Destroy(_specialAbilityDisabledOverlayLeft.client.gameObject);
-                _spriteManager.RemoveSprite(_specialAbilityDisabledOverlayLeft);
-                _specialAbilityDisabledOverlayLeft = null;
-            }
-            _specialAbilityRechargeTurnsLeft = 0;
+            RemoveSpecialAbilityButton(ref _specialAbilitySpriteLeft, ref _specialAbilityDisabledOverlayLeft, ref _specialAbilityRechargeTurnsLeft);
 
             // clear selected portrait
             ClearPortrait(_leftSelectedEntity, false);
@@ -692,22 +680,28 @@ public class HeroSelectContextUI : MonoBehaviour, IInputObject
             _waitForInfoResizeRight = false;
             _briefingInfoRight = null;
 
-            if (_specialAbilitySpriteRight != null)
-            {
-                Destroy(_specialAbilitySpriteRight.client.gameObject);
-                _spriteManager.RemoveSprite(_specialAbilitySpriteRight);
-                _specialAbilitySpriteRight = null;
-            }
-            if (_specialAbilityDisabledOverlayRight != null)
-            {
-                Destroy(_specialAbilityDisabledOverlayRight.client.gameObject);
-                _spriteManager.RemoveSprite(_specialAbilityDisabledOverlayRight);
-                _specialAbilityDisabledOverlayRight = null;
-            }
-            _specialAbilityRechargeTurnsRight = 0;
+            RemoveSpecialAbilityButton(ref _specialAbilitySpriteRight, ref _specialAbilityDisabledOverlayRight, ref _specialAbilityRechargeTurnsRight);
 
             ClearPortrait(_rightSelectedEntity, true);
         }
+    }
+
+    // Removes one side's ability button and its disabled overlay, and forgets its recharge count.
+    private void RemoveSpecialAbilityButton(ref Sprite button, ref Sprite disabledOverlay, ref int rechargeTurns)
+    {
+        if (button != null)
+        {
+            Destroy(button.client.gameObject);
+            _spriteManager.RemoveSprite(button);
+            button = null;
+        }
+        if (disabledOverlay != null)
+        {
+            Destroy(disabledOverlay.client.gameObject);
+            _spriteManager.RemoveSprite(disabledOverlay);
+            disabledOverlay = null;
+        }
+        rechargeTurns = 0;
     }
 
     private void SetPortrait(SelectHeroButton portraitInfo, Rect screenRect, MapEntity entity)
@@ -1001,17 +995,7 @@ public class HeroSelectContextUI : MonoBehaviour, IInputObject
 
             if (!genSpecialAbilityButton && _specialAbilitySpriteLeft != null)
             {
-                Destroy(_specialAbilitySpriteLeft.client.gameObject);
-                _spriteManager.RemoveSprite(_specialAbilitySpriteLeft);
-                _specialAbilitySpriteLeft = null;
-
-                if (_specialAbilityDisabledOverlayLeft != null)
-                {
-                    Destroy(_specialAbilityDisabledOverlayLeft.client.gameObject);
-                    _spriteManager.RemoveSprite(_specialAbilityDisabledOverlayLeft);
-                    _specialAbilityDisabledOverlayLeft = null;
-                }
-                _specialAbilityRechargeTurnsLeft = 0;
+                RemoveSpecialAbilityButton(ref _specialAbilitySpriteLeft, ref _specialAbilityDisabledOverlayLeft, ref _specialAbilityRechargeTurnsLeft);
             }
         }
         else if (contentBox == _briefingInfoRight)
@@ -1082,17 +1066,7 @@ public class HeroSelectContextUI : MonoBehaviour, IInputObject
             // left side does the same when no ability is found.
             if (!genSpecialAbilityButton && _specialAbilitySpriteRight != null)
             {
-                Destroy(_specialAbilitySpriteRight.client.gameObject);
-                _spriteManager.RemoveSprite(_specialAbilitySpriteRight);
-                _specialAbilitySpriteRight = null;
-
-                if (_specialAbilityDisabledOverlayRight != null)
-                {
-                    Destroy(_specialAbilityDisabledOverlayRight.client.gameObject);
-                    _spriteManager.RemoveSprite(_specialAbilityDisabledOverlayRight);
-                    _specialAbilityDisabledOverlayRight = null;
-                }
-                _specialAbilityRechargeTurnsRight = 0;
+                RemoveSpecialAbilityButton(ref _specialAbilitySpriteRight, ref _specialAbilityDisabledOverlayRight, ref _specialAbilityRechargeTurnsRight);
             }
         }
     }
