@@ -81,6 +81,14 @@ public class MultiplayerGameSelect : MonoBehaviour, IInputObject
     /// Rebuilds the five groups from scratch every GUI pass, reusing the lists after the first
     /// call.
     /// </summary>
+    // Whether the game waits on this player, whose id or username (both lowercased) a player field
+    // may hold. && binds tighter than ||: (player one is me and turn 0) or (player two is me and turn 1).
+    static bool IsTurnOf(string userId, string username, string playerOne, string playerTwo, double whosTurn)
+    {
+        return (playerOne.Equals(userId) || playerOne.Equals(username)) && whosTurn == 0 ||
+               (playerTwo.Equals(userId) || playerTwo.Equals(username)) && whosTurn == 1;
+    }
+
     void SetupGameLists(ArrayList allGames)
     {
         if (_gamesChallengeReceived == null)
@@ -115,12 +123,7 @@ public class MultiplayerGameSelect : MonoBehaviour, IInputObject
 			
 			if (state.Equals("pending"))
 			{
-				// && binds tighter than ||, so this reads: (player one is me and turn 0) or
-				// (player two is me and turn 1).
-				if ((player_one_uid.Equals(current_user_id) || player_one_uid.Equals(current_username))
-				    && whos_turn == 0 ||
-				    (player_two_uid.Equals(current_user_id) || player_two_uid.Equals(current_username))
-				    && whos_turn == 1)
+				if (IsTurnOf(current_user_id, current_username, player_one_uid, player_two_uid, whos_turn))
 				{
 					_gamesChallengeReceived.Add(game);
 				}
@@ -133,10 +136,7 @@ public class MultiplayerGameSelect : MonoBehaviour, IInputObject
 			{
 				_gamesChallengeDeclined.Add(game);
 			}
-			else if ((player_one_uid.Equals(current_user_id) || player_one_uid.Equals(current_username))
-			         && whos_turn == 0 ||
-			         (player_two_uid.Equals(current_user_id) || player_two_uid.Equals(current_username))
-			         && whos_turn == 1)
+			else if (IsTurnOf(current_user_id, current_username, player_one_uid, player_two_uid, whos_turn))
 			{
 				_gamesYourTurn.Add(game);
 			}
@@ -442,8 +442,7 @@ public class MultiplayerGameSelect : MonoBehaviour, IInputObject
 					FrontEnd.ShowMessageBox("Your challenge has been declined.", null);
 					Platform.GetInstance().jetpadSession.MarkGameAsRead((int)game_id);
 				}
-				else if ((player_one_uid.Equals(current_user_id) || player_one_uid.Equals(current_username)) && whos_turn == 0 ||
-                    (player_two_uid.Equals(current_user_id) || player_two_uid.Equals(current_username)) && whos_turn == 1)
+				else if (IsTurnOf(current_user_id, current_username, player_one_uid, player_two_uid, whos_turn))
                 {
                    Console.WriteLine("Multiplayer turn GO!!!");
 
