@@ -34,8 +34,9 @@ public class FrontEnd : MonoBehaviour {
         // hidden before the new menu is shown.
         set {
             if(_instance != null) {
-                if(_instance.GetMenu(_activeMenu) != null) {
-                    _instance.GetMenu(_activeMenu).SetActiveRecursively(false);
+                GameObject shownMenu = _instance.GetMenu(_activeMenu);
+                if(shownMenu != null) {
+                    shownMenu.SetActiveRecursively(false);
                 }
                 _instance.missionSelect.SetActiveRecursively(false);
                 _levelSelectShowing = false;
