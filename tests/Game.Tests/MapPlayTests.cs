@@ -300,18 +300,24 @@ public class MapPlayTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
+	// The hero's one map spell: dragon fear, lasting `turns` and recharging for `recharge` turns.
+	static void GiveDragonFear(Squad hero, int turns, int recharge)
+	{
+		MapSpellDragonFear fear = EngineHost.NewPrefab("DragonFear").AddComponent<MapSpellDragonFear>();
+		fear.spriteNameEnabled = "SPELL_DRAGON_FEAR";
+		fear.vfxTime = 0.5f;
+		fear._turnsDuration = turns;
+		fear._rechargeDuration = recharge;
+		hero.squadSpells = new Spell[] { fear };
+	}
+
 	[Fact]
 	public void DragonFearRaisesTheEnemysDefencesForItsDurationOnly()
 	{
 		TestLevel level = new TestLevel(8, 6, "");
 		Squad hero = level.AddSquad(level.local, "Knight", 2, 2, 4);
 		Squad skeleton = level.AddSquad(level.ai, "Skeleton", 5, 3, 4);
-		MapSpellDragonFear fear = EngineHost.NewPrefab("DragonFear").AddComponent<MapSpellDragonFear>();
-		fear.spriteNameEnabled = "SPELL_DRAGON_FEAR";
-		fear.vfxTime = 0.5f;
-		fear._turnsDuration = 1;
-		fear._rechargeDuration = 2;
-		hero.squadSpells = new Spell[] { fear };
+		GiveDragonFear(hero, 1, 2);
 		level.Open();
 
 		level.Tap(hero.cellPosition);
@@ -336,12 +342,7 @@ public class MapPlayTests
 		TestLevel level = new TestLevel(8, 6, "");
 		Squad hero = level.AddSquad(level.local, "Knight", 2, 2, 4);
 		level.AddSquad(level.ai, "Skeleton", 5, 3, 4);
-		MapSpellDragonFear fear = EngineHost.NewPrefab("DragonFear").AddComponent<MapSpellDragonFear>();
-		fear.spriteNameEnabled = "SPELL_DRAGON_FEAR";
-		fear.vfxTime = 0.5f;
-		fear._turnsDuration = 4;
-		fear._rechargeDuration = 1;
-		hero.squadSpells = new Spell[] { fear };
+		GiveDragonFear(hero, 4, 1);
 		level.Open();
 		level.Tap(hero.cellPosition);
 		EngineHost.RunFrames(2);
