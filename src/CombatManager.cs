@@ -770,14 +770,15 @@ public class CombatManager : PausableBehaviour {
 	}
 	
 	/// <summary>
-	/// The death lists are killed explicitly and then purged; the purge also zeroes the attack runs
-	/// of any squad now at zero health.
+	/// The death lists are killed explicitly and emptied, so the purge kills no one twice; it still
+	/// zeroes the attack runs of any squad now at zero health.
 	/// </summary>
 	private void OnSpellComplete() {
 		for (int i = 0; i < _deathList.Length; i ++) {
 			foreach (CombatantActor combatant in _deathList[i]) {
 				combatant.OnKilled();
 			}
+			_deathList[i].Clear();
 			PurgeDeathList(i);
 		}
 		_stateMachine.SetState((int)STATE.FIRING_SUPPORT);

@@ -79,6 +79,38 @@ public class MapPlayTests
 	}
 
 	[Fact]
+	public void AIHeroOpensItsFightWithItsCombatSpellAndEachFighterItFellsDiesOnce()
+	{
+		TestLevel level = new TestLevel(8, 6, "");
+		Squad scout = level.AddSquad(level.local, "Scout", 2, 4, 4);
+		Squad raider = level.AddSquad(level.ai, "Skeleton", 4, 4, 4);
+		CombatSpellVictoryBalloons balloons = EngineHost.NewPrefab("Balloons").AddComponent<CombatSpellVictoryBalloons>();
+		balloons.spriteNameEnabled = "SPELL_DRAGON_FEAR";
+		balloons.effectPrefab = EngineHost.NewPrefab("Balloon Effect");
+		balloons.rawDamage = 10;	// half the scout's health: one of its two fighters falls to the spell
+		balloons.playTime = 0.5f;
+		raider.squadSpells = new Spell[] { balloons };
+		AIHeroController.Goal hunt = new AIHeroController.Goal();
+		hunt.type = AIHeroController.Goal.AI_GOAL_TYPE.ATTACK;
+		hunt.targetHero = scout;
+		raider.GetComponent<AIHeroController>().defaultGoals = new AIHeroController.Goal[] { hunt };
+		level.Open();
+
+		List<string> warnings = new List<string>();
+		EngineHost.log = line => { if (line.StartsWith("Warning: ")) warnings.Add(line); };
+		try
+		{
+			level.local.EndTurn();
+			Assert.True(EngineHost.RunUntil(() => level.events.Contains(EVENT_TYPES.COMBAT_FINISHED), 900));
+		}
+		finally { EngineHost.log = System.Console.WriteLine; }
+		Assert.True(level.ai.IsSpellCoolingDown(balloons));	// the spell was cast
+		Assert.InRange(scout.health, 0, 8);
+		Assert.DoesNotContain(warnings, w => w.Contains("death list not empty"));
+		Assert.Empty(EngineHost.exceptions);
+	}
+
+	[Fact]
 	public void HeroCastsItsMapSpellFromItsIconOnATargetAndCannotCastItAgainWhileItRecharges()
 	{
 		TestLevel level = new TestLevel(8, 6, "");
