@@ -31,14 +31,14 @@ public class SimpleMessageBox : MonoBehaviour, IInputObject
 		{
 			AudioMgr.GetInstance().PlayClip( "BUTTON_PRESS" );
 
-			// The callback runs before closing, and the close itself waits until LateUpdate, so a
-			// callback can still call InitUI.
+			// The close is asked for before the callback runs and itself waits until LateUpdate, so a
+			// callback can still call InitUI, which cancels it.
+			_waitingToClose = true;
+
 			if( _callback != null )
 			{
 				_callback();
 			}
-
-			_waitingToClose = true;
 		}
 
 		return true;

@@ -177,6 +177,18 @@ public class FrontEndTests : IDisposable
 		FrontEnd.ShowMessageBox("Third");
 		EngineHost.RunFrame();
 		Assert.Contains("Third", labels);
+
+		// An OK whose callback shows a follow-up message in the same box leaves that one up.
+		SimpleMessageBox box = Find<SimpleMessageBox>();
+		Tap(box.confirmationButtonRect);
+		FrontEnd.ShowMessageBox("Fourth", () => box.InitUI("Follow-up", () => oks += 100));
+		EngineHost.RunFrame();
+		Tap(box.confirmationButtonRect);
+		Assert.True(FrontEnd.messageBoxShowing);
+		Assert.Contains("Follow-up", labels);
+		Tap(box.confirmationButtonRect);
+		Assert.Equal(101, oks);
+		Assert.False(FrontEnd.messageBoxShowing);
 		Assert.Empty(EngineHost.exceptions);
 	}
 }
