@@ -662,6 +662,9 @@ public class CombatManager : PausableBehaviour {
 		if (_spellToCastPrefab != null && !_isTestRun && _mapSquads != null && _mapSquads[0].faction != null) {
 			_mapSquads[0].faction.StartCooldown(_spellToCastPrefab);
 		}
+		// The map squads belong to this fight alone, so a later fight started from combat squads
+		// alone neither takes their idols nor writes its results to them.
+		_mapSquads = null;
 		foreach (CombatSquad squad in squads) {
 			squad.OnCombatFinished();
 			Destroy(squad.gameObject);

@@ -39,6 +39,17 @@ public class MapPlayTests
 		Assert.True(level.ai.poiDefender.isLocked);
 		Assert.Contains(EVENT_TYPES.SQUAD_DEFEATED, level.events);
 		Assert.Same(level.local, keep.captor);
+
+		// A fight started from combat squads alone, as the simulator starts one, leaves the last
+		// fight's map squads as they are.
+		int captainHealth = captain.health;
+		CombatSquad[] fighters = new CombatSquad[2];
+		GameManager.GetInstance().combatMode.SetActiveRecursively(true);
+		for (int i = 0; i < 2; i++) fighters[i] = ((GameObject)Object.Instantiate(hero.combatSquadPrefab)).GetComponent<CombatSquad>();
+		CombatManager.GetInstance().StartCombat(fighters, new SquadProperties[] { hero.squadProperties, enemy.squadProperties },
+			new Constants.FACTIONS[2], new POICombatSupport[][] { new POICombatSupport[0], new POICombatSupport[0] }, new int[] { 5, 1 }, 1,
+			null, 0, true, false, null, Constants.TERRAIN_TYPES.PLAINS, false);
+		Assert.Equal(captainHealth, captain.health);
 		Assert.Empty(EngineHost.exceptions);
 	}
 
