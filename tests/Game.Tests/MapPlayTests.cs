@@ -53,6 +53,15 @@ public class MapPlayTests
 		Assert.Empty(EngineHost.exceptions);
 	}
 
+	// The AI hero's one goal: to attack `target`.
+	static void Hunt(Squad raider, Squad target)
+	{
+		AIHeroController.Goal hunt = new AIHeroController.Goal();
+		hunt.type = AIHeroController.Goal.AI_GOAL_TYPE.ATTACK;
+		hunt.targetHero = target;
+		raider.GetComponent<AIHeroController>().defaultGoals = new AIHeroController.Goal[] { hunt };
+	}
+
 	[Fact]
 	public void AISquadReachesALocalSquadAndAttacksThenTheLocalFactionHasRoundTwo()
 	{
@@ -60,10 +69,7 @@ public class MapPlayTests
 		Squad hero = level.AddSquad(level.local, "Knight", 1, 1, 4);
 		Squad scout = level.AddSquad(level.local, "Scout", 2, 4, 4);
 		Squad raider = level.AddSquad(level.ai, "Skeleton", 6, 4, 4);
-		AIHeroController.Goal hunt = new AIHeroController.Goal();
-		hunt.type = AIHeroController.Goal.AI_GOAL_TYPE.ATTACK;
-		hunt.targetHero = scout;
-		raider.GetComponent<AIHeroController>().defaultGoals = new AIHeroController.Goal[] { hunt };
+		Hunt(raider, scout);
 		level.Open();
 		scout.health = 2;		// one blow kills it
 
@@ -101,10 +107,7 @@ public class MapPlayTests
 		balloons.rawDamage = 10;	// half the scout's health: one of its two fighters falls to the spell
 		balloons.playTime = 0.5f;
 		raider.squadSpells = new Spell[] { balloons };
-		AIHeroController.Goal hunt = new AIHeroController.Goal();
-		hunt.type = AIHeroController.Goal.AI_GOAL_TYPE.ATTACK;
-		hunt.targetHero = scout;
-		raider.GetComponent<AIHeroController>().defaultGoals = new AIHeroController.Goal[] { hunt };
+		Hunt(raider, scout);
 		level.Open();
 
 		List<string> warnings = new List<string>();
